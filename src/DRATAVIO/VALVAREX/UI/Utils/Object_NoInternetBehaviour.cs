@@ -1,0 +1,120 @@
+using GameLibrary.Core.App;
+using GameLibrary.Core.Utils;
+using GameLibrary.OnLine.Time.Addons;
+using GameLibrary.OnLine.Time.Addons.Config;
+using System.Collections;
+using UnityEngine;
+
+namespace DRATAVIO.VALVAREX.UI.Utils
+{
+    /// <summary>
+    /// Shows or hides objects by connectivity: with DeactivateWithNoInternet set they are shown
+    /// only online, otherwise only offline.
+    /// </summary>
+    public class Object_NoInternetBehaviour : MonoBehaviour
+    {
+        public GameObject[] targetObject;
+        public bool DeactivateWithNoInternet = true;
+
+        TimeManagerBackendAddonConfig m_theTimeAddonCfg;
+        /// <summary>
+        /// Stays false until Start runs Initialize, so no polling happens before the first Start.
+        /// </summary>
+        bool checkInternetConexion = false;
+
+        public void Initialize(GameApp _theApp)
+        {
+            TimeManagerBackendAddon m_theTimeAddon = _theApp.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(TimeManagerBackendAddon.ADDON_TOKEN) as TimeManagerBackendAddon;
+
+            if (m_theTimeAddon != null)
+            {
+                m_theTimeAddonCfg = (TimeManagerBackendAddonConfig)m_theTimeAddon.AddonConfig;
+                m_theTimeAddonCfg.OnNoReachableOnlineTimeEvent.AddListener(OnNoReachableOnlineTimeEventHandler);
+                m_theTimeAddonCfg.OnReachableOnlineTimeEvent.AddListener(OnReachableOnlineTimeEventHandler);
+            }
+
+            checkInternetConexion = true;
+            // Started by name, so the string must match the coroutine method's name.
+            StartCoroutine("CheckObjectsState");
+        }
+
+        public void Terminate()
+        {
+            checkInternetConexion = false;
+            StopAllCoroutines();
+
+            if (m_theTimeAddonCfg != null)
+            {
+                m_theTimeAddonCfg.OnReachableOnlineTimeEvent.RemoveListener(OnReachableOnlineTimeEventHandler);
+                m_theTimeAddonCfg.OnNoReachableOnlineTimeEvent.RemoveListener(OnNoReachableOnlineTimeEventHandler);
+                m_theTimeAddonCfg = null;
+            }
+        }
+
+        public bool CheckInternetConnection()
+        {
+            bool isActive = (Application.internetReachability != NetworkReachability.NotReachable);
+            return isActive;
+        }
+        public void EnableObjects(bool enable)
+        {
+            for (int i = 0; i < targetObject.Length; i++)
+            {
+                targetObject[i].SetActive(enable);
+            }
+        }
+        /// <summary>
+        /// Sets state right away on enable; polling starts only from Start, so after a disable and
+        /// re-enable the objects stop tracking connectivity.
+        /// </summary>
+        void OnEnable()
+        {
+            if (DeactivateWithNoInternet)
+            {
+                EnableObjects(CheckInternetConnection());
+            }
+            else
+            {
+                EnableObjects(!CheckInternetConnection());
+            }
+        }
+        void Start()
+        {
+            Initialize(Singleton<GameApp>.Instance);
+        }
+
+        IEnumerator CheckObjectsState()
+        {
+            while (checkInternetConexion)
+            {
+                if (DeactivateWithNoInternet)
+                {
+                    EnableObjects(CheckInternetConnection());
+                }
+                else
+                {
+                    EnableObjects(!CheckInternetConnection());
+                }
+                yield return new WaitForSecondsRealtime(0.5f);
+            }
+        }
+
+        /// <summary>
+        /// Stops polling and unhooks events; nothing here restarts them.
+        /// </summary>
+        void OnDisable() { Terminate(); }
+
+        private void OnNoReachableOnlineTimeEventHandler()
+        {
+            // With DeactivateWithNoInternet true the objects hide when offline; with false they
+            // show.
+            EnableObjects(!DeactivateWithNoInternet);
+        }
+
+        private void OnReachableOnlineTimeEventHandler()
+        {
+            EnableObjects(DeactivateWithNoInternet);
+        }
+
+    }
+}
