@@ -1,0 +1,58 @@
+namespace GameLibrary.Core.UI.Windows.Database
+{
+    /// <summary>
+    /// Every window of the game; NONE and Invalid both mean "no window".
+    /// </summary>
+    public enum WindowId
+    {
+        NONE = 0,
+        Invalid = NONE,
+        Splash,
+        Loading,
+        A03_ModeSelectionZones,
+        B01_Rewards,
+        B04_ActionPhasePause,
+        B06_ActionPhaseMap,
+        B07_Configuration,
+        B09_CurrencyShop,
+        B10_NewsFeed,
+        B11_Bundle,
+        B13_RateUs,
+        B14_NotEnoughCurrency,
+        B16_PurchaseSuccess,
+        B17_PurchaseFail,
+        B22_CustomizationConfirm,
+        B30_CloudConflict,
+        B38_InGameZoneLocked,
+        B39_InGameInvalidVehicle,
+        C01_WelcomeScreen,
+        C02_Garage,
+        C03_CarConfig,
+        C04_CarPurchaseConfirmation,
+        C06_ActionPhase,
+        DialogPopup,
+        G000_HUD,
+        G001_Pause,
+        G101_Pause,
+        M100_Home,
+        M200_Garage,
+        M201_Garage,
+        M202_Garage,
+        M210_Garage,
+        M250_Garage,
+        M300_Rewards,
+        M400_GamePlay,
+        M401_GamePlay,
+        P301_Rewards,
+        P302_Purchase,
+        P303_Rewards,
+        P304_Rewards,
+        P305_Rewards,
+        P400_Error,
+        P401_Error,
+        P402_Error,
+        P403_Error,
+        P404_Purchase,
+        P900_Store
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.UI.Toggle (Unity is not available here).
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    /// <summary>
+    /// A toggle: changing isOn raises onValueChanged.
+    /// </summary>
+    public class Toggle : Selectable
+    {
+        private bool m_isOn;
+        private ToggleEvent m_onValueChanged = new ToggleEvent();
+
+        public bool isOn
+        {
+            get { return m_isOn; }
+            set
+            {
+                if (m_isOn == value)
+                {
+                    return;
+                }
+                m_isOn = value;
+                m_onValueChanged.Invoke(value);
+            }
+        }
+
+        public ToggleEvent onValueChanged
+        {
+            get { return m_onValueChanged; }
+            set { m_onValueChanged = value; }
+        }
+
+        /// <summary>
+        /// The event a toggle raises when isOn changes.
+        /// </summary>
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+    }
+}
