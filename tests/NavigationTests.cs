@@ -72,9 +72,9 @@ namespace Game.Tests
         public void TheManagerRunsAWindowsHooksInOrder()
         {
             RecordingPopup.Hooks.Clear();
-            WindowMgr.Database.Windows.Add(new WindowDatabase.Entry { Id = WindowId.B10_NewsFeed, Prefab = Prefabs.Template(typeof(RecordingPopup)) });
+            WindowMgr.Database.Windows.Add(new WindowDatabase.Entry { Id = WindowId.P404_Purchase, Prefab = Prefabs.Template(typeof(RecordingPopup)) });
 
-            WindowMgr.NavigateTo(WindowId.B10_NewsFeed, ScriptableObject.CreateInstance<PopupWindowConfiguration>());
+            WindowMgr.NavigateTo(WindowId.P404_Purchase, ScriptableObject.CreateInstance<PopupWindowConfiguration>());
             WindowMgr.Back();
 
             Assert.Equal(new[] { "OnInitialize", "StaticConfigure", "DynamicConfigure:True", "OnTranslate", "OnPreShow:True", "OnShow", "OnForeground", "OnBackground", "OnHide" }, RecordingPopup.Hooks);

@@ -42,7 +42,7 @@ namespace StandIn
             asset = (ScriptableObject)Activator.CreateInstance(type, true);
             asset.m_name = _name;
             s_loaded[_name] = asset;
-            Serialization.Apply(asset, json, _name + ".json", 0);
+            Serialization.Apply(asset, json, _name + ".json", 0, null);
             Serialization.ApplyDefaults(asset, 0);
             asset.SendCreationMessages();
             return asset;

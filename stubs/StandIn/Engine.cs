@@ -327,11 +327,8 @@ namespace StandIn
         {
             if (_original.m_prefabType != null)
             {
-                if (_original.m_template)
-                {
-                    return Prefabs.Build(_original.m_prefabType, _parent);
-                }
-                return Prefabs.Build(_original.m_prefabType, _parent, _original.m_activeSelf);
+                return Prefabs.Build(_original.m_prefabType, _parent, _original.m_activeSelf, _original.m_prefabValues,
+                    _original.m_prefabValues == null ? null : _original.m_name);
             }
             List<Type> types = new List<Type>();
             foreach (Component component in _original.m_components)

@@ -307,11 +307,26 @@ namespace StandIn
             }
         }
 
+        // Enum names, numbers, bools, strings, asset names for a ScriptableObject type, and null for a reference type.
         private static object ParseArgument(string _text, Type _type, out string _error)
         {
             _error = null;
             try
             {
+                if (_text == "null" && !_type.IsValueType)
+                {
+                    return null;
+                }
+                if (typeof(ScriptableObject).IsAssignableFrom(_type))
+                {
+                    ScriptableObject asset = Assets.Exists(_text) ? Assets.Load(_text) : null;
+                    if (_type.IsInstanceOfType(asset))
+                    {
+                        return asset;
+                    }
+                    _error = (object)asset == null ? "Unknown asset: " + _text : "Asset '" + _text + "' is a " + asset.GetType().Name + ", not a " + _type.Name;
+                    return null;
+                }
                 if (_type == typeof(string))
                 {
                     return _text;

@@ -9,8 +9,9 @@ using Object = UnityEngine.Object;
 namespace StandIn
 {
     /// <summary>
-    /// Builds a GameObject carrying a component as Unity instantiates a prefab: Assets/Prefabs/&lt;Type&gt;.json values first,
-    /// then every still-null engine-object field filled (back reference, new child, asset or placeholder), then Awake/OnEnable.
+    /// Builds a GameObject carrying a component as Unity instantiates a prefab: Assets/Prefabs/&lt;Type&gt;.json values first
+    /// (a JSON object in a GameObject/Component field is a child object with its own values), then every still-null
+    /// engine-object field filled (back reference, new child, asset or placeholder), then Awake/OnEnable.
     /// </summary>
     public static class Prefabs
     {
@@ -41,12 +42,73 @@ namespace StandIn
 
         //-----------------------------------------------------------------------------
 
-        internal static GameObject Build(Type _componentType, Transform _parent, bool _activeSelf)
+        // _values (a child object's JSON values, kept so that Instantiate rebuilds it alike) override the type's prefab json.
+        internal static GameObject Build(Type _componentType, Transform _parent, bool _activeSelf, JObject _values = null, string _name = null)
         {
-            GameObject root = Hold(_componentType.Name, _parent);
+            GameObject root = Hold(_name ?? _componentType.Name, _parent);
             root.m_prefabType = _componentType;
-            BuildComponent(root, _componentType, 0);
+            root.m_prefabValues = _values;
+            BuildComponent(root, _componentType, 0, _values, root.m_name);
             return Release(root, _activeSelf);
+        }
+
+        // A JSON object in a GameObject/Component field: a child of _owner named _name (or, with no owner, as in an asset, a
+        // prefab template) carrying the "$type" component (default: the field's type; none for GameObject/Transform)
+        // built with the other keys as values ("active": false for the child, "enabled": false for a Behaviour).
+        internal static Object BuildChild(JObject _json, Type _fieldType, string _name, GameObject _owner, string _source)
+        {
+            string typeName = (string)_json["$type"];
+            Type type = typeName == null ? _fieldType : Serialization.ResolveType(typeName, typeof(Component));
+            if (type == null)
+            {
+                throw new TypeLoadException("unknown component type '" + typeName + "'");
+            }
+            if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform))
+            {
+                type = null;
+            }
+            else if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Component))
+            {
+                throw new FormatException("a JSON object here needs a \"$type\" naming a component type");
+            }
+            int depth = 0;
+            for (GameObject node = _owner; (object)node != null; node = node.ParentObject)
+            {
+                depth++;
+                if (node.m_held || node.m_template)
+                {
+                    break;
+                }
+            }
+            if (depth > MaxDepth)
+            {
+                throw new InvalidOperationException("child objects nested too deep");
+            }
+            GameObject child = new GameObject(_name);
+            child.m_template = (object)_owner == null;
+            child.m_prefabType = type;
+            child.m_prefabValues = type == null ? null : _json;
+            if ((object)_owner != null)
+            {
+                child.m_transform.SetParent(_owner.m_transform, false);
+            }
+            JToken active = _json["active"];
+            child.m_activeSelf = active == null || (bool)active;
+            if (type != null)
+            {
+                BuildComponent(child, type, depth, _json, _source + ": " + _name);
+            }
+            else
+            {
+                CheckKeys(_json, _source + ": " + _name);
+            }
+            Object value = _fieldType == typeof(GameObject) ? child : (Object)child.GetComponent(_fieldType);
+            if ((object)value == null)
+            {
+                Engine.DestroyNow(child);
+                throw new InvalidCastException("a " + (type ?? typeof(GameObject)).Name + " has no " + _fieldType.Name);
+            }
+            return value;
         }
 
         // Rebuilds a GameObject that was not built from a type: same name, same component types.
@@ -93,33 +155,31 @@ namespace StandIn
             return _root;
         }
 
-        private static void BuildComponent(GameObject _gameObject, Type _componentType, int _depth)
+        private static void BuildComponent(GameObject _gameObject, Type _componentType, int _depth, JObject _values = null, string _source = null)
         {
             List<Component> before = new List<Component>(_gameObject.m_components);
-            _gameObject.AddComponent(_componentType);
+            Component added = _gameObject.AddComponent(_componentType);
             foreach (Component component in _gameObject.m_components.ToArray())
             {
                 if (!before.Exists(existing => ReferenceEquals(existing, component)))
                 {
-                    Fill(component, _depth);
+                    Fill(component, _depth, ReferenceEquals(component, added) ? _values : null, _source);
                 }
             }
         }
 
-        private static void Fill(Component _component, int _depth)
+        private static void Fill(Component _component, int _depth, JObject _values, string _source)
         {
             Type type = _component.GetType();
             HashSet<string> assigned = new HashSet<string>();
             JObject json = Assets.PrefabJson(type.Name);
             if (json != null)
             {
-                string source = "Prefabs/" + type.Name + ".json";
-                assigned = Serialization.Apply(_component, json, source, 0, "enabled");
-                JToken enabled = json["enabled"];
-                if (enabled != null && _component is Behaviour)
-                {
-                    ((Behaviour)_component).enabled = (bool)enabled;
-                }
+                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", "enabled");
+            }
+            if (_values != null)
+            {
+                assigned.UnionWith(ApplyJson(_component, _values, _source, "enabled", "active"));
             }
             foreach (FieldInfo field in Serialization.SerializedFields(type))
             {
@@ -136,6 +196,30 @@ namespace StandIn
                 }
             }
             Serialization.ApplyDefaults(_component, 0);
+        }
+
+        // Sets the component's serialized fields (and "enabled" of a Behaviour) from prefab JSON; returns the names set.
+        private static HashSet<string> ApplyJson(Component _component, JObject _json, string _source, params string[] _skip)
+        {
+            HashSet<string> assigned = Serialization.Apply(_component, _json, _source, 0, _component.m_gameObject, _skip);
+            JToken enabled = _json["enabled"];
+            if (enabled != null && _component is Behaviour)
+            {
+                ((Behaviour)_component).enabled = (bool)enabled;
+            }
+            return assigned;
+        }
+
+        // An empty child's JSON takes only "$type" and "active".
+        private static void CheckKeys(JObject _json, string _source)
+        {
+            foreach (JProperty property in _json.Properties())
+            {
+                if (property.Name != "$type" && property.Name != "active")
+                {
+                    Debug.LogError(_source + ": GameObject has no serialized field '" + property.Name + "'");
+                }
+            }
         }
 
         // What the prefab would hold in an unset engine-object field.

@@ -99,8 +99,9 @@ namespace StandIn
 
         //-----------------------------------------------------------------------------
 
-        // Sets the target's serialized fields from the JSON properties; returns the names set.
-        internal static HashSet<string> Apply(object _target, JObject _json, string _source, int _depth, params string[] _skip)
+        // Sets the target's serialized fields from the JSON properties; returns the names set. _owner: the GameObject that
+        // gets the children of JSON objects in GameObject/Component fields (null in an asset: they become prefab templates).
+        internal static HashSet<string> Apply(object _target, JObject _json, string _source, int _depth, GameObject _owner, params string[] _skip)
         {
             HashSet<string> assigned = new HashSet<string>();
             List<FieldInfo> fields = SerializedFields(_target.GetType());
@@ -118,7 +119,7 @@ namespace StandIn
                 }
                 try
                 {
-                    field.SetValue(_target, Convert(property.Value, field.FieldType, _source, _depth));
+                    field.SetValue(_target, Convert(property.Value, field.FieldType, _source, _depth, _owner, field.Name));
                     assigned.Add(field.Name);
                 }
                 catch (Exception exception)
@@ -140,7 +141,7 @@ namespace StandIn
             return found;
         }
 
-        internal static object Convert(JToken _token, Type _type, string _source, int _depth)
+        internal static object Convert(JToken _token, Type _type, string _source, int _depth, GameObject _owner, string _name)
         {
             if (_token.Type == JTokenType.Null)
             {
@@ -148,6 +149,10 @@ namespace StandIn
             }
             if (IsObjectType(_type))
             {
+                if (_token is JObject && (_type == typeof(GameObject) || typeof(Component).IsAssignableFrom(_type)))
+                {
+                    return Prefabs.BuildChild((JObject)_token, _type, _name, _owner, _source);
+                }
                 if (_token.Type != JTokenType.String)
                 {
                     throw new FormatException("expected the name of an asset or \"prefab:Type\", got " + _token.Type);
@@ -161,7 +166,7 @@ namespace StandIn
                 IList list = _type.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(_type);
                 for (int i = 0; i < items.Count; i++)
                 {
-                    object item = Convert(items[i], element, _source, _depth);
+                    object item = Convert(items[i], element, _source, _depth, _owner, _name + "[" + i + "]");
                     if (_type.IsArray)
                     {
                         list[i] = item;
@@ -176,7 +181,7 @@ namespace StandIn
             if (IsCustomSerializable(_type) && _token is JObject && _depth < MaxDepth)
             {
                 object instance = Activator.CreateInstance(_type, true);
-                Apply(instance, (JObject)_token, _source, _depth + 1);
+                Apply(instance, (JObject)_token, _source, _depth + 1, _owner);
                 ApplyDefaults(instance, _depth + 1);
                 return instance;
             }

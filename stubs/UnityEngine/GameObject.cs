@@ -17,6 +17,7 @@ namespace UnityEngine
         internal bool m_template;
         internal bool m_dontDestroyOnLoad;
         internal Type m_prefabType;
+        internal Newtonsoft.Json.Linq.JObject m_prefabValues;
 
         public GameObject() : this("New Game Object")
         {

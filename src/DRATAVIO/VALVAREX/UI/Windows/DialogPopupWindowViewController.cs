@@ -140,7 +140,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			var callback = conf.OnCloseButtonClickEvent;
             // A missing callback is allowed and makes the click do nothing.
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			// Invoke event in configuration
 			var callback = conf.OnButtonClickEvent;
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			// Invoke event in configuration
 			var callback = conf.OnNormalButtonClickEvent;
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         public void Option2OrangeButtonClickEventHandler()
@@ -186,7 +186,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			// Invoke event in configuration
 			var callback = conf.OnOrangeButtonClickEvent;
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			// Invoke event in configuration
 			var callback = conf.OnLeftButtonClickEvent;
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         public void Option3RightButtonClickEventHandler()
@@ -215,7 +215,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 			// Invoke event in configuration
 			var callback = conf.OnRightButtonClickEvent;
             if (callback != null)
-                callback();
+                callback.Invoke();
         }
 
         #endregion

@@ -58,14 +58,17 @@ namespace GameLibrary.Core.UI.Localization
             OnChangeTranlationEvent.Invoke(this);
         }
 
+        /// <summary>
+        /// Formats the text with the arguments; without any, the text comes back as it is.
+        /// </summary>
         public string GetString( string _key, params object[] _args )
         {
-            return m_catalog.GetString(_key, _args);
+            return _args.Length == 0 ? m_catalog.GetString(_key) : m_catalog.GetString(_key, _args);
         }
 
         public string GetPluralString( string _key, string _pluralKey, long _n, params object[] _args )
         {
-            return m_catalog.GetPluralString(_key, _pluralKey, _n, _args);
+            return _args.Length == 0 ? m_catalog.GetPluralString(_key, _pluralKey, _n) : m_catalog.GetPluralString(_key, _pluralKey, _n, _args);
         }
     }
 }

@@ -1,12 +1,16 @@
+using System.Collections;
 using GameLibrary.Core.Addons;
 using GameLibrary.Core.Addons.Interfaces;
+using GameLibrary.Core.App;
+using GameLibrary.Core.Utils.CustomYields;
+using GameLibrary.OnLine.Time.Addons.Config;
 using UnityEngine;
 
 namespace GameLibrary.OnLine.Time.Addons
 {
     /// <summary>
     /// Pauses and resumes the game time, counting nested pauses, and tells whether the internet
-    /// is reachable.
+    /// is reachable, checking it every second to raise its config's events when that changes.
     /// </summary>
     [CreateAssetMenu( menuName = "Game Library/OnLine/Time Manager Addon" )]
     public class TimeManagerBackendAddon : Addon, IBackendAddon
@@ -25,6 +29,12 @@ namespace GameLibrary.OnLine.Time.Addons
 
         //-----------------------------------------------------------------------------
 
+        protected internal override void Initialize( GameApp _app )
+        {
+            base.Initialize(_app);
+            _app.StartCoroutine(WatchReachability());
+        }
+
         public void PauseGame()
         {
             m_pauseCount++;
@@ -40,6 +50,24 @@ namespace GameLibrary.OnLine.Time.Addons
             if (m_pauseCount == 0)
             {
                 UnityEngine.Time.timeScale = 1f;
+            }
+        }
+
+        //-----------------------------------------------------------------------------
+
+        private IEnumerator WatchReachability()
+        {
+            bool reachable = IsInternetReachable;
+            while (true)
+            {
+                yield return new Wait4SecondsRealtime(1f);
+
+                if (IsInternetReachable != reachable)
+                {
+                    reachable = !reachable;
+                    TimeManagerBackendAddonConfig config = (TimeManagerBackendAddonConfig)AddonConfig;
+                    (reachable ? config.OnReachableOnlineTimeEvent : config.OnNoReachableOnlineTimeEvent).Invoke();
+                }
             }
         }
     }
