@@ -72,7 +72,7 @@ namespace Game.Tests
         public void TheManagerRunsAWindowsHooksInOrder()
         {
             RecordingPopup.Hooks.Clear();
-            WindowMgr.Database.Windows.Add(new WindowDatabase.Entry { Id = WindowId.P404_Purchase, Prefab = Prefabs.Template(typeof(RecordingPopup)) });
+            WindowMgr.Database.Windows.Insert(0, new WindowDatabase.Entry { Id = WindowId.P404_Purchase, Prefab = Prefabs.Template(typeof(RecordingPopup)) });
 
             WindowMgr.NavigateTo(WindowId.P404_Purchase, ScriptableObject.CreateInstance<PopupWindowConfiguration>());
             WindowMgr.Back();
