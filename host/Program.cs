@@ -7,13 +7,20 @@ using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Windows.Controller;
 using StandIn;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 internal static class Program
 {
-    private static void Main()
+    private static void Main(string[] _args)
     {
         Player.SearchFirst = Foreground;
         Prefabs.Build(typeof(GameApp));
+        if (_args.Length > 0)
+        {
+            // A level named on the command line (a demo scene) replaces the garage once the start is done.
+            Player.Settle();
+            SceneManager.LoadScene(_args[0]);
+        }
         Player.Run(Console.In, Console.Out, PrintScreen);
     }
 
@@ -53,6 +60,16 @@ internal static class Program
         {
             _output.WriteLine(window.name);
             Player.Describe(window, _output, "  ");
+        }
+        Scene level = SceneManager.GetActiveScene();
+        _output.WriteLine("== level: " + level.name + " ==");
+        foreach (GameObject root in level.GetRootGameObjects())
+        {
+            if (root.activeSelf)
+            {
+                _output.WriteLine(root.name);
+                Player.Describe(root, _output, "  ");
+            }
         }
     }
 }

@@ -72,7 +72,3 @@ namespace GameLibrary.Revenue.Ads.IronSource.Addons.Backend { }
 namespace GameLibrary.Revenue.Ads.IronSource.Backend { }
 namespace GameLibrary.Revenue.Utils { }
 
-// Homes of types that later parts of the game bring in.
-namespace DRATAVIO.VALVAREX.Gameplay.Tweaks { }
-namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage { }
-namespace GameLibrary.Gameplay.Tweaks.Addons { }

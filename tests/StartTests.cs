@@ -26,11 +26,12 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(DataPath, "user.json")));
             Assert.Empty(Player.Errors);
 
+            uint soft = GameApp.Instance.UserMgr.GetCurrentUser.Wallet.GetQuantityOfCurrency("Soft");
             GameApp.Instance.UserMgr.GetCurrentUser.Wallet.EarnOfCurrency("Soft", 5);
             GameApp.Instance.RequestSaveGame();
             Start();
 
-            Assert.Equal(5u, GameApp.Instance.UserMgr.GetCurrentUser.Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.Equal(soft + 5, GameApp.Instance.UserMgr.GetCurrentUser.Wallet.GetQuantityOfCurrency("Soft"));
         }
     }
 }

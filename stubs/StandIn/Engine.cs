@@ -281,14 +281,14 @@ namespace StandIn
             return result;
         }
 
-        // Live GameObjects, in creation order.
-        internal static List<GameObject> LiveGameObjects()
+        // Live GameObjects, in creation order; inactive ones too when asked.
+        internal static List<GameObject> LiveGameObjects(bool _inactiveToo = false)
         {
             List<GameObject> result = new List<GameObject>();
             foreach (Object candidate in s_objects.ToArray())
             {
                 GameObject gameObject = candidate as GameObject;
-                if ((object)gameObject != null && !gameObject.m_destroyed && gameObject.activeInHierarchy)
+                if ((object)gameObject != null && !gameObject.m_destroyed && (_inactiveToo || gameObject.activeInHierarchy))
                 {
                     result.Add(gameObject);
                 }
@@ -432,6 +432,11 @@ namespace StandIn
 
             SendToStarted("LateUpdate");
 
+            // Unity's immediate-mode pass: each OnGUI draws its labels and buttons anew.
+            GUI.s_drawn.Clear();
+            SendToStarted("OnGUI");
+            GUI.s_pressed = null;
+
             for (int pass = 0; pass < 100; pass++)
             {
                 List<PendingDestroy> due = s_destroys.FindAll(entry => Time.s_time + TimeEpsilon >= entry.Due);
@@ -452,6 +457,7 @@ namespace StandIn
             }
 
             s_objects.RemoveAll(entry => entry.m_destroyed);
+            Input.EndFrame();
 
             bool pending = s_pendingStarts.Exists(behaviour => !behaviour.m_destroyed && behaviour.isActiveAndEnabled)
                 || s_invokes.Exists(IsDueNextFrame)
@@ -473,6 +479,7 @@ namespace StandIn
                 MonoBehaviour behaviour = s_objects[i] as MonoBehaviour;
                 if ((object)behaviour != null && !behaviour.m_destroyed && behaviour.m_started && behaviour.isActiveAndEnabled)
                 {
+                    GUI.s_drawing = behaviour.m_gameObject;
                     SendMessage(behaviour, _message);
                 }
             }
@@ -512,6 +519,12 @@ namespace StandIn
             s_activity = 0;
             Time.Reset();
             Assets.Reset();
+            GUI.s_drawn.Clear();
+            GUI.s_pressed = null;
+            Input.Fingers.Clear();
+            Handheld.Vibrations = 0;
+            NativePlugins.iOS.ForceTouchPlugin.Reset();
+            NativePlugins.iOS.ReplayKitPlugin.Reset();
         }
     }
 }

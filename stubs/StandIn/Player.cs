@@ -18,6 +18,7 @@ namespace StandIn
     {
         private const int MaxSettleFrames = 200;
         private const float WaitStep = 0.1f;
+        private const float MaxPressure = 4f;
 
         /// <summary>GameObjects searched first by Execute (for example the foreground window); may be null.</summary>
         public static Func<IEnumerable<GameObject>> SearchFirst;
@@ -93,7 +94,7 @@ namespace StandIn
             }
         }
 
-        /// <summary>Runs one command: "Type.Method [args]", "click Name", "wait N" or "quit"; false when the run should end.</summary>
+        /// <summary>Runs one command: "Type.Method [args]", "click Name", "touch P", "wait N" or "quit"; false when the run should end.</summary>
         public static bool Execute(string _line, TextWriter _output)
         {
             List<string> tokens = Tokenize(_line ?? "");
@@ -123,6 +124,10 @@ namespace StandIn
             {
                 Click(string.Join(" ", tokens.GetRange(1, tokens.Count - 1)), _output);
             }
+            else if (command == "touch")
+            {
+                PlaceFinger(tokens.GetRange(1, tokens.Count - 1), _output);
+            }
             else if (command.Contains("."))
             {
                 int dot = command.LastIndexOf('.');
@@ -136,7 +141,10 @@ namespace StandIn
             return !IsQuitting;
         }
 
-        /// <summary>Prints, depth first over the active hierarchy, "name: text" for each enabled text and "[name]" for each enabled button.</summary>
+        /// <summary>
+        /// Prints, depth first over the active hierarchy, "name: text" for each enabled text, "[name]" for each enabled button,
+        /// "name (animator: State)" for an animator in a state, and the labels and "[buttons]" its OnGUI drew in the last pass.
+        /// </summary>
         public static void Describe(GameObject _root, TextWriter _output, string _indent)
         {
             if (!_root || !_root.activeInHierarchy)
@@ -157,6 +165,18 @@ namespace StandIn
             if ((object)button != null && button.enabled)
             {
                 _output.WriteLine(_indent + "[" + _root.name + "]" + (button.interactable ? "" : " (disabled)"));
+            }
+            Animator animator = _root.GetComponent<Animator>();
+            if ((object)animator != null && animator.enabled && animator.CurrentStateName != null)
+            {
+                _output.WriteLine(_indent + _root.name + " (animator: " + animator.CurrentStateName + ")");
+            }
+            foreach (KeyValuePair<GameObject, string> drawn in GUI.s_drawn)
+            {
+                if (ReferenceEquals(drawn.Key, _root))
+                {
+                    _output.WriteLine(_indent + OneLine(drawn.Value));
+                }
             }
             foreach (Transform child in _root.m_transform.m_children.ToArray())
             {
@@ -370,6 +390,12 @@ namespace StandIn
             }
             if ((object)target == null)
             {
+                // An OnGUI button drawn in the last pass is pressed in the next one.
+                if (GUI.s_drawn.Exists(drawn => drawn.Value == "[" + _name + "]" && drawn.Key && drawn.Key.activeInHierarchy))
+                {
+                    GUI.s_pressed = _name;
+                    return;
+                }
                 _output.WriteLine("Unknown button: " + _name);
                 return;
             }
@@ -387,6 +413,29 @@ namespace StandIn
                 _output.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message);
                 Debug.LogException(exception);
             }
+        }
+
+        // "touch P": one finger on the screen pressing with P (0 to 1) of the maximum pressure; "touch end" lifts it.
+        private static void PlaceFinger(List<string> _args, TextWriter _output)
+        {
+            float share = 0f;
+            bool lift = _args.Count == 1 && _args[0] == "end";
+            if (!lift && (_args.Count != 1 || !float.TryParse(_args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out share)))
+            {
+                _output.WriteLine("Usage: touch PRESSURE (0 to 1) or touch end");
+                return;
+            }
+            Touch touch = Input.Fingers.Count > 0 ? Input.Fingers[0] : new Touch { phase = TouchPhase.Began, maximumPossiblePressure = MaxPressure };
+            Input.Fingers.Clear();
+            if (lift)
+            {
+                touch.phase = TouchPhase.Ended;
+            }
+            else
+            {
+                touch.pressure = share * MaxPressure;
+            }
+            Input.Fingers.Add(touch);
         }
     }
 }

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace StandIn
@@ -11,13 +13,28 @@ namespace StandIn
     /// <summary>
     /// Builds a GameObject carrying a component as Unity instantiates a prefab: Assets/Prefabs/&lt;Type&gt;.json values first
     /// (a JSON object in a GameObject/Component field is a child object with its own values), then every still-null
-    /// engine-object field filled (back reference, new child, asset or placeholder), then Awake/OnEnable.
+    /// engine-object field filled (back reference, new child, asset or placeholder), then fields given as another field's
+    /// name, then, once the whole hierarchy exists, the inspector-wired calls of UnityEvent fields and "onClick", then Awake/OnEnable.
     /// </summary>
     public static class Prefabs
     {
         private const int MaxDepth = 10;
 
         private static readonly Dictionary<Type, GameObject> s_templates = new Dictionary<Type, GameObject>();
+
+        // The inspector-wired calls of the build in progress, added when its hierarchy is complete.
+        private static List<Action<GameObject>> s_wirings;
+
+        // A JSON value set after the other fields: Field given as another field's name (Named), or calls for the event in Field
+        // (Calls; Field null for "onClick", the GameObject's Button.onClick).
+        private sealed class Late
+        {
+            public FieldInfo Field;
+            public FieldInfo Named;
+            public JToken Value;
+            public string Source;
+            public bool Calls;
+        }
 
         public static GameObject Build(Type _componentType, Transform _parent = null)
         {
@@ -36,7 +53,7 @@ namespace StandIn
             template.m_template = true;
             template.m_prefabType = _componentType;
             s_templates[_componentType] = template;
-            BuildComponent(template, _componentType, 0);
+            Wired(template, () => BuildComponent(template, _componentType, 0));
             return template;
         }
 
@@ -48,7 +65,7 @@ namespace StandIn
             GameObject root = Hold(_name ?? _componentType.Name, _parent);
             root.m_prefabType = _componentType;
             root.m_prefabValues = _values;
-            BuildComponent(root, _componentType, 0, _values, root.m_name);
+            Wired(root, () => BuildComponent(root, _componentType, 0, _values, root.m_name));
             return Release(root, _activeSelf);
         }
 
@@ -94,7 +111,11 @@ namespace StandIn
             }
             JToken active = _json["active"];
             child.m_activeSelf = active == null || (bool)active;
-            if (type != null)
+            if (type != null && (object)_owner == null)
+            {
+                Wired(child, () => BuildComponent(child, type, depth, _json, _source + ": " + _name));
+            }
+            else if (type != null)
             {
                 BuildComponent(child, type, depth, _json, _source + ": " + _name);
             }
@@ -115,13 +136,16 @@ namespace StandIn
         internal static GameObject BuildFrom(string _name, List<Type> _componentTypes, Transform _parent, bool _activeSelf)
         {
             GameObject root = Hold(_name, _parent);
-            foreach (Type type in _componentTypes)
+            Wired(root, () =>
             {
-                if ((object)root.GetComponent(type) == null)
+                foreach (Type type in _componentTypes)
                 {
-                    BuildComponent(root, type, 0);
+                    if ((object)root.GetComponent(type) == null)
+                    {
+                        BuildComponent(root, type, 0);
+                    }
                 }
-            }
+            });
             return Release(root, _activeSelf);
         }
 
@@ -141,6 +165,25 @@ namespace StandIn
                 root.m_transform.SetParent(_parent, false);
             }
             return root;
+        }
+
+        // Builds the hierarchy of _root, then adds its inspector-wired calls (a nested build, as of a template, wires its own).
+        private static void Wired(GameObject _root, Action _build)
+        {
+            List<Action<GameObject>> outer = s_wirings;
+            List<Action<GameObject>> wirings = s_wirings = new List<Action<GameObject>>();
+            try
+            {
+                _build();
+            }
+            finally
+            {
+                s_wirings = outer;
+            }
+            foreach (Action<GameObject> wire in wirings)
+            {
+                wire(_root);
+            }
         }
 
         // Runs Awake/OnEnable over the finished hierarchy when it is active.
@@ -172,14 +215,15 @@ namespace StandIn
         {
             Type type = _component.GetType();
             HashSet<string> assigned = new HashSet<string>();
+            Dictionary<string, Late> late = new Dictionary<string, Late>();
             JObject json = Assets.PrefabJson(type.Name);
             if (json != null)
             {
-                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", "enabled");
+                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", late, "enabled");
             }
             if (_values != null)
             {
-                assigned.UnionWith(ApplyJson(_component, _values, _source, "enabled", "active"));
+                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active"));
             }
             foreach (FieldInfo field in Serialization.SerializedFields(type))
             {
@@ -195,19 +239,196 @@ namespace StandIn
                     field.SetValue(_component, value);
                 }
             }
+            foreach (KeyValuePair<string, Late> entry in new List<KeyValuePair<string, Late>>(late))
+            {
+                if (!entry.Value.Calls && late.ContainsKey(entry.Key))
+                {
+                    SetReference(_component, entry.Key, late);
+                }
+            }
             Serialization.ApplyDefaults(_component, 0);
+            foreach (Late calls in late.Values) // only calls are left
+            {
+                if (s_wirings != null)
+                {
+                    s_wirings.Add(_root => AddCalls(_component, calls, _root));
+                }
+                else
+                {
+                    AddCalls(_component, calls, _component.m_gameObject.Root);
+                }
+            }
         }
 
-        // Sets the component's serialized fields (and "enabled" of a Behaviour) from prefab JSON; returns the names set.
-        private static HashSet<string> ApplyJson(Component _component, JObject _json, string _source, params string[] _skip)
+        // Sets the component's serialized fields (and "enabled" of a Behaviour) from prefab JSON; returns the names set. Calls
+        // (a string or array in a UnityEvent field, or "onClick") and another field's name in a GameObject/Component field go
+        // to _late, replacing what earlier JSON gave for that field.
+        private static HashSet<string> ApplyJson(Component _component, JObject _json, string _source, Dictionary<string, Late> _late, params string[] _skip)
         {
-            HashSet<string> assigned = Serialization.Apply(_component, _json, _source, 0, _component.m_gameObject, _skip);
+            List<FieldInfo> fields = Serialization.SerializedFields(_component.GetType());
+            List<string> skip = new List<string>(_skip);
+            foreach (JProperty property in _json.Properties())
+            {
+                FieldInfo field = Serialization.FindField(fields, property.Name);
+                JTokenType kind = property.Value.Type;
+                Type type = field == null ? null : field.FieldType;
+                string text = kind == JTokenType.String ? (string)property.Value : null;
+                if (property.Name == "$type" || skip.Contains(property.Name) || (field == null && property.Name != "onClick"))
+                {
+                    continue;
+                }
+                bool calls = (field == null || typeof(UnityEventBase).IsAssignableFrom(type)) && (kind == JTokenType.String || kind == JTokenType.Array);
+                FieldInfo named = text == null || calls || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                    || text.StartsWith("prefab:", StringComparison.Ordinal) ? null : Serialization.FindField(fields, text);
+                if (calls || (named != null && named != field))
+                {
+                    skip.Add(property.Name);
+                    _late[field == null ? property.Name : field.Name] = new Late { Field = field, Named = named, Value = property.Value, Source = _source, Calls = calls };
+                }
+            }
+            HashSet<string> assigned = Serialization.Apply(_component, _json, _source, 0, _component.m_gameObject, skip.ToArray());
+            foreach (string name in assigned)
+            {
+                _late.Remove(name);
+            }
+            foreach (KeyValuePair<string, Late> entry in _late)
+            {
+                if (!entry.Value.Calls)
+                {
+                    assigned.Add(entry.Key);
+                }
+            }
             JToken enabled = _json["enabled"];
             if (enabled != null && _component is Behaviour)
             {
                 ((Behaviour)_component).enabled = (bool)enabled;
             }
             return assigned;
+        }
+
+        // Sets a field given as another field's name (filled first): that field's GameObject, or the component of the field's type on it.
+        private static void SetReference(Component _component, string _key, Dictionary<string, Late> _late)
+        {
+            Late reference = _late[_key];
+            _late.Remove(_key);
+            if (_late.ContainsKey(reference.Named.Name) && !_late[reference.Named.Name].Calls)
+            {
+                SetReference(_component, reference.Named.Name, _late);
+            }
+            object named = reference.Named.GetValue(_component);
+            GameObject gameObject = named is Component ? ((Component)named).m_gameObject : named as GameObject;
+            Object value = (object)gameObject == null || reference.Field.FieldType == typeof(GameObject) ? gameObject : gameObject.GetComponent(reference.Field.FieldType);
+            if ((object)value == null)
+            {
+                Debug.LogError(reference.Source + ": field '" + _key + "': " + ((object)gameObject == null ? "field '" + reference.Named.Name + "' holds no GameObject"
+                    : "'" + reference.Named.Name + "' has no " + reference.Field.FieldType.Name));
+                return;
+            }
+            reference.Field.SetValue(_component, value);
+        }
+
+        // Adds a listener per "Method" (on _component) or "Type.Method" (on the nearest component of that type or a base type:
+        // this GameObject, its ancestors, then anywhere under _root) calling that public method with the event's argument
+        // when it takes exactly that type, else with none.
+        private static void AddCalls(Component _component, Late _calls, GameObject _root)
+        {
+            if (_component.m_destroyed)
+            {
+                return;
+            }
+            string what = _calls.Field == null ? "'onClick'" : "field '" + _calls.Field.Name + "'";
+            UnityEventBase unityEvent;
+            if (_calls.Field == null)
+            {
+                Button button = _component.m_gameObject.GetComponent<Button>();
+                if ((object)button == null)
+                {
+                    Debug.LogError(_calls.Source + ": " + what + ": " + _component.m_gameObject.m_name + " has no Button");
+                    return;
+                }
+                unityEvent = button.onClick;
+            }
+            else
+            {
+                unityEvent = (UnityEventBase)_calls.Field.GetValue(_component);
+                if (unityEvent == null && !_calls.Field.FieldType.IsAbstract)
+                {
+                    unityEvent = (UnityEventBase)Activator.CreateInstance(_calls.Field.FieldType, true);
+                    _calls.Field.SetValue(_component, unityEvent);
+                }
+            }
+            Type argument = null;
+            for (Type type = unityEvent == null ? null : unityEvent.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(UnityEvent<>))
+                {
+                    argument = type.GetGenericArguments()[0];
+                }
+            }
+            foreach (JToken item in _calls.Value is JArray ? (JArray)_calls.Value : new JArray(_calls.Value))
+            {
+                string call = item.Type == JTokenType.String ? (string)item : "";
+                int dot = call.LastIndexOf('.');
+                Component target = dot < 0 ? _component : FindComponent(_component.m_gameObject, _root, call.Substring(0, dot));
+                MethodInfo method = null;
+                foreach (MethodInfo candidate in (object)target == null ? new MethodInfo[0] : target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    ParameterInfo[] parameters = candidate.GetParameters();
+                    if (candidate.Name == call.Substring(dot + 1) && !candidate.ContainsGenericParameters && (parameters.Length == 0
+                        || (parameters.Length == 1 && parameters[0].ParameterType == argument)) && (method == null || parameters.Length == 1))
+                    {
+                        method = candidate;
+                    }
+                }
+                if (unityEvent == null || method == null || call.Length == 0)
+                {
+                    Debug.LogError(_calls.Source + ": " + what + ": " + (unityEvent == null ? "no event to add calls to"
+                        : call.Length == 0 ? "expected \"Method\" or \"Type.Method\", got " + item.Type
+                        : (object)target == null ? "no component " + call.Substring(0, dot) + " for '" + call + "'"
+                        : target.GetType().Name + " has no public method " + call.Substring(dot + 1) + " taking no argument" + (argument == null ? "" : " or a " + argument.Name)));
+                    continue;
+                }
+                bool dynamic = method.GetParameters().Length == 1;
+                if (argument == null)
+                {
+                    ((UnityEvent)unityEvent).AddListener(() => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null));
+                }
+                else
+                {
+                    typeof(Prefabs).GetMethod("AddCall", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(argument)
+                        .Invoke(null, new object[] { unityEvent, method, target, dynamic });
+                }
+            }
+        }
+
+        private static void AddCall<T>(UnityEvent<T> _event, MethodInfo _method, Component _target, bool _dynamic)
+        {
+            _event.AddListener(_arg => _method.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, _dynamic ? new object[] { _arg } : null, null));
+        }
+
+        // The first component whose type or a base type is named _typeName: on _gameObject, its ancestors, then under _root.
+        private static Component FindComponent(GameObject _gameObject, GameObject _root, string _typeName)
+        {
+            Predicate<Component> matches = component =>
+            {
+                for (Type type = component.GetType(); type != null; type = type.BaseType)
+                {
+                    if (type.Name == _typeName)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            };
+            for (GameObject node = _gameObject; (object)node != null; node = node.ParentObject)
+            {
+                Component found = node.m_components.Find(matches);
+                if ((object)found != null)
+                {
+                    return found;
+                }
+            }
+            return Array.Find(_root.GetComponentsInChildren<Component>(true), matches);
         }
 
         // An empty child's JSON takes only "$type" and "active".
@@ -217,7 +438,7 @@ namespace StandIn
             {
                 if (property.Name != "$type" && property.Name != "active")
                 {
-                    Debug.LogError(_source + ": GameObject has no serialized field '" + property.Name + "'");
+                    Debug.LogError(_source + (property.Name == "onClick" ? ": 'onClick': GameObject has no Button" : ": GameObject has no serialized field '" + property.Name + "'"));
                 }
             }
         }

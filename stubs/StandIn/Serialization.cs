@@ -130,7 +130,7 @@ namespace StandIn
             return assigned;
         }
 
-        private static FieldInfo FindField(List<FieldInfo> _fields, string _name)
+        internal static FieldInfo FindField(List<FieldInfo> _fields, string _name)
         {
             FieldInfo found = _fields.FindLast(field => field.Name == _name);
             if (found == null)

@@ -20,6 +20,7 @@ namespace GameLibrary.Core.App
     {
         private const string APP_DATA_FILE = "app.json";
         private const string USER_DATA_FILE = "user.json";
+        private static readonly string NEW_USER_FILE = Path.Combine("SaveGame", "NewUser.json");
 
         private static readonly JsonSerializerSettings s_jsonSettings = new JsonSerializerSettings
         {
@@ -46,7 +47,7 @@ namespace GameLibrary.Core.App
             base.Awake();
             DontDestroyOnLoad(gameObject);
 
-            AppData = Load<AppData>(APP_DATA_FILE) ?? (AppData)Activator.CreateInstance(Type.GetType(Config.AppDataType));
+            AppData = Load<AppData>(Path.Combine(Application.persistentDataPath, APP_DATA_FILE)) ?? (AppData)Activator.CreateInstance(Type.GetType(Config.AppDataType));
             UserMgr = new UserManager();
 
             // Every addon is registered before any is initialised, so each can look up the others.
@@ -106,13 +107,17 @@ namespace GameLibrary.Core.App
 
         internal UserData LoadUser()
         {
-            return Load<UserData>(USER_DATA_FILE);
+            return Load<UserData>(Path.Combine(Application.persistentDataPath, USER_DATA_FILE));
         }
 
-        private static T Load<T>( string _file ) where T : class
+        internal UserData LoadNewUser()
         {
-            string path = Path.Combine(Application.persistentDataPath, _file);
-            return File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path), s_jsonSettings) : null;
+            return Load<UserData>(Path.Combine(Application.streamingAssetsPath, NEW_USER_FILE));
+        }
+
+        private static T Load<T>( string _path ) where T : class
+        {
+            return File.Exists(_path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(_path), s_jsonSettings) : null;
         }
 
         private static void Save<T>( string _file, T _data )

@@ -3,7 +3,8 @@ using GameLibrary.Core.SaveGame.Data;
 namespace GameLibrary.Core.App
 {
     /// <summary>
-    /// Holds the user playing: the saved one, or a new one created and saved on a first start.
+    /// Holds the user playing: the saved one, or on a first start a new one made from the new
+    /// user's save that ships with the game (SaveGame/NewUser.json), saved at once.
     /// </summary>
     public class UserManager
     {
@@ -18,7 +19,7 @@ namespace GameLibrary.Core.App
             GetCurrentUser = app.LoadUser();
             if (GetCurrentUser == null)
             {
-                GetCurrentUser = new UserData();
+                GetCurrentUser = app.LoadNewUser();
                 app.RequestSaveGame();
             }
         }

@@ -1,0 +1,89 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUnlock;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUpgrade;
+using GameLibrary.Gameplay.Tweaks.Addons;
+using UnityEngine;
+
+namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
+{
+    /// <summary>
+    /// The game's tweaks: each car in garage order with its class, maximum rank and the levels of
+    /// each stat, and the prices of the cars that are sold.
+    /// </summary>
+    [CreateAssetMenu(menuName = "DRATAVIO/ECDS 2017/Tweaks/Data")]
+    public class VALVAREXTweaksData : TweaksData
+    {
+        [Serializable]
+        public class StatLevels
+        {
+            public UpgradeType Stat;
+            // Levels[i] raises the stat from level i to level i + 1.
+            public List<UpgradeLevel> Levels;
+        }
+
+        [Serializable]
+        public class CarTweaks
+        {
+            public CarType Car;
+            public CarClassType Class;
+            public int MaxRank;
+            public List<StatLevels> Stats;
+        }
+
+        public List<CarTweaks> Cars;
+        public List<CarUnlockRequirement> CarUnlocks;
+
+        //-----------------------------------------------------------------------------
+
+        public IEnumerable<CarType> CarOrder { get { return Cars.Select(c => c.Car); } }
+
+        //-----------------------------------------------------------------------------
+
+        public CarClassType GetCarClassFromCarId( CarType _car )
+        {
+            return GetCar(_car).Class;
+        }
+
+        public int GetMaxCarRank( CarType _car )
+        {
+            return GetCar(_car).MaxRank;
+        }
+
+        public int GetMaxCarStat( CarType _car, UpgradeType _stat )
+        {
+            return GetLevels(_car, _stat).Count;
+        }
+
+        /// <summary>
+        /// What raises the stat to _level (from 1); null past its maximum level.
+        /// </summary>
+        public UpgradeLevel GetUpgradeRequisitesForStatAndLevel( CarType _car, UpgradeType _stat, int _level )
+        {
+            List<UpgradeLevel> levels = GetLevels(_car, _stat);
+            return _level <= levels.Count ? levels[_level - 1] : null;
+        }
+
+        /// <summary>
+        /// The prices of the car, or null when it is not sold.
+        /// </summary>
+        public CarUnlockRequirement GetCarUnlockRequirement( CarType _car )
+        {
+            return CarUnlocks.Find(u => u.Car == _car);
+        }
+
+        //-----------------------------------------------------------------------------
+
+        private CarTweaks GetCar( CarType _car )
+        {
+            return Cars.Find(c => c.Car == _car);
+        }
+
+        private List<UpgradeLevel> GetLevels( CarType _car, UpgradeType _stat )
+        {
+            return GetCar(_car).Stats.Find(s => s.Stat == _stat).Levels;
+        }
+    }
+}

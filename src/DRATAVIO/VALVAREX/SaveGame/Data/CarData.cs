@@ -1,0 +1,21 @@
+using System;
+using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
+using GameLibrary.Core.SaveGame.Data;
+
+namespace DRATAVIO.VALVAREX.SaveGame.Data
+{
+    /// <summary>
+    /// What the user has of one car: ownership, the level of each stat, the rank and the paint.
+    /// </summary>
+    [Serializable]
+    public class CarData
+    {
+        public CarType CarType;
+        public SavedValue<bool> Owned = new SavedValue<bool>();
+        public SavedValue<int> SpeedUpdadeLevel = new SavedValue<int>();
+        public SavedValue<int> BrakeUpgradeLevel = new SavedValue<int>();
+        public SavedValue<int> HandlingUpgradeLevel = new SavedValue<int>();
+        public int CurrentRank;
+        public CarColorType SelectedCarColor;
+    }
+}
