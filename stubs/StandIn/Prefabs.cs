@@ -14,7 +14,8 @@ namespace StandIn
     /// Builds a GameObject carrying a component as Unity instantiates a prefab: Assets/Prefabs/&lt;Type&gt;.json values first
     /// (a JSON object in a GameObject/Component field is a child object with its own values), then every still-null
     /// engine-object field filled (back reference, new child, asset or placeholder), then fields given as another field's
-    /// name, then, once the whole hierarchy exists, the inspector-wired calls of UnityEvent fields and "onClick", then Awake/OnEnable.
+    /// name, then the "$children" (extra child objects no field holds), then, once the whole hierarchy exists, the inspector-wired
+    /// calls of UnityEvent fields and "onClick", then Awake/OnEnable.
     /// </summary>
     public static class Prefabs
     {
@@ -60,18 +61,26 @@ namespace StandIn
         //-----------------------------------------------------------------------------
 
         // _values (a child object's JSON values, kept so that Instantiate rebuilds it alike) override the type's prefab json.
+        // _componentType GameObject: an empty child object with "$children", rebuilt with them.
         internal static GameObject Build(Type _componentType, Transform _parent, bool _activeSelf, JObject _values = null, string _name = null)
         {
             GameObject root = Hold(_name ?? _componentType.Name, _parent);
             root.m_prefabType = _componentType;
             root.m_prefabValues = _values;
-            Wired(root, () => BuildComponent(root, _componentType, 0, _values, root.m_name));
+            if (_componentType == typeof(GameObject))
+            {
+                Wired(root, () => BuildChildren(root, _values, root.m_name));
+            }
+            else
+            {
+                Wired(root, () => BuildComponent(root, _componentType, 0, _values, root.m_name));
+            }
             return Release(root, _activeSelf);
         }
 
         // A JSON object in a GameObject/Component field: a child of _owner named _name (or, with no owner, as in an asset, a
         // prefab template) carrying the "$type" component (default: the field's type; none for GameObject/Transform)
-        // built with the other keys as values ("active": false for the child, "enabled": false for a Behaviour).
+        // built with the other keys as values ("active": false for the child, "enabled": false for a Behaviour, "$children").
         internal static Object BuildChild(JObject _json, Type _fieldType, string _name, GameObject _owner, string _source)
         {
             string typeName = (string)_json["$type"];
@@ -103,25 +112,33 @@ namespace StandIn
             }
             GameObject child = new GameObject(_name);
             child.m_template = (object)_owner == null;
-            child.m_prefabType = type;
-            child.m_prefabValues = type == null ? null : _json;
+            child.m_prefabType = type ?? (_json["$children"] == null ? null : typeof(GameObject));
+            child.m_prefabValues = child.m_prefabType == null ? null : _json;
             if ((object)_owner != null)
             {
                 child.m_transform.SetParent(_owner.m_transform, false);
             }
             JToken active = _json["active"];
             child.m_activeSelf = active == null || (bool)active;
-            if (type != null && (object)_owner == null)
+            Action build = () =>
             {
-                Wired(child, () => BuildComponent(child, type, depth, _json, _source + ": " + _name));
-            }
-            else if (type != null)
+                if (type != null)
+                {
+                    BuildComponent(child, type, depth, _json, _source + ": " + _name);
+                }
+                else
+                {
+                    CheckKeys(_json, _source + ": " + _name);
+                    BuildChildren(child, _json, _source + ": " + _name);
+                }
+            };
+            if ((object)_owner == null)
             {
-                BuildComponent(child, type, depth, _json, _source + ": " + _name);
+                Wired(child, build);
             }
             else
             {
-                CheckKeys(_json, _source + ": " + _name);
+                build();
             }
             Object value = _fieldType == typeof(GameObject) ? child : (Object)child.GetComponent(_fieldType);
             if ((object)value == null)
@@ -219,11 +236,11 @@ namespace StandIn
             JObject json = Assets.PrefabJson(type.Name);
             if (json != null)
             {
-                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", late, "enabled");
+                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", late, "enabled", "$children");
             }
             if (_values != null)
             {
-                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active"));
+                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active", "$children"));
             }
             foreach (FieldInfo field in Serialization.SerializedFields(type))
             {
@@ -247,6 +264,8 @@ namespace StandIn
                 }
             }
             Serialization.ApplyDefaults(_component, 0);
+            BuildChildren(_component.m_gameObject, json, "Prefabs/" + type.Name + ".json");
+            BuildChildren(_component.m_gameObject, _values, _source);
             foreach (Late calls in late.Values) // only calls are left
             {
                 if (s_wirings != null)
@@ -431,12 +450,46 @@ namespace StandIn
             return Array.Find(_root.GetComponentsInChildren<Component>(true), matches);
         }
 
-        // An empty child's JSON takes only "$type" and "active".
+        // "$children" of _json (may be null): extra children of _owner, in order, each a child object named "$name" (default: the
+        // "$type" component's simple name, or "Child<index>" for an empty GameObject).
+        private static void BuildChildren(GameObject _owner, JObject _json, string _source)
+        {
+            JToken children = _json == null ? null : _json["$children"];
+            if (children != null && !(children is JArray))
+            {
+                Debug.LogError(_source + ": '$children': expected an array of child objects, got " + children.Type);
+                return;
+            }
+            for (int i = 0; children != null && i < ((JArray)children).Count; i++)
+            {
+                string source = _source + ": $children[" + i + "]";
+                if (!(children[i] is JObject))
+                {
+                    Debug.LogError(source + ": expected a child object, got " + children[i].Type);
+                    continue;
+                }
+                try
+                {
+                    JObject entry = (JObject)children[i].DeepClone();
+                    string name = (string)entry["$name"];
+                    string typeName = (string)entry["$type"];
+                    Type type = typeName == null ? null : Serialization.ResolveType(typeName, typeof(Component));
+                    entry.Remove("$name");
+                    BuildChild(entry, typeof(GameObject), name ?? (typeName == null ? "Child" + i : type == null ? typeName : type.Name), _owner, _source);
+                }
+                catch (Exception exception)
+                {
+                    Debug.LogError(source + ": " + exception.Message);
+                }
+            }
+        }
+
+        // An empty child's JSON takes only "$type", "active" and "$children".
         private static void CheckKeys(JObject _json, string _source)
         {
             foreach (JProperty property in _json.Properties())
             {
-                if (property.Name != "$type" && property.Name != "active")
+                if (property.Name != "$type" && property.Name != "active" && property.Name != "$children")
                 {
                     Debug.LogError(_source + (property.Name == "onClick" ? ": 'onClick': GameObject has no Button" : ": GameObject has no serialized field '" + property.Name + "'"));
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarPaintCustomization;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUnlock;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUpgrade;
 using GameLibrary.Gameplay.Tweaks.Addons;
@@ -11,7 +12,7 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
 {
     /// <summary>
     /// The game's tweaks: each car in garage order with its class, maximum rank and the levels of
-    /// each stat, and the prices of the cars that are sold.
+    /// each stat, the prices of the cars that are sold and of the paints.
     /// </summary>
     [CreateAssetMenu(menuName = "DRATAVIO/ECDS 2017/Tweaks/Data")]
     public class VALVAREXTweaksData : TweaksData
@@ -35,6 +36,7 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
 
         public List<CarTweaks> Cars;
         public List<CarUnlockRequirement> CarUnlocks;
+        public List<CarPaint> CarPaints;
 
         //-----------------------------------------------------------------------------
 
@@ -58,12 +60,12 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         }
 
         /// <summary>
-        /// What raises the stat to _level (from 1); null past its maximum level.
+        /// What raises the stat from _level to the next level; null at its maximum level.
         /// </summary>
         public UpgradeLevel GetUpgradeRequisitesForStatAndLevel( CarType _car, UpgradeType _stat, int _level )
         {
             List<UpgradeLevel> levels = GetLevels(_car, _stat);
-            return _level <= levels.Count ? levels[_level - 1] : null;
+            return _level < levels.Count ? levels[_level] : null;
         }
 
         /// <summary>
@@ -72,6 +74,11 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public CarUnlockRequirement GetCarUnlockRequirement( CarType _car )
         {
             return CarUnlocks.Find(u => u.Car == _car);
+        }
+
+        public CarPaint GetCarPaintCustomization( CarColorType _color )
+        {
+            return CarPaints.Find(p => p.Color == _color);
         }
 
         //-----------------------------------------------------------------------------

@@ -443,7 +443,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
         private bool CanUpgradeStat(UpgradeType _type, int _level)
         {
-            UpgradeLevel nextUpgradeLevel = m_tweakData.GetUpgradeRequisitesForStatAndLevel(m_carData.CarType, _type, _level + 1);
+            UpgradeLevel nextUpgradeLevel = m_tweakData.GetUpgradeRequisitesForStatAndLevel(m_carData.CarType, _type, _level);
             // A null next level means the stat is already at its highest level, so it cannot be
             // upgraded.
             return  nextUpgradeLevel == null ? false : nextUpgradeLevel.IsFullFilled(m_theWallet, m_carData, false);

@@ -143,7 +143,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage
         {
             // The next level is looked up. A null result means the stat is already at its maximum,
             // so it is not upgradeable.
-            UpgradeLevel upgradeLevel = m_tweaksData.GetUpgradeRequisitesForStatAndLevel(m_carData.CarType, _type, _level + 1);
+            UpgradeLevel upgradeLevel = m_tweaksData.GetUpgradeRequisitesForStatAndLevel(m_carData.CarType, _type, _level);
 
             return upgradeLevel != null && upgradeLevel.IsFullFilled(m_theWallet, m_carData, false);
         }

@@ -11,6 +11,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
     using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
     using GameLibrary.Core.App;
     using GameLibrary.Core.UI.Components.Localization;
+    using GameLibrary.Core.UI.Localization;
     using UnityEngine;
 
     /// <summary>

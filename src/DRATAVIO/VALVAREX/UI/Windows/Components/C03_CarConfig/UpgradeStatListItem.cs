@@ -524,7 +524,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 				
 				// Hiding uneeded stuf
 				LockByStat1PlaceHolder.SetActive(lockReqs > 0);
-				LockByStat1PlaceHolder.SetActive(lockReqs > 0);
+				LockByStat2PlaceHolder.SetActive(lockReqs > 1);
 
 				if (LockBySeparator != null)
 				{
