@@ -67,6 +67,7 @@ namespace GameLibrary.OnLine.Monetization.Addons { }
 namespace GameLibrary.OnLine.Monetization.SaveGame.Data { }
 namespace GameLibrary.OnLine.Time.SaveGame { }
 namespace GameLibrary.OnLine.Time.System { }
+namespace GameLibrary.Revenue.Ads.Addons.Config { }
 namespace GameLibrary.Revenue.Ads.Backend.Config { }
 namespace GameLibrary.Revenue.Ads.IronSource.Addons.Backend { }
 namespace GameLibrary.Revenue.Ads.IronSource.Backend { }

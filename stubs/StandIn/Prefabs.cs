@@ -219,6 +219,14 @@ namespace StandIn
         {
             List<Component> before = new List<Component>(_gameObject.m_components);
             Component added = _gameObject.AddComponent(_componentType);
+            // "$components": the other components on the prefab's object (as a Button on a card), filled alike.
+            foreach (JObject json in new JObject[] { Assets.PrefabJson(_componentType.Name), _values })
+            {
+                foreach (JToken other in (json == null ? null : json["$components"] as JArray) ?? new JArray())
+                {
+                    _gameObject.AddComponent(Serialization.ResolveType((string)other, typeof(Component)));
+                }
+            }
             foreach (Component component in _gameObject.m_components.ToArray())
             {
                 if (!before.Exists(existing => ReferenceEquals(existing, component)))
@@ -236,11 +244,11 @@ namespace StandIn
             JObject json = Assets.PrefabJson(type.Name);
             if (json != null)
             {
-                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", late, "enabled", "$children");
+                assigned = ApplyJson(_component, json, "Prefabs/" + type.Name + ".json", late, "enabled", "$children", "$components");
             }
             if (_values != null)
             {
-                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active", "$children"));
+                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active", "$children", "$components"));
             }
             foreach (FieldInfo field in Serialization.SerializedFields(type))
             {

@@ -44,11 +44,14 @@ namespace DRATAVIO.VALVAREX.GarageCameraSystem
         }
 
         /// <summary>
-        /// Returns to the camera that was active before the orbit camera.
+        /// Returns to the camera that was active before the orbit camera, if it is active.
         /// </summary>
         public void ExitOrbitCamera()
         {
-            Activate(m_beforeOrbit);
+            if (ActiveCamera == OrbitCamera)
+            {
+                Activate(m_beforeOrbit);
+            }
         }
 
         public void ChangeToAnimatedPurchaseCamera()

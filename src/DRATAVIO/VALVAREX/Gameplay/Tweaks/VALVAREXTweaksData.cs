@@ -5,6 +5,8 @@ using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarPaintCustomization;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUnlock;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUpgrade;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.Gachas;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.Store;
 using GameLibrary.Gameplay.Tweaks.Addons;
 using UnityEngine;
 
@@ -12,7 +14,7 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
 {
     /// <summary>
     /// The game's tweaks: each car in garage order with its class, maximum rank and the levels of
-    /// each stat, the prices of the cars that are sold and of the paints.
+    /// each stat, the prices of the cars that are sold and of the paints, and the gacha boxes.
     /// </summary>
     [CreateAssetMenu(menuName = "DRATAVIO/ECDS 2017/Tweaks/Data")]
     public class VALVAREXTweaksData : TweaksData
@@ -30,6 +32,7 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         {
             public CarType Car;
             public CarClassType Class;
+            public ItemType Blueprint;
             public int MaxRank;
             public List<StatLevels> Stats;
         }
@@ -37,6 +40,13 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public List<CarTweaks> Cars;
         public List<CarUnlockRequirement> CarUnlocks;
         public List<CarPaint> CarPaints;
+        // Ordered by UpToAmount; the last also stands for any larger shortfall.
+        public List<RecommendedSoftCurrencyPack> RecommendedSoftCurrencyPacks;
+        public List<RecommendedHardCurrencyPack> RecommendedHardCurrencyPacks;
+        // Offered in this order, after the last the first again.
+        public List<GachaBox> GachaBoxes;
+        // The seconds of an unlock that one video ad skips.
+        public int VideoAdsSkipSeconds;
 
         //-----------------------------------------------------------------------------
 
@@ -47,6 +57,20 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public CarClassType GetCarClassFromCarId( CarType _car )
         {
             return GetCar(_car).Class;
+        }
+
+        public ItemType GetBlueprintFromCarId( CarType _car )
+        {
+            return GetCar(_car).Blueprint;
+        }
+
+        /// <summary>
+        /// The car whose blueprints the item is; the first car for an item that is no blueprint.
+        /// </summary>
+        public CarType GetCarIdFromBlueprint( ItemType _blueprint )
+        {
+            CarTweaks car = Cars.Find(c => c.Blueprint == _blueprint);
+            return car != null ? car.Car : Cars[0].Car;
         }
 
         public int GetMaxCarRank( CarType _car )
@@ -79,6 +103,21 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public CarPaint GetCarPaintCustomization( CarColorType _color )
         {
             return CarPaints.Find(p => p.Color == _color);
+        }
+
+        public int GetVideoAdsSkipSeconds( int _remainingSeconds )
+        {
+            return VideoAdsSkipSeconds;
+        }
+
+        public RecommendedSoftCurrencyPack GetRecommendedSoftCurrencyPack( uint _requiredAmount )
+        {
+            return RecommendedSoftCurrencyPacks.Find(r => _requiredAmount <= r.UpToAmount) ?? RecommendedSoftCurrencyPacks.Last();
+        }
+
+        public RecommendedHardCurrencyPack GetRecommendedHardCurrencyPack( uint _requiredAmount )
+        {
+            return RecommendedHardCurrencyPacks.Find(r => _requiredAmount <= r.UpToAmount) ?? RecommendedHardCurrencyPacks.Last();
         }
 
         //-----------------------------------------------------------------------------

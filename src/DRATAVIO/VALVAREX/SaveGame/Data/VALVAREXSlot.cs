@@ -11,8 +11,9 @@ using UnityEngine.Events;
 namespace DRATAVIO.VALVAREX.SaveGame.Data
 {
     /// <summary>
-    /// The game saved for the user: the cars and their data, the selected car, the spawn location
-    /// and the first-time hints.
+    /// The game saved for the user: the cars and their data, the car the user plays (the last
+    /// owned car selected), the spawn location and the first-time hints. The selected car may be a
+    /// locked one being shown; it starts as the saved car.
     /// </summary>
     [Serializable]
     public class VALVAREXSlot : Slot
@@ -22,21 +23,23 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
         {
         }
 
-        public CarType SelectedCar;
+        public CarType SavedCar;
         public List<CarData> Cars = new List<CarData>();
         public VALVAREXFTUEData FTUEData = new VALVAREXFTUEData();
 
         [JsonIgnore]
         public CarPurchaseEvent OnCarPurchaseEvent = new CarPurchaseEvent();
 
+        private CarType? m_selectedCar;
+
         //-----------------------------------------------------------------------------
 
         [JsonIgnore]
         public SpawnLocation SelectedSpawnLocation { get; set; }
 
-        public CarType SelectedCarType { get { return SelectedCar; } }
+        public CarType SelectedCarType { get { return m_selectedCar ?? SavedCar; } }
 
-        public CarData CurrentCarData { get { return GetCarData(SelectedCar); } }
+        public CarData CurrentCarData { get { return GetCarData(SelectedCarType); } }
 
         public int OwnedCarCount { get { return Cars.Count(c => c.Owned.StoredValue); } }
 
@@ -54,16 +57,17 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
         }
 
         /// <summary>
-        /// Selects any car, so a locked one can be shown; selecting an owned car is saved at once.
-        /// The result tells whether the car is owned.
+        /// Selects any car, so a locked one can be shown; an owned car becomes the saved car, saved
+        /// at once, and a locked one is refused as such: the result tells which.
         /// </summary>
         public bool SelectCarByType( CarType _car )
         {
-            SelectedCar = _car;
+            m_selectedCar = _car;
             if (!CurrentCarData.Owned.StoredValue)
             {
                 return false;
             }
+            SavedCar = _car;
             GameApp.Instance.RequestSaveGame();
             return true;
         }

@@ -60,8 +60,8 @@ namespace DRATAVIO.VALVAREX.UI.Components
         }
 
         /// <summary>
-        /// Uses the last chance once: the flag is consumed before the window opens, and the
-        /// configuration is marked so the bundle window starts in last-chance mode.
+        /// Offers the last chance once: the configuration is marked so the bundle window starts
+        /// in last-chance mode, which uses it up.
         /// </summary>
         protected override void LastChance()
         {
@@ -70,9 +70,6 @@ namespace DRATAVIO.VALVAREX.UI.Components
                 InputWindowNavigation _navigation = GetComponent<InputWindowNavigation>();
                 if(_navigation != null)
                 {
-                    // Consumed only when the navigation component exists, so a missing component
-                    // does not use up the offer.
-                    m_theData.ConsumeLastChance(Product);
                     if(_navigation.WindowConfiguration != null)
                     {
                         (_navigation.WindowConfiguration as B11_BundleWindowViewConfiguration).IsLastChance = true;

@@ -67,7 +67,7 @@ namespace DRATAVIO.VALVAREX.UI.Components
 				InputWindowNavigation theInput = GetComponent<InputWindowNavigation>();
 				if(theInput != null && theInput.WindowConfiguration != null)
 				{
-					(theInput.WindowConfiguration as P002_BundleWindowConfiguration).IsLastChance = true;
+					(theInput.WindowConfiguration as B11_BundleWindowViewConfiguration).IsLastChance = true;
 					theInput.Action();
 				}
 			}

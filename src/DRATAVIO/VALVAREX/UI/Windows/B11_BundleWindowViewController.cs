@@ -177,6 +177,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                                               true,
                                               _theCfg.AccessPoint,
                                               _theCfg.IsLastChance).Send();
+                _theCfg.IsLastChance = false;
             }
             else
             {
@@ -220,8 +221,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         void OnTimeLimitedProductExpiredEventHandler(TimeLimitedInAppPurchaseItem _product)
         {
             // Closes the popup only when this product expired and no last chance remains, and only
-            // if this window is the popup on top. Otherwise, including when the event is for
-            // another product, the last-chance view is shown.
+            // if this window is the popup on top. Otherwise, when this window is shown, the
+            // last-chance view is shown.
             if (Product == _product && m_theData != null && !m_theData.CanOfferLastChance(Product))
             {
                 GameLibrary.Core.UI.Addons.UIBackendAddon _ui = GameApp.Instance.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(UIBackendAddon.ADDON_TOKEN) as UIBackendAddon;
@@ -231,7 +232,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                     _windowManager.Back();
                 }
             }
-            else
+            else if (Product == _product && isActiveAndEnabled)
             {
                 OfferLastChance();
             }

@@ -98,6 +98,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                 return;
 
             B14_NotEnoughCurrencyWindowConfiguration _theCfg = Configuration as B14_NotEnoughCurrencyWindowConfiguration;
+            CurrencyPopupWindowConfiguration _theConfig = ScriptableObject.CreateInstance<CurrencyPopupWindowConfiguration>();
+            _theConfig.ShowHard = _theCfg.CurrencyType == PriceType.HARD_CURRENCY;
+            GoStoreButton.WindowConfiguration = _theConfig;
             switch (_theCfg.CurrencyType)
             {
             case PriceType.SOFT_CURRENCY:
@@ -110,11 +113,6 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                 }
                 break;
             case PriceType.HARD_CURRENCY:
-                    // Only the hard-currency path sets a store configuration; for soft currency
-                    // the button keeps whatever configuration it already had.
-                    CurrencyPopupWindowConfiguration _theConfig = ScriptableObject.CreateInstance<CurrencyPopupWindowConfiguration>();
-                _theConfig.ShowHard = true;
-                GoStoreButton.WindowConfiguration = _theConfig;
                 {
                     RecommendedHardCurrencyPack _pack = m_tweaksData.GetRecommendedHardCurrencyPack(_theCfg.RequiredAmount);
                     CreateHardItem(_pack.Pack1);

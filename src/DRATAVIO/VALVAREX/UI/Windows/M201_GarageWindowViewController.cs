@@ -51,13 +51,13 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
         protected internal override void OnInitialize()
         {
-            // The capacity of 3 matches the upgrade types left after POWER_TO_WEIGHT_RATIO is
-            // skipped.
+            // The capacity of 3 matches the upgrade types left after INVALID and
+            // POWER_TO_WEIGHT_RATIO are skipped.
             m_runtimeObjs = new List<UpgradeableStat>(3);
 
             foreach(UpgradeType uT in Enum.GetValues(typeof(UpgradeType)))
             {
-                if (uT == UpgradeType.POWER_TO_WEIGHT_RATIO)
+                if (uT == UpgradeType.INVALID || uT == UpgradeType.POWER_TO_WEIGHT_RATIO)
                 {
                     // Not using this upgrade
                     continue;

@@ -9,8 +9,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
     public class M202_GarageWindowConfiguration : WindowConfiguration
     {
         /// <summary>
-        /// INVALID is the default until a caller sets a colour. M202 passes this value straight to
-        /// its colour handler.
+        /// INVALID is the default until a caller sets a colour; M202 then keeps the car's colour.
         /// </summary>
         [HideInInspector]
         public CarColorType SelectedCarColor = CarColorType.INVALID;

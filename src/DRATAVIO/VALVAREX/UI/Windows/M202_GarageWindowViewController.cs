@@ -132,12 +132,12 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             // Indicate current one
             m_currentCarColor = m_carData.SelectedCarColor;
 
-            // This is a hard cast, so a configuration of another type throws here. Only a null
-            // configuration reaches the fallback to the current colour.
+            // This is a hard cast, so a configuration of another type throws here. A null
+            // configuration, or one with no colour set, falls back to the current colour.
             M202_GarageWindowConfiguration config = (M202_GarageWindowConfiguration)Configuration;
 
             // If no config, evaluate something for the showcase camera
-            OnCarColorChangedEventHandle(config != null ? config.SelectedCarColor : m_currentCarColor);
+            OnCarColorChangedEventHandle(config != null && config.SelectedCarColor != CarColorType.INVALID ? config.SelectedCarColor : m_currentCarColor);
         }
 
         protected internal override void OnPreShow(bool _forward)

@@ -182,7 +182,6 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 		
 		private void OnClickEventHandler()
 		{
-			Debug.LogError("Should be closing");
 			// Tapping any pack acts like pressing back, which closes this popup.
 			InputBack.Action();
 		}

@@ -1,4 +1,3 @@
-using DRATAVIO.VALVAREX.UI.Windows.Gameplay;
 using GameLibrary.Core.UI.Windows.Exceptions;
 using GameLibrary.Core.UI.Windows.ViewController;
 using GameLibrary.Revenue.IAP.Addons.Data;

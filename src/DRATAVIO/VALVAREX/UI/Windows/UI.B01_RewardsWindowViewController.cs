@@ -448,6 +448,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                     GachaPurchaseButton.interactable = false;
                 }
                 //--------------------------------------------
+                System.Array.Resize(ref GachaRewardChilds, System.Math.Max(GachaRewardChilds.Length, _unlockerData.Types.Count));
                 for (var _iChild = 0; _iChild < _unlockerData.Types.Count;)
                 {
                     GameObject _icon;
@@ -457,7 +458,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                     }
                     else
                     {
-                        _icon = GameObject.Instantiate(GachaRewardItemPrefab);
+                        _icon = GachaRewardChilds[_iChild] = GameObject.Instantiate(GachaRewardItemPrefab);
                         _icon.transform.SetParent(GachaRewardListParent.transform, false);
                     }
                     var _proxy = _icon.GetComponent<RewardCarItemProxy>();
@@ -465,6 +466,10 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                     // depends on this increment to terminate.
                     _proxy.SetItemType(_unlockerData.Types[_iChild++], RewardOpenerProxy.AvailableCars, true);
                     _icon.SetActive(true);
+                }
+                for (var _iChild = _unlockerData.Types.Count; _iChild < GachaRewardChilds.Length; ++_iChild)
+                {
+                    if(GachaRewardChilds[_iChild] != null) { GachaRewardChilds[_iChild].SetActive(false); }
                 }
             }
             else 

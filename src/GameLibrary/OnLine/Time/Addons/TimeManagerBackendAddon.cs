@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using GameLibrary.Core.Addons;
 using GameLibrary.Core.Addons.Interfaces;
@@ -9,8 +10,9 @@ using UnityEngine;
 namespace GameLibrary.OnLine.Time.Addons
 {
     /// <summary>
-    /// Pauses and resumes the game time, counting nested pauses, and tells whether the internet
-    /// is reachable, checking it every second to raise its config's events when that changes.
+    /// Pauses and resumes the game time, counting nested pauses, gives the current UTC time, and
+    /// tells whether the internet is reachable, checking it every second to raise its config's
+    /// events when that changes.
     /// </summary>
     [CreateAssetMenu( menuName = "Game Library/OnLine/Time Manager Addon" )]
     public class TimeManagerBackendAddon : Addon, IBackendAddon
@@ -18,6 +20,7 @@ namespace GameLibrary.OnLine.Time.Addons
         public const string ADDON_TOKEN = "TimeManagerBackendAddon";
 
         private int m_pauseCount;
+        private DateTime m_startTime;
 
         //-----------------------------------------------------------------------------
 
@@ -27,11 +30,17 @@ namespace GameLibrary.OnLine.Time.Addons
 
         public bool IsInternetReachable { get { return Application.internetReachability != NetworkReachability.NotReachable; } }
 
+        /// <summary>
+        /// The current UTC time: the time at start plus the real time since, on the engine's clock.
+        /// </summary>
+        public DateTime UtcNow { get { return m_startTime.AddSeconds(UnityEngine.Time.realtimeSinceStartup); } }
+
         //-----------------------------------------------------------------------------
 
         protected internal override void Initialize( GameApp _app )
         {
             base.Initialize(_app);
+            m_startTime = DateTime.UtcNow.AddSeconds(-UnityEngine.Time.realtimeSinceStartup);
             _app.StartCoroutine(WatchReachability());
         }
 

@@ -129,7 +129,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 				{
 					ButtonIconParent.SetActive(true);
 					ButtonSingleLabel.gameObject.SetActive(false);
-					ButtonIconSprite.sprite = ((TweakableSoftCurrencyWithHardCurrencyInAppPurchaseItem)_product).PurchaseWithIcon;
+					ButtonIconSprite.sprite = ((TweakableCurrencyWithHardCurrencyInAppPurchaseItem)_product).PurchaseWithIcon;
 				}
 				else
 				{

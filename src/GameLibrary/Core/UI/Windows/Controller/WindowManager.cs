@@ -154,6 +154,26 @@ namespace GameLibrary.Core.UI.Windows.Controller
             }
         }
 
+        /// <summary>
+        /// Hides the window under the popups, which stay shown, for a popup's full-screen view;
+        /// no hook runs, as the window stays where it is in the stack. ShowAllWindows shows it again.
+        /// </summary>
+        public void HideAllWindows()
+        {
+            if (CurrentWindow != null)
+            {
+                CurrentWindow.Controller.gameObject.SetActive(false);
+            }
+        }
+
+        public void ShowAllWindows()
+        {
+            if (CurrentWindow != null)
+            {
+                CurrentWindow.Controller.gameObject.SetActive(true);
+            }
+        }
+
         //-----------------------------------------------------------------------------
 
         private void OnDestroy()

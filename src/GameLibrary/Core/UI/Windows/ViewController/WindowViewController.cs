@@ -1,5 +1,7 @@
 using GameLibrary.Core.UI.Localization;
 using GameLibrary.Core.UI.Windows.Controller;
+using GameLibrary.Revenue.Ads.Addons.Interfaces;
+using UnityEngine;
 
 namespace GameLibrary.Core.UI.Windows.ViewController
 {
@@ -10,6 +12,10 @@ namespace GameLibrary.Core.UI.Windows.ViewController
     /// </summary>
     public abstract class WindowViewController : LocalizableMonoBehaviour
     {
+        [Header("Banner Configuration")]
+        public BannerPlacement BannerPosition = BannerPlacement.BOTTOM;
+        public string BannerToken;
+
         //-----------------------------------------------------------------------------
 
         /// <summary>

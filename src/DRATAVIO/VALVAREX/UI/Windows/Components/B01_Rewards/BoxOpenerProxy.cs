@@ -306,6 +306,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             var go = Instantiate(_prefab);
             go.transform.SetParent(_parent, false);
             var script = go.GetComponent<RewardCarItemProxy>();
+            script.boxOpenerManager = this;
             // m_unlocker must be set before this call, because the card's double-quantity flag is
             // read from it.
             script.SetReward(_reward, m_unlocker.ShouldGiveDoubleQuantity, AvailableCars);
