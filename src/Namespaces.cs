@@ -59,7 +59,6 @@ namespace GameLibrary.Core.UI.Windows.Views { }
 namespace GameLibrary.Core.Utils.Serialization { }
 namespace GameLibrary.Gameplay.Feeds.Addons.Config { }
 namespace GameLibrary.Gameplay.Revenue.Stores { }
-namespace GameLibrary.Gameplay.Rewards.Addons.Utils { }
 namespace GameLibrary.Gameplay.Rewards.Data.Rewards { }
 namespace GameLibrary.Gameplay.Rewards.Managers.Bundles.Addons { }
 namespace GameLibrary.Gameplay.Rewards.Managers.Bundles.Data { }
