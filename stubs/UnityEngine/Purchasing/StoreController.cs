@@ -1,5 +1,4 @@
-// Stand-in for Unity IAP's store controller and the app store behind it (neither is available here): no one pays here, so
-// every purchase fails as declined, unless a test's own call (Pay) has paid for it.
+// Stand-in for Unity IAP's store controller and the app store behind it (neither is available here).
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing

@@ -105,9 +105,12 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
             return CarPaints.Find(p => p.Color == _color);
         }
 
+        /// <summary>
+        /// The time a video takes off an unlock, no more than what remains of it.
+        /// </summary>
         public int GetVideoAdsSkipSeconds( int _remainingSeconds )
         {
-            return VideoAdsSkipSeconds;
+            return Math.Min(VideoAdsSkipSeconds, _remainingSeconds);
         }
 
         public RecommendedSoftCurrencyPack GetRecommendedSoftCurrencyPack( uint _requiredAmount )

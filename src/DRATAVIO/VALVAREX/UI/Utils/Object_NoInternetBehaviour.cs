@@ -18,7 +18,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
 
         TimeManagerBackendAddonConfig m_theTimeAddonCfg;
         /// <summary>
-        /// Stays false until Start runs Initialize, so no polling happens before the first Start.
+        /// Stays false until OnEnable runs Initialize, and turns false again on each disable.
         /// </summary>
         bool checkInternetConexion = false;
 
@@ -64,8 +64,8 @@ namespace DRATAVIO.VALVAREX.UI.Utils
             }
         }
         /// <summary>
-        /// Sets state right away on enable; polling starts only from Start, so after a disable and
-        /// re-enable the objects stop tracking connectivity.
+        /// Sets state right away on enable and starts tracking connectivity again, as Initialize
+        /// is undone by each disable.
         /// </summary>
         void OnEnable()
         {
@@ -77,11 +77,9 @@ namespace DRATAVIO.VALVAREX.UI.Utils
             {
                 EnableObjects(!CheckInternetConnection());
             }
-        }
-        void Start()
-        {
             Initialize(Singleton<GameApp>.Instance);
         }
+        void Start() { }
 
         IEnumerator CheckObjectsState()
         {

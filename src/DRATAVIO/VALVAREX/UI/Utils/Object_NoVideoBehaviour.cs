@@ -43,7 +43,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
                 return (m_theAdsAddon.CanShowVideo && m_theUserData != null && m_theUserData.CanUseDailyVideo);
             }
         }
-        void Start()
+        void Awake()
         {
             GameApp theApp = Singleton<GameApp>.Instance;
 
@@ -53,8 +53,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
         }
 
         /// <summary>
-        /// On the first enable this runs before Start has looked up the addons, so the check reads
-        /// false.
+        /// The addons are looked up in Awake, so even the first enable checks the real state.
         /// </summary>
         void OnEnable()
         {

@@ -1,13 +1,17 @@
 using System;
+using System.Linq;
 using GameLibrary.Core.App;
+using GameLibrary.Gameplay.Rewards.SaveGame.Data;
 using GameLibrary.OnLine.Time.Addons;
+using GameLibrary.Revenue.Ads.Addons.Interfaces;
 using Newtonsoft.Json;
 
 namespace GameLibrary.Gameplay.Rewards.Addons.Data
 {
     /// <summary>
     /// A reward unlocking from StartTime, on the time addon's clock; it can be claimed once its
-    /// unlock time has passed, doubled when ShouldGiveDoubleQuantity is set.
+    /// unlock time has passed, doubled when ShouldGiveDoubleQuantity is set (by a video watched
+    /// for it).
     /// </summary>
     [Serializable]
     public class RewardUnlocker
@@ -31,7 +35,41 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
         [JsonIgnore]
         public bool CanBeClaim { get { return RealPendingTime == TimeSpan.Zero; } }
 
+        /// <summary>
+        /// True while an ads addon has a video ready and the user has a daily video left.
+        /// </summary>
+        [JsonIgnore]
+        public bool CanUseVideos
+        {
+            get
+            {
+                RewardAddonUserData data = (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN);
+                return VideoAddon != null && data.CanUseDailyVideo;
+            }
+        }
+
         //-----------------------------------------------------------------------------
+
+        /// <summary>
+        /// Shows a rewarded video for this reward; once watched to its end the reward is doubled
+        /// when asked and _onCompleted runs. False when no video could be shown.
+        /// </summary>
+        public bool WatchVideo( bool _doubleReward, string _placementToken, Action _onCompleted )
+        {
+            IRevenueAdsAddon ads = VideoAddon;
+            return ads != null && ads.ShowIncentivizedVideo(_placementToken, () =>
+            {
+                ShouldGiveDoubleQuantity |= _doubleReward;
+                _onCompleted();
+            });
+        }
+
+        //-----------------------------------------------------------------------------
+
+        private static IRevenueAdsAddon VideoAddon
+        {
+            get { return GameApp.Instance.GetAddons<IRevenueAdsAddon>().FirstOrDefault(a => a.CanShowVideo); }
+        }
 
         protected static DateTime Now
         {

@@ -8,7 +8,9 @@ using GameLibrary.Gameplay.Rewards.Addons;
 using GameLibrary.Gameplay.Rewards.Addons.Config;
 using GameLibrary.Gameplay.Rewards.Addons.Data;
 using GameLibrary.Gameplay.Rewards.Addons.Utils;
+using GameLibrary.Gameplay.Tweaks.Addons;
 using GameLibrary.OnLine.Analytics.Addons.Interfaces;
+using GameLibrary.OnLine.Time.Addons;
 using Newtonsoft.Json;
 
 namespace GameLibrary.Gameplay.Rewards.SaveGame.Data
@@ -25,6 +27,8 @@ namespace GameLibrary.Gameplay.Rewards.SaveGame.Data
         public RewardUnlocker[] RewardUnlockerSlots = new RewardUnlocker[0];
         public List<RewardItem> Pending2ClaimRewards = new List<RewardItem>();
         public List<GachaUnlocker> Gachas = new List<GachaUnlocker>();
+        public DateTime DailyVideosDay;
+        public int DailyVideosWatched;
 
         //-----------------------------------------------------------------------------
 
@@ -53,7 +57,27 @@ namespace GameLibrary.Gameplay.Rewards.SaveGame.Data
             }
         }
 
+        /// <summary>
+        /// True while the user has watched fewer rewarded videos today than the tweaks allow.
+        /// </summary>
+        [JsonIgnore]
+        public bool CanUseDailyVideo
+        {
+            get { return (DailyVideosDay == Today ? DailyVideosWatched : 0) < GameApp.Instance.GetAddon<TweaksBackendAddon>(TweaksBackendAddon.ADDON_TOKEN).Data.DailyVideos; }
+        }
+
         //-----------------------------------------------------------------------------
+
+        public void ConsumeDailyVideo()
+        {
+            if (DailyVideosDay != Today)
+            {
+                DailyVideosDay = Today;
+                DailyVideosWatched = 0;
+            }
+            DailyVideosWatched++;
+            GameApp.Instance.RequestSaveGame();
+        }
 
         public bool HasPending2ClaimReward( RewardItem _reward )
         {
@@ -147,6 +171,11 @@ namespace GameLibrary.Gameplay.Rewards.SaveGame.Data
         }
 
         //-----------------------------------------------------------------------------
+
+        private static DateTime Today
+        {
+            get { return GameApp.Instance.GetAddon<TimeManagerBackendAddon>(TimeManagerBackendAddon.ADDON_TOKEN).UtcNow.Date; }
+        }
 
         private static UserWallet Wallet
         {
