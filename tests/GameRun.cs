@@ -47,6 +47,8 @@ namespace Game.Tests
         {
             Player.Reset();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", null);
+            Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", null);
             Directory.Delete(DataPath, true);
         }
     }

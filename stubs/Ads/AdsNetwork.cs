@@ -51,6 +51,7 @@ namespace AdsSdk
             if (LoadedBanner == _placement)
             {
                 ShownBanner = _placement;
+                Debug.Log("ads: banner " + _placement + " shown");
             }
         }
 
@@ -59,6 +60,7 @@ namespace AdsSdk
             if (ShownBanner == _placement)
             {
                 ShownBanner = null;
+                Debug.Log("ads: banner " + _placement + " hidden");
             }
         }
     }

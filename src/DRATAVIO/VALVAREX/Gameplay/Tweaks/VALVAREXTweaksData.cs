@@ -7,6 +7,7 @@ using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUnlock;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.CarUpgrade;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.Gachas;
 using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.Store;
+using DRATAVIO.VALVAREX.Gameplay.Tweaks.Data.ZoneUnlock;
 using GameLibrary.Gameplay.Tweaks.Addons;
 using UnityEngine;
 
@@ -14,7 +15,8 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
 {
     /// <summary>
     /// The game's tweaks: each car in garage order with its class, maximum rank and the levels of
-    /// each stat, the prices of the cars that are sold and of the paints, and the gacha boxes.
+    /// each stat, the prices of the cars that are sold and of the paints, the gacha boxes, and
+    /// what unlocks each zone.
     /// </summary>
     [CreateAssetMenu(menuName = "DRATAVIO/ECDS 2017/Tweaks/Data")]
     public class VALVAREXTweaksData : TweaksData
@@ -47,6 +49,7 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public List<GachaBox> GachaBoxes;
         // The seconds of an unlock that one video ad skips.
         public int VideoAdsSkipSeconds;
+        public List<ZoneUnlockRequirement> ZoneUnlocks;
 
         //-----------------------------------------------------------------------------
 
@@ -103,6 +106,11 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public CarPaint GetCarPaintCustomization( CarColorType _color )
         {
             return CarPaints.Find(p => p.Color == _color);
+        }
+
+        public ZoneUnlockRequirement GetZoneUnlockRequirement( ZoneId _zone )
+        {
+            return ZoneUnlocks.Find(z => z.Zone == _zone);
         }
 
         /// <summary>

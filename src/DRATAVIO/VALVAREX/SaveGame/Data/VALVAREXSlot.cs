@@ -12,8 +12,9 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
 {
     /// <summary>
     /// The game saved for the user: the cars and their data, the car the user plays (the last
-    /// owned car selected), the spawn location and the first-time hints. The selected car may be a
-    /// locked one being shown; it starts as the saved car.
+    /// owned car selected), the zone of the last spawn location chosen and the first-time hints.
+    /// The selected car may be a locked one being shown; it starts as the saved car. The spawn
+    /// location chosen is not saved: choosing one saves its zone at once.
     /// </summary>
     [Serializable]
     public class VALVAREXSlot : Slot
@@ -24,6 +25,7 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
         }
 
         public CarType SavedCar;
+        public ZoneId CurrenZone;
         public List<CarData> Cars = new List<CarData>();
         public VALVAREXFTUEData FTUEData = new VALVAREXFTUEData();
 
@@ -31,11 +33,24 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
         public CarPurchaseEvent OnCarPurchaseEvent = new CarPurchaseEvent();
 
         private CarType? m_selectedCar;
+        private SpawnLocation m_selectedSpawnLocation;
 
         //-----------------------------------------------------------------------------
 
         [JsonIgnore]
-        public SpawnLocation SelectedSpawnLocation { get; set; }
+        public SpawnLocation SelectedSpawnLocation
+        {
+            get { return m_selectedSpawnLocation; }
+            set
+            {
+                m_selectedSpawnLocation = value;
+                if (value != null)
+                {
+                    CurrenZone = value.ZoneId;
+                    GameApp.Instance.RequestSaveGame();
+                }
+            }
+        }
 
         public CarType SelectedCarType { get { return m_selectedCar ?? SavedCar; } }
 
