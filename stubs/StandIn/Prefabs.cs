@@ -1,6 +1,7 @@
 // Stand-in for Unity's prefabs: a component's GameObject built with its serialized fields filled (Unity is not available here).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -12,10 +13,12 @@ namespace StandIn
 {
     /// <summary>
     /// Builds a GameObject carrying a component as Unity instantiates a prefab: Assets/Prefabs/&lt;Type&gt;.json values first
-    /// (a JSON object in a GameObject/Component field is a child object with its own values), then every still-null
+    /// (a JSON object in a GameObject/Component field is a child object with its own values, moved under the object at its
+    /// "$parent" path once the hierarchy exists), then every still-null
     /// engine-object field filled (back reference, new child, asset or placeholder), then fields given as another field's
-    /// name, then the "$children" (extra child objects no field holds), then, once the whole hierarchy exists, the inspector-wired
-    /// calls of UnityEvent fields and "onClick", then Awake/OnEnable.
+    /// name, then the "$children" (extra child objects no field holds), then, once the whole hierarchy exists, fields given as a
+    /// path ("../Field" up a level, "Child/Grandchild" down) and the inspector-wired calls of UnityEvent fields and "onClick",
+    /// then Awake/OnEnable.
     /// </summary>
     public static class Prefabs
     {
@@ -26,8 +29,8 @@ namespace StandIn
         // The inspector-wired calls of the build in progress, added when its hierarchy is complete.
         private static List<Action<GameObject>> s_wirings;
 
-        // A JSON value set after the other fields: Field given as another field's name (Named), or calls for the event in Field
-        // (Calls; Field null for "onClick", the GameObject's Button.onClick).
+        // A JSON value set after the other fields: Field given as another field's name (Named) or as a path from the object
+        // (Path), or calls for the event in Field (Calls; Field null for "onClick", the GameObject's Button.onClick).
         private sealed class Late
         {
             public FieldInfo Field;
@@ -35,6 +38,7 @@ namespace StandIn
             public JToken Value;
             public string Source;
             public bool Calls;
+            public bool Path;
         }
 
         public static GameObject Build(Type _componentType, Transform _parent = null)
@@ -80,7 +84,8 @@ namespace StandIn
 
         // A JSON object in a GameObject/Component field: a child of _owner named _name (or, with no owner, as in an asset, a
         // prefab template) carrying the "$type" component (default: the field's type; none for GameObject/Transform)
-        // built with the other keys as values ("active": false for the child, "enabled": false for a Behaviour, "$children").
+        // built with the other keys as values ("active": false for the child, "enabled": false for a Behaviour, "$children",
+        // "$parent").
         internal static Object BuildChild(JObject _json, Type _fieldType, string _name, GameObject _owner, string _source)
         {
             string typeName = (string)_json["$type"];
@@ -117,6 +122,29 @@ namespace StandIn
             if ((object)_owner != null)
             {
                 child.m_transform.SetParent(_owner.m_transform, false);
+            }
+            JToken parent = _json["$parent"];
+            if (parent != null && (object)_owner != null)
+            {
+                // "$parent": once the hierarchy exists, the child goes under the object at that path from its owner.
+                Action<GameObject> move = _root =>
+                {
+                    GameObject target = FindPath(_owner, (string)parent);
+                    if ((object)target == null)
+                    {
+                        Debug.LogError(_source + ": " + _name + ": '$parent': no object at '" + parent + "'");
+                        return;
+                    }
+                    child.m_transform.SetParent(target.m_transform, false);
+                };
+                if (s_wirings != null)
+                {
+                    s_wirings.Add(move);
+                }
+                else
+                {
+                    move(null);
+                }
             }
             JToken active = _json["active"];
             child.m_activeSelf = active == null || (bool)active;
@@ -248,7 +276,7 @@ namespace StandIn
             }
             if (_values != null)
             {
-                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active", "$children", "$components"));
+                assigned.UnionWith(ApplyJson(_component, _values, _source, late, "enabled", "active", "$children", "$components", "$parent"));
             }
             foreach (FieldInfo field in Serialization.SerializedFields(type))
             {
@@ -266,7 +294,7 @@ namespace StandIn
             }
             foreach (KeyValuePair<string, Late> entry in new List<KeyValuePair<string, Late>>(late))
             {
-                if (!entry.Value.Calls && late.ContainsKey(entry.Key))
+                if (!entry.Value.Calls && !entry.Value.Path && late.ContainsKey(entry.Key))
                 {
                     SetReference(_component, entry.Key, late);
                 }
@@ -274,15 +302,16 @@ namespace StandIn
             Serialization.ApplyDefaults(_component, 0);
             BuildChildren(_component.m_gameObject, json, "Prefabs/" + type.Name + ".json");
             BuildChildren(_component.m_gameObject, _values, _source);
-            foreach (Late calls in late.Values) // only calls are left
+            foreach (Late calls in late.Values) // only calls and paths are left
             {
+                Action<GameObject> wire = calls.Path ? (Action<GameObject>)(_root => SetPath(_component, calls)) : _root => AddCalls(_component, calls, _root);
                 if (s_wirings != null)
                 {
-                    s_wirings.Add(_root => AddCalls(_component, calls, _root));
+                    s_wirings.Add(wire);
                 }
                 else
                 {
-                    AddCalls(_component, calls, _component.m_gameObject.Root);
+                    wire(_component.m_gameObject.Root);
                 }
             }
         }
@@ -307,10 +336,12 @@ namespace StandIn
                 bool calls = (field == null || typeof(UnityEventBase).IsAssignableFrom(type)) && (kind == JTokenType.String || kind == JTokenType.Array);
                 FieldInfo named = text == null || calls || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
                     || text.StartsWith("prefab:", StringComparison.Ordinal) ? null : Serialization.FindField(fields, text);
-                if (calls || (named != null && named != field))
+                bool path = named == null && text != null && !calls && text.Contains('/') && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+                    && !text.StartsWith("prefab:", StringComparison.Ordinal);
+                if (calls || path || (named != null && named != field))
                 {
                     skip.Add(property.Name);
-                    _late[field == null ? property.Name : field.Name] = new Late { Field = field, Named = named, Value = property.Value, Source = _source, Calls = calls };
+                    _late[field == null ? property.Name : field.Name] = new Late { Field = field, Named = named, Value = property.Value, Source = _source, Calls = calls, Path = path };
                 }
             }
             HashSet<string> assigned = Serialization.Apply(_component, _json, _source, 0, _component.m_gameObject, skip.ToArray());
@@ -338,7 +369,7 @@ namespace StandIn
         {
             Late reference = _late[_key];
             _late.Remove(_key);
-            if (_late.ContainsKey(reference.Named.Name) && !_late[reference.Named.Name].Calls)
+            if (_late.ContainsKey(reference.Named.Name) && !_late[reference.Named.Name].Calls && !_late[reference.Named.Name].Path)
             {
                 SetReference(_component, reference.Named.Name, _late);
             }
@@ -354,9 +385,40 @@ namespace StandIn
             reference.Field.SetValue(_component, value);
         }
 
+        // Sets a field given as a path from the component's object: that object's GameObject, or the component of the field's type on it.
+        private static void SetPath(Component _component, Late _path)
+        {
+            if (_component.m_destroyed)
+            {
+                return;
+            }
+            GameObject gameObject = FindPath(_component.m_gameObject, (string)_path.Value);
+            Object value = (object)gameObject == null || _path.Field.FieldType == typeof(GameObject) ? gameObject : gameObject.GetComponent(_path.Field.FieldType);
+            if ((object)value == null)
+            {
+                Debug.LogError(_path.Source + ": field '" + _path.Field.Name + "': " + ((object)gameObject == null ? "no object at '" + _path.Value + "'"
+                    : "'" + _path.Value + "' has no " + _path.Field.FieldType.Name));
+                return;
+            }
+            _path.Field.SetValue(_component, value);
+        }
+
+        // The object at _path from _from: each leading "../" goes up a level, then child names joined by "/"; null if none.
+        private static GameObject FindPath(GameObject _from, string _path)
+        {
+            Transform node = _from.m_transform;
+            for (; _path.StartsWith("../", StringComparison.Ordinal) && (object)node != null; _path = _path.Substring(3))
+            {
+                node = node.m_parent;
+            }
+            node = (object)node == null ? null : node.Find(_path);
+            return (object)node == null ? null : node.m_gameObject;
+        }
+
         // Adds a listener per "Method" (on _component) or "Type.Method" (on the nearest component of that type or a base type:
-        // this GameObject, its ancestors, then anywhere under _root) calling that public method with the event's argument
-        // when it takes exactly that type, else with none.
+        // this GameObject, its ancestors, then anywhere under _root; or, for a path such as "../Panel.SetActive", on the
+        // GameObject there) calling that public method with the event's argument when it takes exactly that type, else with
+        // none; "Type.Method value" passes that value instead (Unity's static argument: a bool, number or string).
         private static void AddCalls(Component _component, Late _calls, GameObject _root)
         {
             if (_component.m_destroyed)
@@ -395,14 +457,18 @@ namespace StandIn
             foreach (JToken item in _calls.Value is JArray ? (JArray)_calls.Value : new JArray(_calls.Value))
             {
                 string call = item.Type == JTokenType.String ? (string)item : "";
+                int space = call.IndexOf(' ');
+                string constant = space < 0 ? null : call.Substring(space + 1);
+                call = space < 0 ? call : call.Substring(0, space);
                 int dot = call.LastIndexOf('.');
-                Component target = dot < 0 ? _component : FindComponent(_component.m_gameObject, _root, call.Substring(0, dot));
+                object target = dot < 0 ? _component : call.Substring(0, dot).Contains('/') ? FindPath(_component.m_gameObject, call.Substring(0, dot))
+                    : (object)FindComponent(_component.m_gameObject, _root, call.Substring(0, dot));
                 MethodInfo method = null;
                 foreach (MethodInfo candidate in (object)target == null ? new MethodInfo[0] : target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
                 {
                     ParameterInfo[] parameters = candidate.GetParameters();
-                    if (candidate.Name == call.Substring(dot + 1) && !candidate.ContainsGenericParameters && (parameters.Length == 0
-                        || (parameters.Length == 1 && parameters[0].ParameterType == argument)) && (method == null || parameters.Length == 1))
+                    if (candidate.Name == call.Substring(dot + 1) && !candidate.ContainsGenericParameters && (constant != null ? parameters.Length == 1
+                        : parameters.Length == 0 || (parameters.Length == 1 && parameters[0].ParameterType == argument)) && (method == null || parameters.Length == 1))
                     {
                         method = candidate;
                     }
@@ -415,22 +481,23 @@ namespace StandIn
                         : target.GetType().Name + " has no public method " + call.Substring(dot + 1) + " taking no argument" + (argument == null ? "" : " or a " + argument.Name)));
                     continue;
                 }
-                bool dynamic = method.GetParameters().Length == 1;
+                bool dynamic = constant == null && method.GetParameters().Length == 1;
+                object[] values = constant == null ? null : new object[] { System.Convert.ChangeType(constant, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
                 if (argument == null)
                 {
-                    ((UnityEvent)unityEvent).AddListener(() => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null));
+                    ((UnityEvent)unityEvent).AddListener(() => method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, values, null));
                 }
                 else
                 {
                     typeof(Prefabs).GetMethod("AddCall", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(argument)
-                        .Invoke(null, new object[] { unityEvent, method, target, dynamic });
+                        .Invoke(null, new object[] { unityEvent, method, target, dynamic, values });
                 }
             }
         }
 
-        private static void AddCall<T>(UnityEvent<T> _event, MethodInfo _method, Component _target, bool _dynamic)
+        private static void AddCall<T>(UnityEvent<T> _event, MethodInfo _method, object _target, bool _dynamic, object[] _values)
         {
-            _event.AddListener(_arg => _method.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, _dynamic ? new object[] { _arg } : null, null));
+            _event.AddListener(_arg => _method.Invoke(_target, BindingFlags.DoNotWrapExceptions, null, _dynamic ? new object[] { _arg } : _values, null));
         }
 
         // The first component whose type or a base type is named _typeName: on _gameObject, its ancestors, then under _root.
@@ -492,12 +559,12 @@ namespace StandIn
             }
         }
 
-        // An empty child's JSON takes only "$type", "active" and "$children".
+        // An empty child's JSON takes only "$type", "active", "$children" and "$parent".
         private static void CheckKeys(JObject _json, string _source)
         {
             foreach (JProperty property in _json.Properties())
             {
-                if (property.Name != "$type" && property.Name != "active" && property.Name != "$children")
+                if (property.Name != "$type" && property.Name != "active" && property.Name != "$children" && property.Name != "$parent")
                 {
                     Debug.LogError(_source + (property.Name == "onClick" ? ": 'onClick': GameObject has no Button" : ": GameObject has no serialized field '" + property.Name + "'"));
                 }

@@ -6,7 +6,8 @@ namespace DRATAVIO.VALVAREX.Audio.ManagerAudio
 {
     /// <summary>
     /// The game's sound: the volume of each channel and whether car or gameplay effects are muted.
-    /// It starts with the volumes of the saved settings and lives across levels.
+    /// It starts with the volumes of the saved settings and lives across levels, the first one
+    /// made only.
     /// </summary>
     public class ManagerAudio : Singleton<ManagerAudio>
     {
@@ -20,6 +21,12 @@ namespace DRATAVIO.VALVAREX.Audio.ManagerAudio
 
         protected override void Awake()
         {
+            // The garage level makes one again each time it loads: the one kept stays.
+            if (Instance != null)
+            {
+                Destroy(gameObject);
+                return;
+            }
             base.Awake();
             DontDestroyOnLoad(gameObject);
         }

@@ -15,7 +15,8 @@ namespace DRATAVIO.VALVAREX.Gameplay.Rewards
 {
     /// <summary>
     /// Makes the game's gacha boxes from the tweaks: offered in the order of GachaBoxes, after the
-    /// last the first again, each holding its count of rewards drawn at random from its contents.
+    /// last the first again, each holding its count of rewards drawn at random from its contents;
+    /// the boxes found while driving are filled alike.
     /// </summary>
     [CreateAssetMenu(menuName = "DRATAVIO/ECDS 2017/Gameplay/Reward Spawner")]
     public class VALVAREXRewardSpawner : RewardSpawner
@@ -33,22 +34,32 @@ namespace DRATAVIO.VALVAREX.Gameplay.Rewards
             int index = _previous == null ? 0 : (tweaks.GachaBoxes.FindIndex(b => b.Id == _previous.UserIdData) + 1) % tweaks.GachaBoxes.Count;
             GachaBox box = tweaks.GachaBoxes[index];
 
-            RewardItemMisteryBox rewards = new RewardItemMisteryBox();
-            for (int i = 0; i < box.RewardCount; i++)
-            {
-                GachaBoxReward content = box.Contents[s_random.Next(box.Contents.Count)];
-                rewards.Rewards.Add(CreateReward(tweaks, content.Type, content.Quantity));
-            }
-
             return new GachaUnlocker
             {
-                Reward = rewards,
+                Reward = SpawnBox(box.Id),
                 StartTime = now,
                 UserIdData = box.Id,
                 RequiredHardCurrency2Unlock = box.HardCurrencyPrice,
                 RequiredSoftCurrency2Unlock = box.SoftCurrencyPrice,
                 ExpiryTime = now.AddSeconds(box.LifetimeInSeconds)
             };
+        }
+
+        /// <summary>
+        /// A box holding the rewards of the tweaks' gacha box _boxId, drawn from its contents.
+        /// </summary>
+        public RewardItemMisteryBox SpawnBox( int _boxId )
+        {
+            VALVAREXTweaksData tweaks = (VALVAREXTweaksData)GameApp.Instance.GetAddon<TweaksBackendAddon>(TweaksBackendAddon.ADDON_TOKEN).Data;
+            GachaBox box = tweaks.GachaBoxes.Find(b => b.Id == _boxId);
+
+            RewardItemMisteryBox rewards = new RewardItemMisteryBox();
+            for (int i = 0; i < box.RewardCount; i++)
+            {
+                GachaBoxReward content = box.Contents[s_random.Next(box.Contents.Count)];
+                rewards.Rewards.Add(CreateReward(tweaks, content.Type, content.Quantity));
+            }
+            return rewards;
         }
 
         //-----------------------------------------------------------------------------

@@ -49,6 +49,8 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public List<GachaBox> GachaBoxes;
         // The seconds of an unlock that one video ad skips.
         public int VideoAdsSkipSeconds;
+        // The hard currency that unlocks a box at once, for each hour or part of one left.
+        public uint UnlockHardCurrencyPerHour;
         public List<ZoneUnlockRequirement> ZoneUnlocks;
 
         //-----------------------------------------------------------------------------
@@ -119,6 +121,24 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         public int GetVideoAdsSkipSeconds( int _remainingSeconds )
         {
             return Math.Min(VideoAdsSkipSeconds, _remainingSeconds);
+        }
+
+        public uint GetUnlockHardCurrencyPrice( int _remainingSeconds )
+        {
+            return (uint)Math.Ceiling(_remainingSeconds / 3600.0) * UnlockHardCurrencyPerHour;
+        }
+
+        /// <summary>
+        /// The item of the upgrade points of a stat.
+        /// </summary>
+        public ItemType GetBlueprintFromUpgradeType( UpgradeType _stat )
+        {
+            switch (_stat)
+            {
+                case UpgradeType.POWER: return ItemType.UPGRADE_POWER;
+                case UpgradeType.BRAKE: return ItemType.UPGRADE_BRAKE;
+                default: return ItemType.UPGRADE_CONTROL;
+            }
         }
 
         public RecommendedSoftCurrencyPack GetRecommendedSoftCurrencyPack( uint _requiredAmount )

@@ -95,8 +95,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 		
 		protected internal override void OnInitialize()
 		{
-			// Calls StaticConfigure, not base.OnInitialize.
-			base.StaticConfigure();
+			base.OnInitialize();
 			
 			m_timeAddon = (TimeManagerBackendAddon)Singleton<GameApp>.Instance.GetAddon<IBackendAddon>(TimeManagerBackendAddon.ADDON_TOKEN);
 			

@@ -71,7 +71,7 @@ public class RewardCardItem : MonoBehaviour
 		{
 			RewardItemCurrency	theCurrencyItem = (RewardItemCurrency)_rewardItem;
 			// Any currency name other than "Hard" is shown as soft currency.
-			ItemType			theCurrency		= (theCurrencyItem.CurrencyName == "Hard") ? ItemType.CURRENCY_HARD : ItemType.CURRENCY_SOFT;
+			ItemType			theCurrency		= (theCurrencyItem.CurrencyName == "Hard") ? ItemType.HARD_CURRENCY : ItemType.SOFT_CURRENCY;
 			m_cardItemInstance.ConfigureCard(theCurrency, theCurrencyItem.Quantity, _isDoubleReward, true);
 		}
 	}

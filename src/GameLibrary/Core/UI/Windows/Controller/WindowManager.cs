@@ -241,8 +241,16 @@ namespace GameLibrary.Core.UI.Windows.Controller
             controller.DynamicConfigure();
             controller.Translate();
             controller.OnPreShow(_forward);
+            if (_window != m_loading)
+            {
+                // The window is in place: a window its OnShow opens comes over it.
+                m_navigating = false;
+            }
             controller.OnShow();
-            controller.OnForeground();
+            if (_window == m_loading || _window == Top())
+            {
+                controller.OnForeground();
+            }
         }
 
         private void Hide( WindowInstance _window )

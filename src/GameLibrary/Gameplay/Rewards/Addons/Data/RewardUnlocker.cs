@@ -9,9 +9,9 @@ using Newtonsoft.Json;
 namespace GameLibrary.Gameplay.Rewards.Addons.Data
 {
     /// <summary>
-    /// A reward unlocking from StartTime, on the time addon's clock; it can be claimed once its
-    /// unlock time has passed, doubled when ShouldGiveDoubleQuantity is set (by a video watched
-    /// for it).
+    /// A reward unlocking from StartTime, on the time addon's clock, taken from the inventory slot
+    /// SourceInventorySlot; it can be claimed once its unlock time has passed (sooner by the time
+    /// skipped), doubled when ShouldGiveDoubleQuantity is set (by a video watched for it).
     /// </summary>
     [Serializable]
     public class RewardUnlocker
@@ -19,6 +19,7 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
         public RewardItem Reward;
         public DateTime StartTime;
         public bool ShouldGiveDoubleQuantity;
+        public int SourceInventorySlot;
 
         //-----------------------------------------------------------------------------
 
@@ -30,6 +31,15 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
                 TimeSpan pending = StartTime.AddSeconds(Reward.RequiredTime2UnlockInSeconds) - Now;
                 return pending > TimeSpan.Zero ? pending : TimeSpan.Zero;
             }
+        }
+
+        /// <summary>
+        /// The time left in whole seconds, rounded up, so it reads zero only once unlocked.
+        /// </summary>
+        [JsonIgnore]
+        public TimeSpan Time2Display
+        {
+            get { return TimeSpan.FromSeconds(Math.Ceiling(RealPendingTime.TotalSeconds)); }
         }
 
         [JsonIgnore]
@@ -49,6 +59,14 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
         }
 
         //-----------------------------------------------------------------------------
+
+        /// <summary>
+        /// Takes _seconds off the time left.
+        /// </summary>
+        public void SkipTime( int _seconds )
+        {
+            StartTime = StartTime.AddSeconds(-_seconds);
+        }
 
         /// <summary>
         /// Shows a rewarded video for this reward; once watched to its end the reward is doubled

@@ -138,16 +138,18 @@ namespace GameLibrary.Gameplay.Rewards.SaveGame.Data
 
         /// <summary>
         /// Gives an unlocked reward to the wallet (doubled when the unlocker says so), frees its
-        /// unlocker slot and saves; while it is still unlocking nothing changes and it returns false.
+        /// unlocker slot and saves; while it is still unlocking, or once claimed (no longer in a
+        /// slot), nothing changes and it returns false.
         /// </summary>
         public bool ClaimRewardFromUnlocker( RewardUnlocker _unlocker )
         {
-            if (!_unlocker.CanBeClaim)
+            int slot = Array.IndexOf(RewardUnlockerSlots, _unlocker);
+            if (!_unlocker.CanBeClaim || slot < 0)
             {
                 return false;
             }
             _unlocker.Reward.GiveTo(Wallet, _unlocker.ShouldGiveDoubleQuantity);
-            RewardUnlockerSlots[Array.IndexOf(RewardUnlockerSlots, _unlocker)] = null;
+            RewardUnlockerSlots[slot] = null;
             GameApp.Instance.RequestSaveGame();
             return true;
         }

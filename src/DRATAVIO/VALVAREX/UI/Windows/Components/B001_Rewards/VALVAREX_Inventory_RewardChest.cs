@@ -286,8 +286,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B001_Rewards
             UnlockWithHardCurrencyPopUPConfiguration._UI_InventoryChestSlot = this;
             UnlockWithHardCurrencyPopUPConfiguration.WindowViewController = ChestRewardsViewController;
             UnlockWithHardCurrencyPopUPConfiguration.Reward2Unlock = m_reward2Unlock;
-            // This pop-up closes through SkipTimeButtonClick, which removes the listener only from
-            // the skip-time configuration, so this one keeps its listener.
+            // This pop-up closes through SkipTimeButtonClick too, which removes the listener.
             UnlockWithHardCurrencyPopUPConfiguration.OnCloseClickEvent.AddListener(SkipTimeButtonClick);
 
             m_windowMgr.NavigateTo(UnlockWithHardCurrencyPopUPID, UnlockWithHardCurrencyPopUPConfiguration);
@@ -315,6 +314,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B001_Rewards
         {
             CheckChestSlotState();
             skipTimePopUPConfiguration.OnCloseClickEvent.RemoveListener(SkipTimeButtonClick);
+            UnlockWithHardCurrencyPopUPConfiguration.OnCloseClickEvent.RemoveListener(SkipTimeButtonClick);
         }
 
         //---

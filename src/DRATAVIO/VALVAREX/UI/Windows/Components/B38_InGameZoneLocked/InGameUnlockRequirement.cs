@@ -86,9 +86,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B38_InGameZoneLocked
             {
                 return TranslationMgr.GetString("STR_CLASS_SPORT");
             }
-            // This tests the same type as the lightweight branch above it, so this branch is never
-            // reached.
-            if (_req is TotalOwnedLightWeightCarCountRequirement)
+            if (_req is TotalOwnedElectricCarCountRequirement)
             {
                 return TranslationMgr.GetString("STR_CLASS_ELECTRIC");
             }

@@ -1,15 +1,18 @@
+using System.Collections;
 using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Windows.Utils;
 using GameLibrary.Gameplay.Rewards.Addons;
 using GameLibrary.Gameplay.Rewards.Addons.Data;
 using GameLibrary.Gameplay.Rewards.SaveGame.Data;
 using TMPro;
+using UnityEngine;
 
 namespace GameLibrary.Gameplay.Rewards.UI.Windows.Components
 {
     /// <summary>
     /// An unlocker slot of a RewardUnlockerList: the reward unlocking there with its time left,
-    /// or none for an empty slot; FreeClaimClick claims it once unlocked.
+    /// shown again every second while enabled, or none for an empty slot; FreeClaimClick claims
+    /// it once unlocked.
     /// </summary>
     public class RewardUnlockerProxy : ProxyListItem<RewardUnlocker>
     {
@@ -31,6 +34,12 @@ namespace GameLibrary.Gameplay.Rewards.UI.Windows.Components
 
         //-----------------------------------------------------------------------------
 
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            StartCoroutine(UpdateUIStateEverySecond());
+        }
+
         protected override void DoTranslateImpl()
         {
         }
@@ -44,6 +53,18 @@ namespace GameLibrary.Gameplay.Rewards.UI.Windows.Components
         protected override bool WillBeFiltered( string _text )
         {
             return false;
+        }
+
+        private IEnumerator UpdateUIStateEverySecond()
+        {
+            while (true)
+            {
+                yield return new WaitForSeconds(1f);
+                if (Item != null)
+                {
+                    UpdateUIState();
+                }
+            }
         }
 
         protected virtual void UpdateUIState()
