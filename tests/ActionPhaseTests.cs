@@ -29,10 +29,6 @@ namespace Game.Tests
             Start();
         }
 
-        private static VALVAREXSlot Slot
-        {
-            get { return GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>(); }
-        }
 
         // From the car configuration's Next, picks the zone of that button and drives into the action level.
         private static C06_ActionPhaseWindowViewController Drive(string _zoneButton)
@@ -41,11 +37,6 @@ namespace Game.Tests
             Find<C03_CarConfigWindowViewController>().OnNextClickEventHandler();
             Player.Execute("click " + _zoneButton, TextWriter.Null);
             return (C06_ActionPhaseWindowViewController)WindowMgr.CurrentWindow.Controller;
-        }
-
-        private static void Click(string _button)
-        {
-            Player.Execute("click " + _button, TextWriter.Null);
         }
 
         [Fact]

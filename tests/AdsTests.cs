@@ -23,10 +23,6 @@ namespace Game.Tests
             Start();
         }
 
-        private static RewardAddonUserData Rewards
-        {
-            get { return (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN); }
-        }
 
         // Adds the behaviour, inactive, so its fields are set before it first enables, as in a prefab.
         private static T Behaviour<T>( Action<T> _setUp ) where T : Component

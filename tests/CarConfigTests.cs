@@ -29,31 +29,12 @@ namespace Game.Tests
             get { return GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>().CurrentCarData; }
         }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
         private UpgradeStatListItem Stat( UpgradeType _stat )
         {
             return m_config.UpgradeRootGO.GetComponentsInChildren<UpgradeStatListItem>().First(s => s.UpgradeType == _stat);
         }
 
-        private static string Logged( Action _action )
-        {
-            StringWriter log = new StringWriter();
-            TextWriter stderr = Console.Error;
-            Console.SetError(log);
-            try
-            {
-                _action();
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
-            return log.ToString();
-        }
 
         [Fact]
         public void TheUpgradePanelShowsTheCarRankAndEachStatsLevelCostAndLock()

@@ -1,10 +1,13 @@
 using System;
 using System.Globalization;
 using System.IO;
+using DRATAVIO.VALVAREX.SaveGame.Data;
 using GameLibrary.Core.Addons.Interfaces;
 using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Addons;
 using GameLibrary.Core.UI.Windows.Controller;
+using GameLibrary.Gameplay.Rewards.Addons;
+using GameLibrary.Gameplay.Rewards.SaveGame.Data;
 using StandIn;
 using Xunit;
 
@@ -29,6 +32,43 @@ namespace Game.Tests
         protected static WindowManager WindowMgr
         {
             get { return ((UIBackendAddon)GameApp.Instance.GetAddon<IBackendAddon>(UIBackendAddon.ADDON_TOKEN)).WindowManager; }
+        }
+
+        protected static VALVAREXSlot Slot
+        {
+            get { return GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>(); }
+        }
+
+        protected static VALVAREXWallet Wallet
+        {
+            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
+        }
+
+        protected static RewardAddonUserData Rewards
+        {
+            get { return (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN); }
+        }
+
+        // What the action logs on stderr (analytics, ads).
+        protected static string Logged( Action _action )
+        {
+            StringWriter log = new StringWriter();
+            TextWriter stderr = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                _action();
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            return log.ToString();
+        }
+
+        protected static void Click( string _button )
+        {
+            Player.Execute("click " + _button, TextWriter.Null);
         }
 
         protected static T Find<T>() where T : UnityEngine.Object

@@ -18,15 +18,7 @@ namespace Game.Tests
             Start();
         }
 
-        private static VALVAREXSlot Slot
-        {
-            get { return GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>(); }
-        }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
         [Fact]
         public void M200SelectsOwnedCarsBuysLockedOnesAndFallsBackToTheSavedCar()

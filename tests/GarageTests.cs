@@ -23,15 +23,7 @@ namespace Game.Tests
             m_garage = Find<C02_GarageWindowViewController>();
         }
 
-        private static VALVAREXSlot Slot
-        {
-            get { return GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>(); }
-        }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
         [Fact]
         public void BrowsingFollowsTheTweakOrderWrapsAndShowsTheSelectedCar()

@@ -26,15 +26,7 @@ namespace Game.Tests
             Start();
         }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
-        private static RewardAddonUserData Rewards
-        {
-            get { return (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN); }
-        }
 
         private static RewardBackendAddon RewardAddon
         {
@@ -65,27 +57,6 @@ namespace Game.Tests
                 : _slot.UnlockingView.gameObject.activeSelf ? "unlocking" : _slot.ClaimView.gameObject.activeSelf ? "toclaim" : "none";
         }
 
-        // What the action logs on stderr (analytics, ads).
-        private static string Logged(Action _action)
-        {
-            StringWriter log = new StringWriter();
-            TextWriter stderr = Console.Error;
-            Console.SetError(log);
-            try
-            {
-                _action();
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
-            return log.ToString();
-        }
-
-        private static void Click(string _button)
-        {
-            Player.Execute("click " + _button, TextWriter.Null);
-        }
 
         private static WindowId Popup
         {

@@ -28,15 +28,7 @@ namespace Game.Tests
             OpenRewards();
         }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
-        private static RewardAddonUserData Rewards
-        {
-            get { return (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN); }
-        }
 
         private static RewardItemMisteryBox Box
         {

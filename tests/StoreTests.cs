@@ -25,10 +25,6 @@ namespace Game.Tests
             Start();
         }
 
-        private static VALVAREXWallet Wallet
-        {
-            get { return (VALVAREXWallet)GameApp.Instance.UserMgr.GetCurrentUser.Wallet; }
-        }
 
         private static B09_CurrencyShopWindowViewController OpenShop( bool _showHard )
         {
