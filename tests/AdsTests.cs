@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using AdsSdk;
+using DRATAVIO.VALVAREX.Gameplay.Revenue;
 using DRATAVIO.VALVAREX.UI.Utils;
 using DRATAVIO.VALVAREX.UI.Windows;
 using GameLibrary.Core.App;
@@ -9,6 +10,7 @@ using GameLibrary.Gameplay.Rewards.Addons;
 using GameLibrary.Gameplay.Rewards.SaveGame.Data;
 using GameLibrary.Revenue.Ads.Addons.Config;
 using GameLibrary.Revenue.Ads.IronSource.Addons;
+using GameLibrary.Revenue.IAP.Addons;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -99,6 +101,23 @@ namespace Game.Tests
             Assert.True(unlocker.WatchVideo(true, "claim_x2", () => completed++));
             Assert.Equal(1, completed);
             Assert.True(unlocker.ShouldGiveDoubleQuantity);
+        }
+
+        [Fact]
+        public void AVideoStoreItemPaysOnlyOnceItsVideoIsWatched()
+        {
+            TweakableVideo2CurrencyInAppPurchaseItem item = Assets.Load<TweakableVideo2CurrencyInAppPurchaseItem>("VideoSoft");
+            RevenueInAppBackendAddon store = GameApp.Instance.GetAddon<RevenueInAppBackendAddon>(RevenueInAppBackendAddon.ADDON_TOKEN);
+            uint soft = Wallet.GetQuantityOfCurrency("Soft");
+
+            Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", "0");
+            store.BuyProductID(item);
+            Assert.Equal(soft, Wallet.GetQuantityOfCurrency("Soft"));
+
+            Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", null);
+            store.BuyProductID(item);
+            Assert.Equal(soft + item.Quantity, Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.Equal(WindowId.B16_PurchaseSuccess, WindowMgr.CurrentPopup.WindowId);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
+using System.Linq;
 using GameLibrary.Core.App;
+using GameLibrary.Revenue.Ads.Addons.Interfaces;
 using GameLibrary.Revenue.IAP.Addons.Data;
 using UnityEngine;
 
@@ -28,11 +30,13 @@ namespace DRATAVIO.VALVAREX.Gameplay.Revenue
         public override string QuantityDisplay { get { return Quantity.ToString("N0"); } }
 
         /// <summary>
-        /// Gives the currency the video earns.
+        /// Plays a rewarded video and gives the currency once it was watched; false when no video
+        /// could be shown.
         /// </summary>
         public override bool GivePurchaseImpl()
         {
-            return GameApp.Instance.UserMgr.GetCurrentUser.Wallet.EarnOfCurrency(CurrencyName, Quantity);
+            IRevenueAdsAddon ads = GameApp.Instance.GetAddons<IRevenueAdsAddon>().FirstOrDefault(a => a.CanShowVideo);
+            return ads != null && ads.ShowIncentivizedVideo(ProductName, () => GameApp.Instance.UserMgr.GetCurrentUser.Wallet.EarnOfCurrency(CurrencyName, Quantity));
         }
     }
 }
