@@ -18,7 +18,6 @@ namespace GameLibrary.Core.UI.Windows.Controller
         private readonly Dictionary<WindowId, WindowInstance> m_windows = new Dictionary<WindowId, WindowInstance>();
         private readonly List<WindowInstance> m_navigation = new List<WindowInstance>();
         private readonly List<WindowInstance> m_popups = new List<WindowInstance>();
-        private readonly Dictionary<WindowInstance, WindowConfiguration> m_configurations = new Dictionary<WindowInstance, WindowConfiguration>();
         private TranslationManager m_translationMgr;
         private WindowInstance m_loading;
         private bool m_loadingShown;
@@ -114,7 +113,7 @@ namespace GameLibrary.Core.UI.Windows.Controller
                 Hide(CurrentWindow);
                 m_navigation.RemoveAt(m_navigation.Count - 1);
                 WindowInstance previous = CurrentWindow;
-                Show(previous, m_configurations[previous], false);
+                Show(previous, previous.Controller.Configuration, false);
             }
 
             m_navigating = false;
@@ -223,7 +222,6 @@ namespace GameLibrary.Core.UI.Windows.Controller
         private void Show( WindowInstance _window, WindowConfiguration _cfg, bool _forward )
         {
             WindowViewController controller = _window.Controller;
-            m_configurations[_window] = _cfg;
 
             controller.gameObject.SetActive(true);
             controller.transform.SetAsLastSibling();
