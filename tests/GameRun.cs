@@ -79,6 +79,7 @@ namespace Game.Tests
         protected void Start()
         {
             Player.Reset();
+            Screen.Install();
             Prefabs.Build(typeof(GameApp));
             Player.Settle();
         }

@@ -125,6 +125,8 @@ namespace Game.Tests
             Assert.Equal(9u, Wallet.GetQuantityOfCurrency("Hard"));
             Assert.Equal(0, Rewards.Pending2ClaimRewardCount);
             Assert.False(Opener.gameObject.activeSelf);
+            Assert.Equal(WindowId.B14_NotEnoughCurrency, WindowMgr.CurrentPopup.WindowId);
+            Click("InputBack");
 
             Wallet.EarnOfCurrency("Hard", 1);
             Click("GachaPurchaseButton");

@@ -23,6 +23,9 @@ namespace StandIn
         /// <summary>GameObjects searched first by Execute (for example the foreground window); may be null.</summary>
         public static Func<IEnumerable<GameObject>> SearchFirst;
 
+        /// <summary>The roots whose controls take taps, in printed order (a shown popup blocks what lies under it); null: every live object.</summary>
+        public static Func<IEnumerable<GameObject>> Clickable;
+
         /// <summary>Set by Application.Quit().</summary>
         public static bool IsQuitting { get; internal set; }
 
@@ -94,7 +97,7 @@ namespace StandIn
             }
         }
 
-        /// <summary>Runs one command: "Type.Method [args]", "click Name", "touch P", "wait N" or "quit"; false when the run should end.</summary>
+        /// <summary>Runs one command: "Type.Method [args]", "click Name [N]", "slide Name V", "touch P", "wait N" or "quit"; false when the run should end.</summary>
         public static bool Execute(string _line, TextWriter _output)
         {
             List<string> tokens = Tokenize(_line ?? "");
@@ -122,7 +125,11 @@ namespace StandIn
             }
             if (command == "click")
             {
-                Click(string.Join(" ", tokens.GetRange(1, tokens.Count - 1)), _output);
+                Click(tokens.GetRange(1, tokens.Count - 1), _output);
+            }
+            else if (command == "slide")
+            {
+                Slide(tokens.GetRange(1, tokens.Count - 1), _output);
             }
             else if (command == "touch")
             {
@@ -143,7 +150,8 @@ namespace StandIn
 
         /// <summary>
         /// Prints, depth first over the active hierarchy, "name: text" for each enabled text, "[name]" for each enabled button,
-        /// "name (animator: State)" for an animator in a state, and the labels and "[buttons]" its OnGUI drew in the last pass.
+        /// "[name] (on|off)" for a toggle, "name (slider: value)" for a slider, "name (animator: State)" for an animator in a state,
+        /// and the labels and "[buttons]" its OnGUI drew in the last pass.
         /// </summary>
         public static void Describe(GameObject _root, TextWriter _output, string _indent)
         {
@@ -165,6 +173,16 @@ namespace StandIn
             if ((object)button != null && button.enabled)
             {
                 _output.WriteLine(_indent + "[" + _root.name + "]" + (button.interactable ? "" : " (disabled)"));
+            }
+            Toggle toggle = _root.GetComponent<Toggle>();
+            if ((object)toggle != null && toggle.enabled)
+            {
+                _output.WriteLine(_indent + "[" + _root.name + "] (" + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : ", disabled") + ")");
+            }
+            Slider slider = _root.GetComponent<Slider>();
+            if ((object)slider != null && slider.enabled)
+            {
+                _output.WriteLine(_indent + _root.name + " (slider: " + slider.value.ToString(CultureInfo.InvariantCulture) + (slider.interactable ? "" : ", disabled") + ")");
             }
             Animator animator = _root.GetComponent<Animator>();
             if ((object)animator != null && animator.enabled && animator.CurrentStateName != null)
@@ -376,37 +394,96 @@ namespace StandIn
             return null;
         }
 
-        private static void Click(string _name, TextWriter _output)
+        // The _nth (from 1) active control of type T named _name that takes taps, in printed order; null if none.
+        private static T Pressable<T>(string _name, int _nth) where T : Selectable
         {
-            Button target = null;
-            foreach (Component component in Candidates())
+            IEnumerable<Component> components = Candidates();
+            if (Clickable != null)
             {
-                Button button = component as Button;
-                if ((object)button != null && !button.m_destroyed && button.name == _name && button.isActiveAndEnabled)
+                List<Component> reachable = new List<Component>();
+                foreach (GameObject root in Clickable())
                 {
-                    target = button;
-                    break;
+                    reachable.AddRange(root.GetComponentsInChildren<Component>());
+                }
+                components = reachable;
+            }
+            foreach (Component component in components)
+            {
+                T control = component as T;
+                if ((object)control != null && !control.m_destroyed && control.name == _name && control.isActiveAndEnabled && --_nth == 0)
+                {
+                    return control;
                 }
             }
+            return null;
+        }
+
+        // "click Name [N]": presses the Nth (default the first) button or toggle of that name, or the OnGUI button with that label.
+        private static void Click(List<string> _args, TextWriter _output)
+        {
+            int nth;
+            if (_args.Count < 2 || !int.TryParse(_args[_args.Count - 1], NumberStyles.None, CultureInfo.InvariantCulture, out nth) || nth < 1)
+            {
+                nth = 1;
+            }
+            else
+            {
+                _args = _args.GetRange(0, _args.Count - 1);
+            }
+            string name = string.Join(" ", _args);
+            Selectable target = (Selectable)Pressable<Button>(name, nth) ?? Pressable<Toggle>(name, nth);
             if ((object)target == null)
             {
                 // An OnGUI button drawn in the last pass is pressed in the next one.
-                if (GUI.s_drawn.Exists(drawn => drawn.Value == "[" + _name + "]" && drawn.Key && drawn.Key.activeInHierarchy))
+                if (nth == 1 && GUI.s_drawn.Exists(drawn => drawn.Value == "[" + name + "]" && drawn.Key && drawn.Key.activeInHierarchy))
                 {
-                    GUI.s_pressed = _name;
+                    GUI.s_pressed = name;
                     return;
                 }
-                _output.WriteLine("Unknown button: " + _name);
+                _output.WriteLine("Unknown button: " + name + (nth == 1 ? "" : " " + nth));
                 return;
             }
             if (!target.interactable)
             {
-                _output.WriteLine(_name + ": not interactable");
+                _output.WriteLine(name + ": not interactable");
                 return;
             }
             try
             {
-                target.onClick.Invoke();
+                if (target is Button)
+                {
+                    ((Button)target).onClick.Invoke();
+                }
+                else
+                {
+                    ((Toggle)target).isOn = true;
+                }
+            }
+            catch (Exception exception)
+            {
+                _output.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message);
+                Debug.LogException(exception);
+            }
+        }
+
+        // "slide Name V": drags the slider of that name to V, raising its onValueChanged.
+        private static void Slide(List<string> _args, TextWriter _output)
+        {
+            float value;
+            if (_args.Count != 2 || !float.TryParse(_args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                _output.WriteLine("Usage: slide NAME VALUE");
+                return;
+            }
+            Slider slider = Pressable<Slider>(_args[0], 1);
+            if ((object)slider == null || !slider.interactable)
+            {
+                _output.WriteLine((object)slider == null ? "Unknown slider: " + _args[0] : _args[0] + ": not interactable");
+                return;
+            }
+            try
+            {
+                slider.value = value;
             }
             catch (Exception exception)
             {

@@ -13,7 +13,9 @@ namespace UnityEngine.UI
         private float m_maxValue = 1f;
         private bool m_wholeNumbers;
         private float m_value;
-        private SliderEvent m_onValueChanged = new SliderEvent();
+        // Serialized under Unity's name, so that prefab values wire it.
+        [SerializeField]
+        private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public float minValue
         {
@@ -53,8 +55,8 @@ namespace UnityEngine.UI
 
         public SliderEvent onValueChanged
         {
-            get { return m_onValueChanged; }
-            set { m_onValueChanged = value; }
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
         }
 
         private void Set(float _input)
@@ -69,7 +71,7 @@ namespace UnityEngine.UI
                 return;
             }
             m_value = clamped;
-            m_onValueChanged.Invoke(clamped);
+            m_OnValueChanged.Invoke(clamped);
         }
 
         /// <summary>

@@ -10,7 +10,9 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         private bool m_isOn;
-        private ToggleEvent m_onValueChanged = new ToggleEvent();
+
+        /// <summary>A public field, as in Unity, so that prefab values wire it.</summary>
+        public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn
         {
@@ -22,14 +24,8 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_isOn = value;
-                m_onValueChanged.Invoke(value);
+                onValueChanged.Invoke(value);
             }
-        }
-
-        public ToggleEvent onValueChanged
-        {
-            get { return m_onValueChanged; }
-            set { m_onValueChanged = value; }
         }
 
         /// <summary>
