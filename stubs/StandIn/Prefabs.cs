@@ -1,7 +1,9 @@
 // Stand-in for Unity's prefabs: a component's GameObject built with its serialized fields filled (Unity is not available here).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -17,8 +19,8 @@ namespace StandIn
     /// "$parent" path once the hierarchy exists), then every still-null
     /// engine-object field filled (back reference, new child, asset or placeholder), then fields given as another field's
     /// name, then the "$children" (extra child objects no field holds), then, once the whole hierarchy exists, fields given as a
-    /// path ("../Field" up a level, "Child/Grandchild" down) and the inspector-wired calls of UnityEvent fields and "onClick",
-    /// then Awake/OnEnable.
+    /// path ("../Field" up a level, "Child/Grandchild" down; an array field's items as paths or fields' names) and the
+    /// inspector-wired calls of UnityEvent fields and "onClick", then Awake/OnEnable.
     /// </summary>
     public static class Prefabs
     {
@@ -338,6 +340,11 @@ namespace StandIn
                     || text.StartsWith("prefab:", StringComparison.Ordinal) ? null : Serialization.FindField(fields, text);
                 bool path = named == null && text != null && !calls && text.Contains('/') && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
                     && !text.StartsWith("prefab:", StringComparison.Ordinal);
+                // An array of GameObjects/Components given as paths or other fields' names: each is set as a path is.
+                Type element = type == null ? null : Serialization.ElementType(type);
+                path |= kind == JTokenType.Array && element != null && (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
+                    && ((JArray)property.Value).Count > 0
+                    && ((JArray)property.Value).All(item => item.Type == JTokenType.String && (((string)item).Contains('/') || Serialization.FindField(fields, (string)item) != null));
                 if (calls || path || (named != null && named != field))
                 {
                     skip.Add(property.Name);
@@ -385,25 +392,45 @@ namespace StandIn
             reference.Field.SetValue(_component, value);
         }
 
-        // Sets a field given as a path from the component's object: that object's GameObject, or the component of the field's type on it.
+        // Sets a field given as a path from the component's object: that object's GameObject, or the component of the field's type on it;
+        // an array field gets one per item, each a path or another field's name.
         private static void SetPath(Component _component, Late _path)
         {
             if (_component.m_destroyed)
             {
                 return;
             }
-            GameObject gameObject = FindPath(_component.m_gameObject, (string)_path.Value);
-            Object value = (object)gameObject == null || _path.Field.FieldType == typeof(GameObject) ? gameObject : gameObject.GetComponent(_path.Field.FieldType);
-            if ((object)value == null)
+            Type element = Serialization.ElementType(_path.Field.FieldType);
+            Type type = element ?? _path.Field.FieldType;
+            JArray items = _path.Value as JArray ?? new JArray(_path.Value);
+            IList values = element == null ? new object[1] : _path.Field.FieldType.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(_path.Field.FieldType);
+            for (int i = 0; i < items.Count; i++)
             {
-                Debug.LogError(_path.Source + ": field '" + _path.Field.Name + "': " + ((object)gameObject == null ? "no object at '" + _path.Value + "'"
-                    : "'" + _path.Value + "' has no " + _path.Field.FieldType.Name));
-                return;
+                string text = (string)items[i];
+                FieldInfo named = text.Contains('/') ? null : Serialization.FindField(Serialization.SerializedFields(_component.GetType()), text);
+                object held = named == null ? null : named.GetValue(_component);
+                GameObject gameObject = named == null ? FindPath(_component.m_gameObject, text) : held is Component ? ((Component)held).m_gameObject : held as GameObject;
+                Object value = (object)gameObject == null || type == typeof(GameObject) ? gameObject : gameObject.GetComponent(type);
+                if ((object)value == null)
+                {
+                    Debug.LogError(_path.Source + ": field '" + _path.Field.Name + "': " + ((object)gameObject == null ? "no object at '" + text + "'"
+                        : "'" + text + "' has no " + type.Name));
+                    return;
+                }
+                if (values.IsFixedSize)
+                {
+                    values[i] = value;
+                }
+                else
+                {
+                    values.Add(value);
+                }
             }
-            _path.Field.SetValue(_component, value);
+            _path.Field.SetValue(_component, element == null ? values[0] : values);
         }
 
-        // The object at _path from _from: each leading "../" goes up a level, then child names joined by "/"; null if none.
+        // The object at _path from _from: each leading "../" goes up a level, then child names joined by "/" (none: that level's
+        // object); null if none.
         private static GameObject FindPath(GameObject _from, string _path)
         {
             Transform node = _from.m_transform;
@@ -411,7 +438,7 @@ namespace StandIn
             {
                 node = node.m_parent;
             }
-            node = (object)node == null ? null : node.Find(_path);
+            node = (object)node == null || _path.Length == 0 ? node : node.Find(_path);
             return (object)node == null ? null : node.m_gameObject;
         }
 
