@@ -2,15 +2,10 @@ using System;
 using System.Linq;
 using AdsSdk;
 using DRATAVIO.VALVAREX.Gameplay.Revenue;
-using DRATAVIO.VALVAREX.UI.Utils;
 using DRATAVIO.VALVAREX.UI.Windows;
-using GameLibrary.Core.App;
+using DRATAVIO.VALVAREX.UI.Windows.Components;
 using GameLibrary.Core.UI.Windows.Database;
-using GameLibrary.Gameplay.Rewards.Addons;
-using GameLibrary.Gameplay.Rewards.SaveGame.Data;
-using GameLibrary.Revenue.Ads.Addons.Config;
-using GameLibrary.Revenue.Ads.IronSource.Addons;
-using GameLibrary.Revenue.IAP.Addons;
+using GameLibrary.Gameplay.Rewards.Addons.Data.Implementation;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,98 +21,103 @@ namespace Game.Tests
         }
 
 
-        // Adds the behaviour, inactive, so its fields are set before it first enables, as in a prefab.
-        private static T Behaviour<T>( Action<T> _setUp ) where T : Component
-        {
-            GameObject go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            T behaviour = go.AddComponent<T>();
-            _setUp(behaviour);
-            go.SetActive(true);
-            return behaviour;
-        }
-
         private static void Reachable( bool _reachable )
         {
             Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABLE", _reachable ? null : "0");
             Player.Wait(1.5f);
         }
 
-        [Fact]
-        public void WithoutInternetButtonsTurnOffAndObjectsSwitchEvenAfterAReenable()
+        // A box of _unlockSeconds in the first slot, unlocking from M300.
+        private static void UnlockBox( int _unlockSeconds )
         {
-            Button button = new GameObject("Buy").AddComponent<Button>();
-            GameObject offline = new GameObject("Offline");
-            Buttons_NoInternetBehaviour buttons = Behaviour<Buttons_NoInternetBehaviour>(b => b.targetButtons = new[] { button });
-            Object_NoInternetBehaviour objects = Behaviour<Object_NoInternetBehaviour>(o => { o.targetObject = new[] { offline }; o.DeactivateWithNoInternet = false; });
-            objects.gameObject.SetActive(false);
-            objects.gameObject.SetActive(true);
+            Rewards.RewardInventorySlots[0] = new RewardItemMisteryBox { RequiredTime2UnlockInSeconds = _unlockSeconds };
+            WindowMgr.NavigateTo(WindowId.M300_Rewards);
+            Click("UnlockButton");
+        }
+
+        // The button of that name shown on the top popup, or null.
+        private static Button Shown( string _name )
+        {
+            return WindowMgr.CurrentPopup.Controller.GetComponentsInChildren<Button>().SingleOrDefault(b => b.name == _name);
+        }
+
+        private static WindowId Popup
+        {
+            get { return WindowMgr.CurrentPopup == null ? WindowId.Invalid : WindowMgr.CurrentPopup.WindowId; }
+        }
+
+        [Fact]
+        public void WithoutInternetTheVideoAndRealMoneyButtonsTurnOffAndTheStoreAndInventorySayWhy()
+        {
+            UnlockBox(10);
+            Player.Wait(11f);
+            Click("ClaimButton");
+            M300_RewardsWindowViewController inventory = Find<M300_RewardsWindowViewController>();
+            Assert.False(inventory.NoInternetLabel.gameObject.activeSelf);
 
             Reachable(false);
-            Assert.False(button.interactable);
-            Assert.True(offline.activeSelf);
+            Assert.False(Shown("ClaimX2Button").interactable);
+            Assert.Equal("Check your internet connection and try again.", inventory.NoInternetLabel.text);
+            Assert.True(inventory.NoInternetLabel.gameObject.activeSelf);
+
+            P900_StoreWindowConfiguration gold = ScriptableObject.CreateInstance<P900_StoreWindowConfiguration>();
+            gold.ShowGoldOnOpen = true;
+            WindowMgr.NavigateTo(WindowId.P900_Store, gold);
+            P900_StoreWindowViewController store = Find<P900_StoreWindowViewController>();
+            Assert.True(store.NoInternetLabel.gameObject.activeSelf);
+            // Gold: three real-money packs and a video; coins: three packs for gold and a video.
+            Assert.All(store.GoldStoreParent.GetComponentsInChildren<Button>(), b => Assert.False(b.interactable));
+            WindowMgr.NavigateTo(WindowId.P900_Store);
+            Assert.Equal(new[] { true, true, true, false }, store.CashStoreParent.GetComponentsInChildren<PurchaseInAppWithButton>().Select(i => i.GetComponent<Button>().interactable));
 
             Reachable(true);
-            Assert.True(button.interactable);
-            Assert.False(offline.activeSelf);
+            Assert.True(store.CashStoreParent.GetComponentsInChildren<Button>().All(b => b.interactable));
+            Assert.False(store.NoInternetLabel.gameObject.activeSelf);
+            Assert.False(inventory.NoInternetLabel.gameObject.activeSelf);
         }
 
         [Fact]
-        public void VideoRewardsNeedInternetAVideoAndADailyVideoLeft()
+        public void AVideoAskedForWithNoneReadyOpensP403AndGivesOnlyOnceWatched()
         {
-            Button claimx2 = new GameObject("Claimx2").AddComponent<Button>();
-            Behaviour<Buttons_NoInternetVideoRewardBehaviour>(b => b.targetButtons = new[] { claimx2 });
-            GameObject noVideo = new GameObject("NoVideo");
-            Object_NoVideoBehaviour objects = Behaviour<Object_NoVideoBehaviour>(o => o.targetObject = new[] { noVideo });
-            Assert.False(noVideo.activeSelf);
-
-            Rewards.ConsumeDailyVideo();
-            Rewards.ConsumeDailyVideo();
-            Rewards.ConsumeDailyVideo();
-            Player.Wait(1f);
-            Assert.False(claimx2.interactable);
-            objects.gameObject.SetActive(false);
-            objects.gameObject.SetActive(true);
-            Assert.True(noVideo.activeSelf);
-
-            string reason = null;
-            ((RevenueAdsAddonConfig)GameApp.Instance.GetAddon<IronSourceRevenueAdsAddon>(IronSourceBackendAddon.ADDON_TOKEN).AddonConfig).OnIncentivizedAdNothing2ShowEvent.AddListener(r => reason = r);
-            Behaviour<Buttons_NoVideo_Clic>(b => { }).GetComponent<Button>().onClick.Invoke();
-            Assert.Equal("Incentivized Ad not ready", reason);
-        }
-
-        [Fact]
-        public void AWatchedVideoDoublesTheRewardAndRunsItsCompletionOnlyWhenShown()
-        {
-            var unlocker = Rewards.GachaInventory.First();
-            int completed = 0;
-
+            UnlockBox(3600);
+            Click("SkipTimeButton");
             Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", "0");
-            Assert.False(unlocker.CanUseVideos);
-            Assert.False(unlocker.WatchVideo(true, "claim_x2", () => completed++));
-            Assert.False(unlocker.ShouldGiveDoubleQuantity);
+            Click("SkipWithVideoButton");
+            Assert.Equal(WindowId.P403_Error, Popup);
+            Assert.Equal(0, Rewards.DailyVideosWatched);
+            Assert.Equal(3600, Rewards.RewardUnlockerSlots[0].Time2Display.TotalSeconds);
 
-            Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", null);
-            Assert.True(unlocker.WatchVideo(true, "claim_x2", () => completed++));
-            Assert.Equal(1, completed);
-            Assert.True(unlocker.ShouldGiveDoubleQuantity);
-        }
-
-        [Fact]
-        public void AVideoStoreItemPaysOnlyOnceItsVideoIsWatched()
-        {
-            TweakableVideo2CurrencyInAppPurchaseItem item = Assets.Load<TweakableVideo2CurrencyInAppPurchaseItem>("VideoSoft");
-            RevenueInAppBackendAddon store = GameApp.Instance.GetAddon<RevenueInAppBackendAddon>(RevenueInAppBackendAddon.ADDON_TOKEN);
             uint soft = Wallet.GetQuantityOfCurrency("Soft");
-
-            Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", "0");
-            store.BuyProductID(item);
+            WindowMgr.NavigateTo(WindowId.P900_Store);
+            Click("PurchaseInAppWithButton 4");
+            Assert.Equal(WindowId.P403_Error, Popup);
             Assert.Equal(soft, Wallet.GetQuantityOfCurrency("Soft"));
 
             Environment.SetEnvironmentVariable("ADS_VIDEO_AVAILABLE", null);
-            store.BuyProductID(item);
-            Assert.Equal(soft + item.Quantity, Wallet.GetQuantityOfCurrency("Soft"));
-            Assert.Equal(WindowId.B16_PurchaseSuccess, WindowMgr.CurrentPopup.WindowId);
+            WindowMgr.Back();
+            Click("PurchaseInAppWithButton 4");
+            Assert.Equal(soft + Assets.Load<TweakableVideo2CurrencyInAppPurchaseItem>("VideoSoft").Quantity, Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.Equal(WindowId.B16_PurchaseSuccess, Popup);
+        }
+
+        [Fact]
+        public void AfterTheDaysThreeVideosTheVideoButtonTurnsOffAndNoVideoOpensP403()
+        {
+            UnlockBox(3 * 3600);
+            for (int i = 0; i < 3; i++)
+            {
+                Click("SkipTimeButton");
+                Assert.Null(Shown("NoVideoButton"));
+                Click("SkipWithVideoButton");
+            }
+            Assert.Equal(3, Rewards.DailyVideosWatched);
+            Assert.Equal(5400, Rewards.RewardUnlockerSlots[0].Time2Display.TotalSeconds);
+
+            Click("SkipTimeButton");
+            Assert.False(Shown("SkipWithVideoButton").interactable);
+            Click("NoVideoButton");
+            Assert.Equal(WindowId.P403_Error, Popup);
+            Assert.Equal("No videos", Find<P403_ErrorWindowViewController>().TitleLabel.text);
         }
 
         [Fact]

@@ -6,8 +6,8 @@ namespace AdsSdk
 {
     /// <summary>
     /// The ads network: whether a rewarded video is ready (environment variable
-    /// ADS_VIDEO_AVAILABLE, "0" or "false" for none; available by default), and the banner of
-    /// each placement, loaded and shown or not.
+    /// ADS_VIDEO_AVAILABLE, "0" or "false" for none; available by default, never while the
+    /// internet is unreachable), and the banner of each placement, loaded and shown or not.
     /// </summary>
     public static class AdsNetwork
     {
@@ -16,7 +16,8 @@ namespace AdsSdk
             get
             {
                 string value = Environment.GetEnvironmentVariable("ADS_VIDEO_AVAILABLE");
-                return value == null || (value != "0" && !value.Equals("false", StringComparison.OrdinalIgnoreCase));
+                return (value == null || (value != "0" && !value.Equals("false", StringComparison.OrdinalIgnoreCase)))
+                    && Application.internetReachability != NetworkReachability.NotReachable;
             }
         }
 

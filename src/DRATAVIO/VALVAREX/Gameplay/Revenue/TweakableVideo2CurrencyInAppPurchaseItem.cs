@@ -30,12 +30,12 @@ namespace DRATAVIO.VALVAREX.Gameplay.Revenue
         public override string QuantityDisplay { get { return Quantity.ToString("N0"); } }
 
         /// <summary>
-        /// Plays a rewarded video and gives the currency once it was watched; false when no video
-        /// could be shown.
+        /// Plays a rewarded video (one ready first) and gives the currency once it was watched; false
+        /// when no video could be shown.
         /// </summary>
         public override bool GivePurchaseImpl()
         {
-            IRevenueAdsAddon ads = GameApp.Instance.GetAddons<IRevenueAdsAddon>().FirstOrDefault(a => a.CanShowVideo);
+            IRevenueAdsAddon ads = GameApp.Instance.GetAddons<IRevenueAdsAddon>().OrderBy(a => !a.CanShowVideo).FirstOrDefault();
             return ads != null && ads.ShowIncentivizedVideo(ProductName, () => GameApp.Instance.UserMgr.GetCurrentUser.Wallet.EarnOfCurrency(CurrencyName, Quantity));
         }
     }

@@ -31,6 +31,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         [Header("Windows")]
         public M300_GachaClaimController gachaClaimPanel;
         public M300_ChestRewardsInventoryController inventoryClaimPanel;
+        // Shown without internet, as one of the ActiveIfNoInternetGOs.
+        public TMPro.TMP_Text NoInternetLabel;
 
         RewardBackendAddon m_theRewardAddon = null;
         RewardAddonUserData m_theRewardAddonUserData = null;
@@ -60,6 +62,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         protected internal override void OnTranslate()
         {
             base.OnTranslate();
+            NoInternetLabel.text = TranslationMgr.GetString("STR_NETWORK_ERROR_BODY");
         }
         //---
         protected internal override void OnInitialize()

@@ -35,12 +35,16 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         public TMP_Text GoldToggleLabel;
         public Transform GoldStoreParent;
         public List<InAppPurchaseItem> GoldStore;
+
+        // Shown without internet, as one of the ActiveIfNoInternetGOs.
+        public TMP_Text NoInternetLabel;
         
         
         protected internal override void OnTranslate()
         {
             CashToggleLabel.text = TranslationMgr.GetString("STR_COINS_SHOP_MENU_TITLE");
             GoldToggleLabel.text = TranslationMgr.GetString("STR_GOLD_SHOP_MENU_TITLE");
+            NoInternetLabel.text = TranslationMgr.GetString("STR_NETWORK_ERROR_BODY");
         }
 
         /// <summary>

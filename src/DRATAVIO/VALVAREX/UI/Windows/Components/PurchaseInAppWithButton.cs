@@ -12,6 +12,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 	using GameLibrary.Revenue.IAP.Addons.Data;
 	using DRATAVIO.VALVAREX.Gameplay.Revenue;
 	using DRATAVIO.VALVAREX.Analytics.Data;
+	using DRATAVIO.VALVAREX.UI.Utils;
 
 	/// <summary>
 	/// Offer button that builds a detail view for one in-app item, colors itself by payment kind
@@ -137,6 +138,10 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 					ButtonSingleLabel.gameObject.SetActive(true);
 				}
 			}
+
+			// A video needs the internet and a daily video left, a real-money buy the internet.
+			GetComponentInChildren<Buttons_NoInternetVideoRewardBehaviour>(true).enabled = _product is TweakableVideo2CurrencyInAppPurchaseItem;
+			GetComponentInChildren<Buttons_NoInternetBehaviour>(true).enabled = _product.PurchaseWithRealMoney;
 
 			// Called directly because translation is not run on enable for this component.
 			DoTranslateImpl();

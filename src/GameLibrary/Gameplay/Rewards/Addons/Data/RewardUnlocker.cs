@@ -46,7 +46,8 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
         public bool CanBeClaim { get { return RealPendingTime == TimeSpan.Zero; } }
 
         /// <summary>
-        /// True while an ads addon has a video ready and the user has a daily video left.
+        /// True while there is an ads addon to ask and the user has a daily video left; when the
+        /// addon has no video ready, asking makes it say so.
         /// </summary>
         [JsonIgnore]
         public bool CanUseVideos
@@ -86,7 +87,7 @@ namespace GameLibrary.Gameplay.Rewards.Addons.Data
 
         private static IRevenueAdsAddon VideoAddon
         {
-            get { return GameApp.Instance.GetAddons<IRevenueAdsAddon>().FirstOrDefault(a => a.CanShowVideo); }
+            get { return GameApp.Instance.GetAddons<IRevenueAdsAddon>().OrderBy(a => !a.CanShowVideo).FirstOrDefault(); }
         }
 
         protected static DateTime Now

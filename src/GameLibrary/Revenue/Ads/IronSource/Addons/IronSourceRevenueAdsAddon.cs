@@ -1,5 +1,10 @@
 using System;
 using AdsSdk;
+using GameLibrary.Core.Addons.Interfaces;
+using GameLibrary.Core.App;
+using GameLibrary.Core.UI.Addons;
+using GameLibrary.Core.UI.Windows.Database;
+using GameLibrary.Revenue.Ads.Addons.Config;
 using GameLibrary.Revenue.Ads.Addons.Interfaces;
 using UnityEngine;
 
@@ -7,7 +12,8 @@ namespace GameLibrary.Revenue.Ads.IronSource.Addons
 {
     /// <summary>
     /// The ads network's rewarded videos and banners. A banner is loaded, shown and hidden under
-    /// the token of the screen that asks.
+    /// the token of the screen that asks. A rewarded video asked for when none is ready raises the
+    /// config's nothing-to-show event, which the game answers with the no-videos popup (P403).
     /// </summary>
     [CreateAssetMenu( menuName = "Game Library/Revenue/IronSource Ads Addon" )]
     public class IronSourceRevenueAdsAddon : IronSourceBackendAddon, IRevenueAdsAddon
@@ -16,9 +22,21 @@ namespace GameLibrary.Revenue.Ads.IronSource.Addons
 
         //-----------------------------------------------------------------------------
 
+        protected internal override void Initialize( GameApp _app )
+        {
+            base.Initialize(_app);
+            ((RevenueAdsAddonConfig)Config).OnIncentivizedAdNothing2ShowEvent.AddListener(_reason =>
+                ((UIBackendAddon)_app.GetAddon<IBackendAddon>(UIBackendAddon.ADDON_TOKEN)).WindowManager.NavigateTo(WindowId.P403_Error));
+        }
+
         public bool ShowIncentivizedVideo( string _placement, Action _onCompleted )
         {
-            return AdsNetwork.ShowRewardedVideo(_placement, _onCompleted);
+            if (AdsNetwork.ShowRewardedVideo(_placement, _onCompleted))
+            {
+                return true;
+            }
+            ((RevenueAdsAddonConfig)Config).OnIncentivizedAdNothing2ShowEvent.Invoke("Incentivized Ad not ready");
+            return false;
         }
 
         public void RequestFetchBannerAd( BannerPlacement _placement, string _token )
