@@ -17,6 +17,16 @@ public class ReplayDemo : MonoBehaviour
 		m_AvaibleNotified = true;
 	}
 
+	void OnEnable()
+	{
+		Binding.OnChangeAvailabilityEvent += OnChangeAvailabilityEventHandler;
+	}
+
+	void OnDisable()
+	{
+		Binding.OnChangeAvailabilityEvent -= OnChangeAvailabilityEventHandler;
+	}
+
 
 	void OnGUI()
 	{

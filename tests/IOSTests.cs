@@ -50,13 +50,13 @@ namespace Game.Tests
             Player.Settle();
             Assert.Equal("Not supported", demo.InfoText.text);
 
-            demo.ShowWindow();
+            Run("click ShowWindowButton");
             Assert.Equal("ShowLoopPanel", peek.CurrentStateName);
-            demo.ShowWindow();
+            Run("click ShowWindowButton");
             Assert.False(peek.GetBool("Show"));
-            demo.PeekWindow.CloseClick();
+            Run("click CloseButton");
             Assert.Equal("HideLoopPanel", peek.CurrentStateName);
-            demo.Vibrate();
+            Run("click VibrateButton");
             Assert.Equal(1, Handheld.Vibrations);
             Assert.Empty(Player.Errors);
         }
@@ -66,30 +66,30 @@ namespace Game.Tests
         {
             Load("ReplayDemo");
             FullController record = Find<FullController>();
-            Assert.Null(Find<ShareOnlyController>());
+            GameObject shareOnly = Find<ShareOnlyController>().ShareOnlyButton;
+            Assert.False(shareOnly.activeSelf);
 
-            record.ToggleRecording();
-            Player.Settle();
+            Run("click RecordButton");
             Assert.True(Binding.IsRecording);
             Assert.True(ReplayKitPlugin.IsMicrophoneEnabled);
             Assert.Equal("ShowRecording", record.GetComponent<Animator>().CurrentStateName);
-            record.ToggleRecording();
-            Assert.True(Binding.HaveRecordingAvailable);
-            record.ShareVideo();
-            Assert.Equal(1, ReplayKitPlugin.Previews);
-
-            // Built while a clip is held, the share-only button stays; once the clip is discarded it hides.
-            Load("ReplayDemo");
-            ShareOnlyController share = Find<ShareOnlyController>();
-            share.ShareVideo();
+            Run("click RecordButton");
+            Assert.True(shareOnly.activeSelf);
+            Run("click ShareButton");
+            Run("click ShareOnlyButton");
             Assert.Equal(2, ReplayKitPlugin.Previews);
-            Binding.Discard();
-            Player.Settle();
-            Assert.False(share.gameObject.activeSelf);
+            Run("click Discard");
+            Assert.False(shareOnly.activeSelf);
+
+            // Once hidden, the share-only button shows again for the next clip.
+            Run("click RecordButton");
+            Run("click RecordButton");
+            Assert.True(shareOnly.activeSelf);
 
             ReplayKitPlugin.IsAvailable = false;
             Player.Settle();
             Assert.Null(Find<FullController>());
+            Assert.False(shareOnly.activeSelf);
             Assert.Empty(Player.Errors);
         }
 
@@ -98,7 +98,7 @@ namespace Game.Tests
         {
             Load("ReplayDemo");
             ReplayDemo demo = Find<ReplayDemo>();
-            Assert.Equal("[Start Recording]\nNotified: No\nLast error: \nLast exception: \n", Screen(demo));
+            Assert.Equal("[Start Recording]\nNotified: Yes\nLast error: \nLast exception: \n", Screen(demo));
 
             Run("click Start Recording");
             Assert.True(Binding.IsRecording);

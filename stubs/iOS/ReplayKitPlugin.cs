@@ -11,7 +11,34 @@ namespace NativePlugins.iOS
     /// </summary>
     public static class ReplayKitPlugin
     {
-        public static bool IsAvailable { get; set; } = Setting();
+        private static bool s_available = Setting();
+        private static Action<bool> s_availabilityChanged;
+
+        public static bool IsAvailable
+        {
+            get { return s_available; }
+            set
+            {
+                if (s_available != value)
+                {
+                    s_available = value;
+                    s_availabilityChanged?.Invoke(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The recorder's availability notice: a new listener gets it at once (the availability is known), then on each change.
+        /// </summary>
+        public static event Action<bool> AvailabilityChanged
+        {
+            add
+            {
+                s_availabilityChanged += value;
+                value(s_available);
+            }
+            remove { s_availabilityChanged -= value; }
+        }
 
         public static bool IsRecording { get; private set; }
 
@@ -63,6 +90,7 @@ namespace NativePlugins.iOS
 
         internal static void Reset()
         {
+            s_availabilityChanged = null;
             IsAvailable = Setting();
             IsRecording = false;
             HasRecording = false;

@@ -17,6 +17,16 @@ namespace GameLibrary.Platform.iOS.ReplayKit
 
         public static string LastError { get { return ReplayKitPlugin.LastError; } }
 
+        /// <summary>
+        /// The native side's notice of the recorder's availability: once it is known, then on each
+        /// change.
+        /// </summary>
+        public static event System.Action<bool> OnChangeAvailabilityEvent
+        {
+            add { ReplayKitPlugin.AvailabilityChanged += value; }
+            remove { ReplayKitPlugin.AvailabilityChanged -= value; }
+        }
+
         //-----------------------------------------------------------------------------
 
         public static void StartRecording(bool _useMicrophone)

@@ -7,10 +7,12 @@ namespace GameLibrary.Platform.iOS.ReplayKit
 	/// </summary>
 	public class ShareOnlyController : MonoBehaviour 
 	{
+		public GameObject ShareOnlyButton;
+
 		void LateUpdate ()
 		{
 			//---Disable Logic---
-			gameObject.SetActive (Binding.IsAvailable && Binding.HaveRecordingAvailable);
+			ShareOnlyButton.SetActive (Binding.IsAvailable && Binding.HaveRecordingAvailable);
 		}
 
 		//region Public Methods
