@@ -52,10 +52,13 @@ namespace DRATAVIO.VALVAREX.SaveGame.Data
             }
         }
 
+        [JsonIgnore]
         public CarType SelectedCarType { get { return m_selectedCar ?? SavedCar; } }
 
+        [JsonIgnore]
         public CarData CurrentCarData { get { return GetCarData(SelectedCarType); } }
 
+        [JsonIgnore]
         public int OwnedCarCount { get { return Cars.Count(c => c.Owned.StoredValue); } }
 
         //-----------------------------------------------------------------------------

@@ -8,6 +8,8 @@ using DRATAVIO.VALVAREX.UI.Loading;
 using DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage;
 using GameLibrary.Core.Addons.Interfaces;
 using GameLibrary.Core.App;
+using GameLibrary.Core.UI.Windows.Controller;
+using GameLibrary.Core.UI.Windows.Database;
 using GameLibrary.Core.UI.Windows.ViewController;
 using GameLibrary.Core.Utils;
 using GameLibrary.Gameplay.Tweaks.Addons;
@@ -47,6 +49,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         public CarInfoPanelController CarInfoPanelController;
 
         public PurchaseCarButton[] PurchaseButtons;
+        public WindowConfiguration PurchaseConfirmationWindowConfiguration;
 
         private TweaksBackendAddon m_theTweaksAddon;
         private VALVAREXSlot m_theSlot;
@@ -165,6 +168,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             if (_success)
             {
                 UpdateOwnedCarCounter();
+                WindowMgr.NavigateTo(WindowId.C04_CarPurchaseConfirmation, PurchaseConfirmationWindowConfiguration, false, NavigationActionPriority.ExecuteIfReady);
             }
         }
 
