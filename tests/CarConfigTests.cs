@@ -20,7 +20,9 @@ namespace Game.Tests
         public CarConfigTests()
         {
             Start();
-            WindowMgr.NavigateTo(WindowId.C03_CarConfig);
+            Click("TapToStartButton");
+            Click("CarLeftButton");
+            Click("NextButton");
             m_config = Find<C03_CarConfigWindowViewController>();
         }
 
@@ -62,37 +64,50 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingAnUpgradeSpendsRaisesLevelAndRankSavesAndLogsOnlyWhenMet()
+        public void UpgradesSpendRaiseLevelAndRankSaveAndLogOnlyWhenMetUpToTheMaxLevel()
         {
-            string log = Logged(() => Player.Execute("click SoftCurrencyPurchaseButton", TextWriter.Null));
+            Click("SoftCurrencyPurchaseButton 2");
+            Assert.Equal(1, Car.BrakeUpgradeLevel.StoredValue);
 
+            string log = Logged(() => Click("SoftCurrencyPurchaseButton"));
             Assert.Equal(1, Car.SpeedUpdadeLevel.StoredValue);
-            Assert.Equal(1, Car.CurrentRank);
-            Assert.Equal(2500u, Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.Equal(2, Car.CurrentRank);
+            Assert.Equal(2000u, Wallet.GetQuantityOfCurrency("Soft"));
             Assert.Equal(5u, Wallet.GetQuantityOfCurrency("Upgrade Point Power"));
-            Assert.Equal("1/9", m_config.CarRankLabel.text);
+            Assert.Equal("2/9", m_config.CarRankLabel.text);
             Assert.Equal("2", Stat(UpgradeType.POWER).HeaderCurrentLevelLabel.text);
             Assert.Contains("car_upgraded car_id=0 stat=POWER level=1", log);
 
             // The second power level costs more points than are left.
-            Stat(UpgradeType.POWER).OnPurchaseUpgradeClickHandle();
+            Click("SoftCurrencyPurchaseButton");
             Assert.Equal(1, Car.SpeedUpdadeLevel.StoredValue);
 
+            // The last level is the third: its button goes.
+            Wallet.EarnOfCurrency("Upgrade Point Power", 20);
+            Wallet.EarnOfCurrency("Soft", 500);
+            Wallet.EarnOfCurrency(VALVAREXWallet.GetBlueprintCurrencyName(CarType.VINTAGE), 2);
+            Click("SoftCurrencyPurchaseButton");
+            Click("SoftCurrencyPurchaseButton");
+            Assert.Equal(3, Car.SpeedUpdadeLevel.StoredValue);
+            Assert.Equal(0u, Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.True(Stat(UpgradeType.POWER).ParentMaxLevel.activeSelf);
+            Assert.False(Stat(UpgradeType.POWER).SoftCurrencyPurchaseButton.gameObject.activeInHierarchy);
+
             Start();
-            Assert.Equal(1, Car.SpeedUpdadeLevel.StoredValue);
+            Assert.Equal(3, Car.SpeedUpdadeLevel.StoredValue);
         }
 
         [Fact]
         public void TheWorkshopMarksThePaintsPreviewsOneAndOffersItsPriceOrApply()
         {
-            m_config.Change2CustomizationCamera();
+            Click("WorkshopButton");
             CarColorProxy[] paints = m_config.CarColorList.GetAllItems.Cast<CarColorProxy>().ToArray();
             CarColorProxy red = paints.First(p => p.Item.Id == CarColorType.RED);
             CarColorProxy blue = paints.First(p => p.Item.Id == CarColorType.BLUE);
             Assert.True(red.StockGizmo.gameObject.activeSelf && red.ActiveGizmo.gameObject.activeSelf && !red.LockedGizmo.gameObject.activeSelf);
             Assert.True(blue.LockedGizmo.gameObject.activeSelf && !blue.StockGizmo.gameObject.activeSelf);
 
-            blue.Select();
+            Click("CarColorProxy 2");
             Assert.Equal(CarColorType.BLUE, Find<GarageStandCarSelector>().Paint.Id);
             Assert.Equal("500", m_config.BuyPaintPriceLabel.text);
             Assert.True(m_config.BuyPaintGameObject.activeSelf);
@@ -124,33 +139,36 @@ namespace Game.Tests
         [Fact]
         public void LeavingWithAPreviewedPaintAsksToDiscardApplyOrPurchase()
         {
-            m_config.Change2CustomizationCamera();
-            m_config.OnCarColorChangeEventHandle(CarColorType.BLUE);
+            Click("WorkshopButton");
+            Click("CarColorProxy 2");
 
-            m_config.OnTopBackBackClickEventHandler();
+            Click("TopBackButton");
             B22_CustomizationConfirmWindowViewController confirm = Find<B22_CustomizationConfirmWindowViewController>();
             Assert.Equal(WindowId.B22_CustomizationConfirm, WindowMgr.CurrentPopup.WindowId);
             Assert.Equal("500", confirm.PurchaseButtonLabel.text);
-            confirm.OnDiscardClickEventHandler();
+            Click("DiscardButton");
             Assert.Null(WindowMgr.CurrentPopup);
             Assert.Equal(CarColorType.RED, Find<GarageStandCarSelector>().Paint.Id);
 
-            m_config.OnCarColorChangeEventHandle(CarColorType.BLUE);
-            m_config.OnNextClickEventHandler();
-            Player.Execute("click PurchaseButton", TextWriter.Null);
+            Click("CarColorProxy 2");
+            Click("NextButton");
+            Click("PurchaseButton");
             Assert.Null(WindowMgr.CurrentPopup);
             Assert.Equal(CarColorType.BLUE, Car.SelectedCarColor);
 
-            m_config.OnCarColorChangeEventHandle(CarColorType.RED);
-            m_config.Change2UpgradeCamera();
-            Player.Execute("click ApplyButton", TextWriter.Null);
+            Click("CarColorProxy 1");
+            Click("UpgradeButton");
+            Click("ApplyButton");
             Assert.Equal(CarColorType.RED, Car.SelectedCarColor);
+
+            Click("NextButton");
+            Assert.Equal(WindowId.A03_ModeSelectionZones, WindowMgr.CurrentWindow.WindowId);
         }
 
         [Fact]
         public void BackReturnsToTheGarage()
         {
-            m_config.OnTopBackBackClickEventHandler();
+            Click("TopBackButton");
             Assert.Equal(WindowId.C02_Garage, WindowMgr.CurrentWindow.WindowId);
         }
     }

@@ -21,7 +21,7 @@ namespace Game.Tests
 
 
         [Fact]
-        public void M200SelectsOwnedCarsBuysLockedOnesAndFallsBackToTheSavedCar()
+        public void M200SelectsOwnedCarsBuysLockedOnesAndLeadsToTheWorkshopAndTheUpgrades()
         {
             WindowMgr.NavigateTo(WindowId.M200_Garage);
             M200_GarageWindowViewController garage = Find<M200_GarageWindowViewController>();
@@ -32,15 +32,24 @@ namespace Game.Tests
             Assert.Equal("10/10", garage.PurchaseButtons[0].PriceLabel.text);
             Assert.Equal(10f, garage.PurchaseButtons[0].Slider.value);
 
-            garage.CheckAndResetCar();
+            Click("CarInfoProxy 1");
             Assert.Equal("Vintage", garage.CarNameLabel.text);
             Assert.True(garage.OwnedCarParent.activeSelf);
+            Assert.False(garage.PurchaseButtons[0].gameObject.activeInHierarchy);
 
-            garage.CarList.SelectCar(CarType.BUGGY);
-            garage.PurchaseButtons[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Click("CarInfoProxy 2");
+            Click("PurchaseButtons[0]");
             Assert.True(Slot.GetCarData(CarType.BUGGY).Owned.StoredValue);
             Assert.Equal(WindowId.M250_Garage, WindowMgr.CurrentWindow.WindowId);
             Assert.Equal("Buggy", Find<M250_GarageWindowViewController>().carNameLabel.text);
+
+            Player.Wait(5f);
+            Click("WindowNav");
+            Click("CustomizeButton");
+            Assert.Equal(WindowId.M202_Garage, WindowMgr.CurrentWindow.WindowId);
+            Click("BackButton");
+            Click("UpgradeButton");
+            Assert.Equal(WindowId.M201_Garage, WindowMgr.CurrentWindow.WindowId);
 
             Start();
             Assert.Equal(CarType.BUGGY, Slot.SelectedCarType);
@@ -77,18 +86,18 @@ namespace Game.Tests
             M202_GarageWindowViewController workshop = Find<M202_GarageWindowViewController>();
             Assert.False(workshop.PurchaseButton.gameObject.activeSelf);
 
-            workshop.CarColorList.GetAllItems.First(i => i.Item.Id == CarColorType.BLUE).Select();
+            Click("CarColorProxy 2");
             Assert.True(workshop.PurchaseButton.gameObject.activeSelf);
             Assert.Equal("500", workshop.PurchaseButtonLabel.text);
-            workshop.OnCancelClickEventHandler();
+            Click("CancelButton");
             Assert.Equal(CarColorType.RED, Slot.CurrentCarData.SelectedCarColor);
 
-            workshop.CarColorList.GetAllItems.First(i => i.Item.Id == CarColorType.BLUE).Select();
-            workshop.OnPurchaseColorClickEventHandler();
+            Click("CarColorProxy 2");
+            Click("PurchaseButton");
             Assert.Equal(CarColorType.BLUE, Slot.CurrentCarData.SelectedCarColor);
             Assert.Equal(2500u, Wallet.GetQuantityOfCurrency("Soft"));
 
-            workshop.CarColorList.GetAllItems.First(i => i.Item.Id == CarColorType.RED).Select();
+            Click("CarColorProxy 1");
             Start();
             Assert.Equal(CarColorType.RED, Slot.CurrentCarData.SelectedCarColor);
         }
@@ -96,14 +105,14 @@ namespace Game.Tests
         [Fact]
         public void M250ShowsTheCarAndReturnsToItsExitWindowWithTheCar()
         {
-            M250_GarageWindowConfiguration config = Assets.Load<M250_GarageWindowConfiguration>("M250FreeViewConfiguration");
-            config.SelectedCar = CarType.TRUCK;
-            WindowMgr.NavigateTo(WindowId.M250_Garage, config);
+            WindowMgr.NavigateTo(WindowId.M200_Garage);
+            Click("CarInfoProxy 4");
+            Click("FreeViewButton");
             M250_GarageWindowViewController showcase = Find<M250_GarageWindowViewController>();
             Assert.Equal("Truck", showcase.carNameLabel.text);
             Assert.True(showcase.Return2GarageButton.gameObject.activeSelf);
 
-            Player.Execute("click WindowNav", TextWriter.Null);
+            Click("WindowNav");
             Assert.Equal(WindowId.M200_Garage, WindowMgr.CurrentWindow.WindowId);
             Assert.Equal("Truck", Find<M200_GarageWindowViewController>().CarNameLabel.text);
         }

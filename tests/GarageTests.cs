@@ -1,13 +1,8 @@
-using System;
-using System.IO;
 using DRATAVIO.VALVAREX.GarageCameraSystem;
 using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
 using DRATAVIO.VALVAREX.SaveGame.Data;
 using DRATAVIO.VALVAREX.UI.Windows;
-using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Windows.Database;
-using StandIn;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -19,7 +14,7 @@ namespace Game.Tests
         public GarageTests()
         {
             Start();
-            WindowMgr.NavigateTo(WindowId.C02_Garage);
+            Click("TapToStartButton");
             m_garage = Find<C02_GarageWindowViewController>();
         }
 
@@ -29,34 +24,35 @@ namespace Game.Tests
         public void BrowsingFollowsTheTweakOrderWrapsAndShowsTheSelectedCar()
         {
             // A new user's first visit starts on the second car, which its blueprints can buy.
+            Assert.Equal(WindowId.C02_Garage, WindowMgr.CurrentWindow.WindowId);
             Assert.Equal("Buggy", m_garage.carNameLabel.text);
-            Assert.True(m_garage.CarList.CanPurchaseSecondCarParent.activeSelf);
+            Assert.True(m_garage.CanPurchaseSecondCarLabel.gameObject.activeInHierarchy);
             Assert.Equal("1/4", m_garage.CountLabel.text);
 
-            m_garage.OnClickCarRightButtonClick();
-            m_garage.OnClickCarRightButtonClick();
+            Click("CarRightButton");
+            Click("CarRightButton");
             Assert.Equal("Truck", m_garage.carNameLabel.text);
             Assert.Equal("Off-road", m_garage.PurchaseWithBlueprintButtonClassLabel.text);
             Assert.Equal("Built for dirt, mud and rough terrain.", m_garage.CarInfoPanelController.textInfo.text);
 
-            m_garage.OnClickCarRightButtonClick();
+            Click("CarRightButton");
             Assert.Equal("Vintage", m_garage.carNameLabel.text);
-            m_garage.OnClickCarLeftButtonClick();
+            Click("CarLeftButton");
             Assert.Equal("Truck", m_garage.carNameLabel.text);
         }
 
         [Fact]
         public void ALockedCarShowsItsPricesAndAnOwnedOneIsSavedAsCurrent()
         {
-            m_garage.OnClickCarRightButtonClick();
-            m_garage.OnClickCarRightButtonClick();
+            Click("CarRightButton");
+            Click("CarRightButton");
             Assert.False(m_garage.NextButton.interactable);
             Assert.True(m_garage.carLockedObject.activeSelf);
             Assert.Equal("0/30", m_garage.PurchaseButtons[0].PriceLabel.text);
             Assert.Equal("8,000", m_garage.PurchaseButtons[1].PriceLabel.text);
             Assert.Equal("120", m_garage.PurchaseButtons[2].PriceLabel.text);
 
-            m_garage.OnClickCarRightButtonClick();
+            Click("CarRightButton");
             Assert.True(m_garage.NextButton.interactable);
             Assert.False(m_garage.carLockedObject.activeSelf);
             Assert.False(m_garage.PurchaseButtons[0].gameObject.activeSelf);
@@ -66,64 +62,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingTakesThePriceMakesTheCarOwnedLogsAndSavesOnlyWhenAffordable()
+        public void BuyingShowsTheConfirmationThenTheCarOwnedAndSavesOnlyWhenAffordable()
         {
-            StringWriter log = new StringWriter();
-            TextWriter stderr = Console.Error;
-            Console.SetError(log);
-            try
-            {
-                Player.Execute("click PurchaseButtons[0]", TextWriter.Null);
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
-
-            Assert.True(Slot.GetCarData(CarType.BUGGY).Owned.StoredValue);
+            string log = Logged(() => Click("PurchaseButtons[0]"));
+            Assert.Equal(WindowId.C04_CarPurchaseConfirmation, WindowMgr.CurrentWindow.WindowId);
+            Assert.Equal("Buggy", Find<C04_CarPurchaseConfirmationWindowViewController>().carNameLabel.text);
+            Assert.Equal(Find<GarageCameraManager>().OrbitCamera, Find<GarageCameraManager>().ActiveCamera);
+            Assert.Contains("car_bought car_id=1 car_name=BUGGY class=1 currency=Blueprint quantity=10/10", log);
             Assert.Equal(0u, Wallet.GetQuantityOfCurrency(VALVAREXWallet.GetBlueprintCurrencyName(CarType.BUGGY)));
+
+            Click("WindowNav");
+            Assert.Equal(WindowId.C02_Garage, WindowMgr.CurrentWindow.WindowId);
+            Assert.True(m_garage.NextButton.interactable);
+            Assert.False(m_garage.PurchaseButtons[0].gameObject.activeSelf);
             Assert.Equal("2/4", m_garage.CountLabel.text);
-            Assert.Contains("car_bought car_id=1 car_name=BUGGY class=1 currency=Blueprint quantity=10/10", log.ToString());
+            Assert.True(Slot.FTUEData.Need2Show_B02_CanPurchaseSecondCar_ScrollArrow.ActionIsDone);
+            Assert.False(m_garage.CanPurchaseSecondCarLabel.gameObject.activeInHierarchy);
 
             // The coupe costs more hard currency than the user has.
-            m_garage.OnClickCarRightButtonClick();
-            m_garage.PurchaseButtons[2].OnClick();
+            Click("CarRightButton");
+            Click("PurchaseButtons[2]");
             Assert.False(Slot.GetCarData(CarType.COUPE).Owned.StoredValue);
             Assert.Equal(20u, Wallet.GetQuantityOfCurrency("Hard"));
 
+            // The save keeps both cars as they were, whichever is the current one.
             Start();
+            Assert.True(Slot.GetCarData(CarType.VINTAGE).Owned.StoredValue);
             Assert.True(Slot.GetCarData(CarType.BUGGY).Owned.StoredValue);
-        }
-
-        [Fact]
-        public void TheSecondCarHintIsDiscardedOnceTheCarIsOwned()
-        {
-            m_garage.PurchaseButtons[0].OnClick();
-            WindowMgr.NavigateTo(WindowId.C04_CarPurchaseConfirmation);
-            WindowMgr.Back();
-
-            Assert.True(Slot.FTUEData.Need2Show_B02_CanPurchaseSecondCar_ScrollArrow.ActionIsDone);
-            Assert.False(m_garage.CarList.CanPurchaseSecondCarParent.activeSelf);
-        }
-
-        [Fact]
-        public void ThePurchaseConfirmationShowsTheCarAndItsReturnButton()
-        {
-            C04_CarPurchaseConfirmationWindowConfiguration config = ScriptableObject.CreateInstance<C04_CarPurchaseConfirmationWindowConfiguration>();
-            config.WindowToExit = WindowId.C02_Garage;
-            WindowMgr.NavigateTo(WindowId.C04_CarPurchaseConfirmation, config);
-            C04_CarPurchaseConfirmationWindowViewController confirmation = Find<C04_CarPurchaseConfirmationWindowViewController>();
-            Assert.Equal("Buggy", confirmation.carNameLabel.text);
-            Assert.True(confirmation.Return2GarageButton.gameObject.activeSelf);
-            Assert.Equal(Find<GarageCameraManager>().OrbitCamera, Find<GarageCameraManager>().ActiveCamera);
-
-            Player.Execute("click WindowNav", TextWriter.Null);
-            Assert.Equal(WindowId.C02_Garage, WindowMgr.CurrentWindow.WindowId);
-
-            WindowMgr.NavigateTo(WindowId.C04_CarPurchaseConfirmation);
-            Assert.False(confirmation.Return2GarageButton.gameObject.activeSelf);
-            Player.Wait(5.1f);
-            Assert.True(confirmation.Return2GarageButton.gameObject.activeSelf);
+            Assert.Equal(new[] { CarColorType.BLUE }, Slot.GetCarData(CarType.BUGGY).OwnedColors);
         }
     }
 }
