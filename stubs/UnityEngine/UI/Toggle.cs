@@ -5,11 +5,13 @@ using UnityEngine.Events;
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// A toggle: changing isOn raises onValueChanged.
+    /// A toggle: changing isOn raises onValueChanged; turned on, it turns off the others of its group.
     /// </summary>
     public class Toggle : Selectable
     {
         private bool m_isOn;
+        [SerializeField]
+        private ToggleGroup m_Group;
 
         /// <summary>A public field, as in Unity, so that prefab values wire it.</summary>
         public ToggleEvent onValueChanged = new ToggleEvent();
@@ -24,8 +26,18 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_isOn = value;
+                if (value && m_Group != null)
+                {
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(value);
             }
+        }
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { m_Group = value; }
         }
 
         /// <summary>
