@@ -30,7 +30,6 @@ public class VALVAREX_Inventory_SkipTimePopup : LocalizableMonoBehaviour
     /// </summary>
     public string SkipTime_VideoRewardToken = "chest_skip_incentivized";
 
-    private RewardAddonUserData m_rewardData;
     private RewardUnlocker m_reward2Unlock;
     private M300_ChestRewardsInventoryController _windowViewController;
     private P304_RewardsWindowViewController m_P304_RewardsWindowViewController;
@@ -38,7 +37,6 @@ public class VALVAREX_Inventory_SkipTimePopup : LocalizableMonoBehaviour
 
     public void Initialize(RewardAddonUserData rewardData, RewardBackendAddon rewardAddon, int index, M300_ChestRewardsInventoryController WindowViewController, VALVAREX_Inventory_RewardChest _UI_InventoryChestSlot, RewardUnlocker _reward2Unlock, P304_RewardsWindowViewController P304_PopupController)
     {
-        m_rewardData = rewardData;
         m_reward2Unlock = _reward2Unlock;
         _windowViewController = WindowViewController;
         m_P304_RewardsWindowViewController = P304_PopupController;
@@ -48,7 +46,7 @@ public class VALVAREX_Inventory_SkipTimePopup : LocalizableMonoBehaviour
         m_skipSeconds = tweaks.GetVideoAdsSkipSeconds(remaining);
 
         lb_SkipTimePopUp_TimeLeft.text = TimeUtils.GetDisplayTime(m_reward2Unlock.Time2Display);
-        lb_SkipTimePopUp_ButtonVideo.text = m_skipSeconds >= remaining ? TranslationMgr.GetString("STR_FREE_ROAM_SKIP_ALL_TIME")
+        lb_SkipTimePopUp_ButtonVideo.text = m_skipSeconds == 0 ? TranslationMgr.GetString("STR_FREE_ROAM_SKIP_ALL_TIME")
             : "-" + TimeUtils.GetDisplayTime(TimeSpan.FromSeconds(m_skipSeconds));
 
         _windowViewController.PutChest3DVisualsInPlace(ChestPosition, m_reward2Unlock.Reward);
@@ -58,19 +56,30 @@ public class VALVAREX_Inventory_SkipTimePopup : LocalizableMonoBehaviour
 
     public void SkipTimeWithVideoReward()
     {
+        SkipTimeWithVideo(m_reward2Unlock, m_skipSeconds, SkipTime_VideoRewardToken, () =>
+        {
+            _windowViewController.ResetChest3DVisuals();
+            m_P304_RewardsWindowViewController.InputBack.Action();
+        });
+    }
+
+    /// <summary>
+    /// Takes _seconds (none: all that remains) off the unlock for a video, as the pop-up's button
+    /// does, then runs _done.
+    /// </summary>
+    public static void SkipTimeWithVideo(RewardUnlocker _reward2Unlock, int _seconds, string _token, Action _done)
+    {
         // The daily video allowance is used and the time skipped only inside the completion
         // callback, as for the doubled claim.
-        if (m_reward2Unlock.CanUseVideos)
+        if (_reward2Unlock.CanUseVideos)
         {
-            m_reward2Unlock.WatchVideo(false, SkipTime_VideoRewardToken, () =>
+            _reward2Unlock.WatchVideo(false, _token, () =>
             {
-                m_rewardData.ConsumeDailyVideo();
-                m_reward2Unlock.SkipTime(m_skipSeconds);
+                ((RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN)).ConsumeDailyVideo();
+                _reward2Unlock.SkipTime(_seconds == 0 ? (int)_reward2Unlock.Time2Display.TotalSeconds : _seconds);
                 GameApp.Instance.RequestSaveGame();
-                new IncentivizedVideoAnalyticsAction(SkipTime_VideoRewardToken).Send();
-
-                _windowViewController.ResetChest3DVisuals();
-                m_P304_RewardsWindowViewController.InputBack.Action();
+                new IncentivizedVideoAnalyticsAction(_token).Send();
+                _done();
             });
         }
     }

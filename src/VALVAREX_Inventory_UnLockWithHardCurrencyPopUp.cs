@@ -54,18 +54,30 @@ public class VALVAREX_Inventory_UnLockWithHardCurrencyPopUp : LocalizableMonoBeh
 
     public void UnlockWithHardCurrency()
     {
-        if (!Wallet.SpendOfCurrency("Hard", m_price))
+        if (!UnlockNow(m_reward2Unlock, m_price))
         {
             return;
         }
-        m_reward2Unlock.SkipTime((int)m_reward2Unlock.Time2Display.TotalSeconds);
-        GameApp.Instance.RequestSaveGame();
 
         // Order as in the claim pop-up: reset the 3D chest, close this pop-up, then have the slot
         // open the reveal window.
         _windowViewController.ResetChest3DVisuals();
         m_P305_RewardsWindowViewController.InputBack.Action();
         m_UI_InventoryChestSlot.RewardClaimedWithHardCurrency(m_reward2Unlock);
+    }
+
+    /// <summary>
+    /// Ends the unlock at once for _price hard currency and saves; false when it can't be paid.
+    /// </summary>
+    public static bool UnlockNow(RewardUnlocker _reward2Unlock, uint _price)
+    {
+        if (!Wallet.SpendOfCurrency("Hard", _price))
+        {
+            return false;
+        }
+        _reward2Unlock.SkipTime((int)_reward2Unlock.Time2Display.TotalSeconds);
+        GameApp.Instance.RequestSaveGame();
+        return true;
     }
 
     //---

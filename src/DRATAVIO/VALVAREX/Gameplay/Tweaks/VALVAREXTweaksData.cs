@@ -116,11 +116,11 @@ namespace DRATAVIO.VALVAREX.Gameplay.Tweaks
         }
 
         /// <summary>
-        /// The time a video takes off an unlock, no more than what remains of it.
+        /// The time a video takes off an unlock; zero when it takes off all that remains.
         /// </summary>
         public int GetVideoAdsSkipSeconds( int _remainingSeconds )
         {
-            return Math.Min(VideoAdsSkipSeconds, _remainingSeconds);
+            return VideoAdsSkipSeconds < _remainingSeconds ? VideoAdsSkipSeconds : 0;
         }
 
         public uint GetUnlockHardCurrencyPrice( int _remainingSeconds )

@@ -229,10 +229,6 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                 // Called directly to fill the price, purchase state and candidate icons when the
                 // window is configured, not only when a box expires.
                 OnGachaExpiredEventHandler();
-                //-------------------------------------------------
-                var _hasPending2ClaimReward = m_theRewardAddonUserData.Pending2ClaimRewardCount > 0;
-                GachaPurchaseButton.gameObject.SetActive(!_hasPending2ClaimReward);
-                GachaOpenPendingButton.gameObject.SetActive(_hasPending2ClaimReward);
             }
             //-------------------------------------------------
             if(Configuration != null)
@@ -423,6 +419,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             // First() throws on an empty inventory instead of returning null, so the null check
             // below only covers a null element stored in the list.
             var gachaBox = _data.GachaInventory.First();
+            var _hasPending2ClaimReward = _data.Pending2ClaimRewardCount > 0;
+            GachaPurchaseButton.gameObject.SetActive(!_hasPending2ClaimReward);
+            GachaOpenPendingButton.gameObject.SetActive(_hasPending2ClaimReward);
             if(gachaBox != null)
             {
                 // Matches the tweaks entry by casting its Id to int and comparing with the box's

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace DRATAVIO.VALVAREX.UI.Windows.Components
 {
     /// <summary>
-    /// A card showing an item and its quantity, marked when doubled; it may start face down and
-    /// is turned face up with Flip.
+    /// A card showing on its front face an item and its quantity, marked when doubled; it may start
+    /// face down, its back face shown in place of the front, and is turned face up with Flip.
     /// </summary>
     public class CardItem : MonoBehaviour
     {
@@ -14,6 +14,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
         public TMP_Text QuantityLabel;
         public GameObject DoubleGizmo;
         public GameObject BackFace;
+        public GameObject FrontFace;
 
         public bool IsHidden { get { return BackFace.activeSelf; } }
 
@@ -23,11 +24,13 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
             QuantityLabel.text = _quantity.ToString("N0");
             DoubleGizmo.SetActive(_isDouble);
             BackFace.SetActive(_startHidden);
+            FrontFace.SetActive(!_startHidden);
         }
 
         public void Flip()
         {
             BackFace.SetActive(false);
+            FrontFace.SetActive(true);
         }
     }
 }

@@ -108,6 +108,26 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             }
         }
 
+        /// <summary>
+        /// Takes a video's skip time off the unlock, as P304 does.
+        /// </summary>
+        public void VideoSkipClick()
+        {
+            VALVAREX_Inventory_SkipTimePopup.SkipTimeWithVideo(Item, m_tweaksData.GetVideoAdsSkipSeconds((int)Item.RealPendingTime.TotalSeconds),
+                "chest_skip_incentivized", UpdateUIState);
+        }
+
+        /// <summary>
+        /// Ends the unlock at once for hard currency, as P305 does, and opens the box.
+        /// </summary>
+        public void PayHardCurrencyClick()
+        {
+            if (VALVAREX_Inventory_UnLockWithHardCurrencyPopUp.UnlockNow(Item, m_tweaksData.GetUnlockHardCurrencyPrice((int)Item.Time2Display.TotalSeconds)))
+            {
+                FreeClaimClick();
+            }
+        }
+
         private void OnContinueEventHandler()
         {
             if (RewardOpenerProxy != null)
