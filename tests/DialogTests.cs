@@ -28,8 +28,8 @@ namespace Game.Tests
             Assert.True(dialog.Option1GO.activeSelf);
             Assert.False(dialog.Option2GO.activeSelf);
             Assert.Equal("OK", dialog.Option1OrangeButtonLabel.text);
-            dialog.Option1ButtonClickEventHandler();
-            dialog.CloseButtonClickEventHandler();
+            Click("Option1OrangeButton");
+            Click("CloseButton");
             Assert.Equal(11, clicks);
 
             DialogPopupVariant2WindowViewConfiguration two = ScriptableObject.CreateInstance<DialogPopupVariant2WindowViewConfiguration>();
@@ -41,23 +41,21 @@ namespace Game.Tests
             Assert.True(dialog.Option2GO.activeSelf);
             Assert.True(dialog.TitleRedLabel.gameObject.activeSelf);
             Assert.Equal("Yes", dialog.Option2OrangeButtonLabel.text);
-            dialog.Option2OrangeButtonClickEventHandler();
+            Click("Option2OrangeButton");
             Assert.Equal(12, clicks);
         }
 
         [Fact]
-        public void TheQuitDialogEndsTheProgramOnYesAndClosesOnNo()
+        public void TheQuitDialogStaysOnNoAndEndsTheProgramOnYes()
         {
             WindowMgr.NavigateTo(WindowId.DialogPopup, Assets.Load<CloseAppPopupWindowViewConfiguration>("CloseAppPopupConfiguration"));
-            DialogPopupWindowViewController dialog = Find<DialogPopupWindowViewController>();
-            Assert.True(dialog.Option3GO.activeSelf);
-
-            dialog.Option3RightButtonClickEventHandler();
+            Assert.True(Find<DialogPopupWindowViewController>().Option3GO.activeSelf);
+            Click("Option3RightButton");
             Assert.Null(WindowMgr.CurrentPopup);
             Assert.False(Player.IsQuitting);
 
             WindowMgr.NavigateTo(WindowId.DialogPopup, Assets.Load<CloseAppPopupWindowViewConfiguration>("CloseAppPopupConfiguration"));
-            dialog.Option3LeftButtonClickEventHandler();
+            Click("Option3LeftButton");
             Assert.True(Player.IsQuitting);
         }
     }

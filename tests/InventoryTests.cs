@@ -195,26 +195,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheFreeRoamTabListsTheBoxesAndClaimsAFinishedOneInTheOpener()
+        public void TheFreeRoamTabUnlocksATappedBoxSkipsOrPaysItsWaitAndClaimsItInTheOpener()
         {
-            PutBox(0, 3600);
-            RewardAddon.Start2UnlockFromInventory(PutBox(1, 1900));
+            PutBox(0, 1900);
+            PutBox(1, 3600);
             WindowMgr.NavigateTo(WindowId.C02_Garage);
             WindowMgr.NavigateTo(WindowId.B01_Rewards);
             B01_RewardsWindowViewController rewards = Find<B01_RewardsWindowViewController>();
 
             Click("ShowFreeRoamButton");
             Assert.False(rewards.GachaPurchaseButton.gameObject.activeInHierarchy);
+            Click("UnlockButton");
             VALVAREXRewardItemProxy[] items = rewards.FreeRoamRewardItemList.GetComponentsInChildren<VALVAREXRewardItemProxy>();
-            Assert.Equal(new[] { true, false, false, false }, items.Select(i => i.HaveParent.activeSelf));
+            Assert.Equal(new[] { false, true, false, false }, items.Select(i => i.HaveParent.activeSelf));
             VALVAREXRewardUnlockerProxy unlocker = rewards.FreeRoamRewardUnlockerList.GetComponentsInChildren<VALVAREXRewardUnlockerProxy>().Single();
             Assert.Equal("00:31:40", unlocker.CountDownTimerLabel.text);
             Assert.Equal("Skip 0 hours and 30 min", unlocker.VideoSkipButtonLabel.text);
             Assert.True(rewards.FreeRoamBlockInventoryBannerLabel.gameObject.activeSelf);
 
+            // A video that takes off all the time left reads so, as in the skip popup.
             Player.Wait(100f);
             Assert.Equal("00:30:00", unlocker.CountDownTimerLabel.text);
-            Player.Wait(1801f);
+            Assert.Equal("Skip the wait", unlocker.VideoSkipButtonLabel.text);
+            Click("VideoSkipButton");
             Assert.True(unlocker.ShowIsReady.activeSelf);
 
             Click("ClaimReadyButton");
@@ -223,7 +226,12 @@ namespace Game.Tests
             Assert.Equal(3100u, Wallet.GetQuantityOfCurrency("Soft"));
             Assert.Null(Rewards.RewardUnlockerSlots[0]);
             Assert.False(rewards.RewardOpenerProxy.gameObject.activeSelf);
-            Assert.False(rewards.FreeRoamRewardUnlockerList.GetComponentsInChildren<VALVAREXRewardUnlockerProxy>().Single().HaveParent.activeSelf);
+
+            // Paid for, an unlocking box opens at once.
+            Click("UnlockButton");
+            Click("PayHardCurrencyButton");
+            Assert.Equal(18u, Wallet.GetQuantityOfCurrency("Hard"));
+            Assert.True(rewards.RewardOpenerProxy.gameObject.activeSelf);
         }
     }
 }

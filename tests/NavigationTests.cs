@@ -1,9 +1,9 @@
-using System.Collections.Generic;
+using DRATAVIO.VALVAREX.Audio.ManagerAudio;
+using DRATAVIO.VALVAREX.UI.Windows;
 using GameLibrary.Core.Addons.Interfaces;
 using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Input.Model.Navigation;
 using GameLibrary.Core.UI.Windows.Database;
-using GameLibrary.Core.UI.Windows.ViewController;
 using GameLibrary.OnLine.Time.Addons;
 using StandIn;
 using UnityEngine;
@@ -14,24 +14,6 @@ namespace Game.Tests
 {
     public class NavigationTests : GameRun
     {
-        /// <summary>
-        /// A popup that records the hooks the window manager runs on it.
-        /// </summary>
-        public class RecordingPopup : PopupWindowViewController
-        {
-            public static readonly List<string> Hooks = new List<string>();
-
-            protected override void OnInitialize() { Hooks.Add("OnInitialize"); }
-            protected override void StaticConfigure() { Hooks.Add("StaticConfigure"); }
-            protected override void DynamicConfigure() { Hooks.Add("DynamicConfigure:" + (Configuration != null)); }
-            protected override void OnTranslate() { Hooks.Add("OnTranslate"); }
-            protected override void OnPreShow( bool _forward ) { Hooks.Add("OnPreShow:" + _forward); }
-            protected override void OnShow() { Hooks.Add("OnShow"); }
-            protected override void OnForeground() { Hooks.Add("OnForeground"); }
-            protected override void OnBackground() { Hooks.Add("OnBackground"); }
-            protected override void OnHide() { Hooks.Add("OnHide"); }
-        }
-
         public NavigationTests()
         {
             Start();
@@ -56,63 +38,62 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APopupOpensOverTheWindowAndBackClosesIt()
+        public void APopupIsConfiguredAndTranslatedGoesToTheBackgroundUnderAnotherAndHides()
+        {
+            // Its language is read from the stored settings when it is configured, before it is translated.
+            WindowMgr.NavigateTo(WindowId.B07_Configuration);
+            B07_ConfigurationWindowViewController settings = Find<B07_ConfigurationWindowViewController>();
+            Assert.Equal("Settings", settings.PopupTitleLabel.text);
+            Assert.True(settings.InputBack.enabled);
+
+            Click("RateUsButton");
+            Assert.Equal(WindowId.B13_RateUs, WindowMgr.CurrentPopup.WindowId);
+            Assert.False(settings.InputBack.enabled);
+            Click("InputBack");
+            Assert.True(settings.InputBack.enabled);
+
+            Assert.False(ManagerAudio.Instance.IsCarFxMuted);
+            Click("InputBack");
+            Assert.Null(WindowMgr.CurrentPopup);
+            Assert.True(ManagerAudio.Instance.IsCarFxMuted);
+        }
+
+        [Fact]
+        public void APopupOpensOverTheWindowAndItsOkGoesBackOnlyWhileInteractable()
         {
             WindowMgr.NavigateTo(WindowId.P400_Error);
             Assert.Equal(WindowId.P400_Error, WindowMgr.CurrentPopup.WindowId);
             Assert.True(WindowMgr.CurrentWindow.Controller.isActiveAndEnabled);
+            Button ok = Find<P400_ErrorWindowViewController>().InputBack.GetComponent<Button>();
 
-            WindowMgr.Back();
-            Assert.Null(WindowMgr.CurrentPopup);
-            Assert.False(WindowMgr.CurrentWindow.Controller == null);
-            Assert.Equal(WindowId.C01_WelcomeScreen, WindowMgr.CurrentWindow.WindowId);
-        }
-
-        [Fact]
-        public void TheManagerRunsAWindowsHooksInOrder()
-        {
-            RecordingPopup.Hooks.Clear();
-            WindowMgr.Database.Windows.Insert(0, new WindowDatabase.Entry { Id = WindowId.P404_Purchase, Prefab = Prefabs.Template(typeof(RecordingPopup)) });
-
-            WindowMgr.NavigateTo(WindowId.P404_Purchase, ScriptableObject.CreateInstance<PopupWindowConfiguration>());
-            WindowMgr.Back();
-
-            Assert.Equal(new[] { "OnInitialize", "StaticConfigure", "DynamicConfigure:True", "OnTranslate", "OnPreShow:True", "OnShow", "OnForeground", "OnBackground", "OnHide" }, RecordingPopup.Hooks);
-        }
-
-        [Fact]
-        public void BackInputGoesBackOnlyWhileItsButtonIsInteractable()
-        {
-            WindowMgr.NavigateTo(WindowId.P400_Error);
-            InputBackNavigation input = Prefabs.Build(typeof(InputBackNavigation)).GetComponent<InputBackNavigation>();
-
-            input.GetComponent<Button>().interactable = false;
-            Player.Execute("click InputBackNavigation", System.IO.TextWriter.Null);
+            ok.interactable = false;
+            ok.onClick.Invoke();
             Assert.NotNull(WindowMgr.CurrentPopup);
 
-            input.GetComponent<Button>().interactable = true;
-            input.Action();
+            ok.interactable = true;
+            Click("InputBack");
             Assert.Null(WindowMgr.CurrentPopup);
+            Assert.Equal(WindowId.C01_WelcomeScreen, WindowMgr.CurrentWindow.WindowId);
         }
 
         [Fact]
         public void WindowInputFiresItsEventShowsTheLoadingAndNavigatesAfterItsDelay()
         {
-            InputWindowNavigation input = Prefabs.Build(typeof(InputWindowNavigation)).GetComponent<InputWindowNavigation>();
-            input.WindowId = WindowId.P400_Error;
+            WindowMgr.NavigateTo(WindowId.P402_Error);
+            InputWindowNavigation input = Find<P402_ErrorWindowViewController>().GetComponentInChildren<InputWindowNavigation>();
             input.UseLoadingWindow = true;
             input.StartDelay = 1f;
             int fired = 0;
             input.OnActionEvent.AddListener(() => fired++);
 
-            input.GetComponent<Button>().onClick.Invoke();
+            Click("Go2ZoneButton");
             Player.Settle();
             Assert.Equal(1, fired);
             Assert.NotNull(Find<DRATAVIO.VALVAREX.UI.Loading.VALVAREXLoadingWindowViewController>());
-            Assert.Null(WindowMgr.CurrentPopup);
+            Assert.Equal(WindowId.C01_WelcomeScreen, WindowMgr.CurrentWindow.WindowId);
 
             Player.Wait(1.1f);
-            Assert.Equal(WindowId.P400_Error, WindowMgr.CurrentPopup.WindowId);
+            Assert.Equal(WindowId.A03_ModeSelectionZones, WindowMgr.CurrentWindow.WindowId);
         }
 
         [Fact]

@@ -107,6 +107,7 @@ namespace Game.Tests
             RewardCarItemProxy[] icons = ActiveIcons();
             Assert.Equal(7, icons.Length);
             Assert.Equal(2, icons.Count(i => i.CurrencyGO.activeSelf));
+            Assert.DoesNotContain(icons, i => i.CurrencyGO.activeSelf && i.CarNameLabel.gameObject.activeInHierarchy);
             Assert.Equal(new[] { "Buggy", "Coupe" }, icons.Where(i => i.BlueprintGO.activeSelf).Select(i => i.CarNameLabel.text));
             Assert.Equal(new[] { "Power", "Brakes", "Control" }, icons.Where(i => i.UpgradeGO.activeSelf).Select(i => i.UpgradeTypeLabel.text));
 
@@ -209,6 +210,8 @@ namespace Game.Tests
             Click("ContinueButton");
             AssertGiven(wallet, box);
             Assert.Equal(0, Rewards.Pending2ClaimRewardCount);
+            Assert.True(m_rewards.GachaPurchaseButton.gameObject.activeSelf);
+            Assert.False(m_rewards.GachaOpenPendingButton.gameObject.activeSelf);
         }
     }
 }

@@ -1,46 +1,45 @@
+using System.IO;
 using DRATAVIO.VALVAREX.Audio.ManagerAudio;
-using DRATAVIO.VALVAREX.Config;
 using DRATAVIO.VALVAREX.UI.Windows;
-using GameLibrary.Core.App;
 using GameLibrary.Core.UI.Windows.Database;
+using StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
     public class SettingsTests : GameRun
     {
+        private static B07_ConfigurationWindowViewController OpenSettings()
+        {
+            WindowMgr.NavigateTo(WindowId.C02_Garage);
+            WindowMgr.NavigateTo(WindowId.B07_Configuration);
+            return Find<B07_ConfigurationWindowViewController>();
+        }
+
         [Fact]
-        public void SettingsShowTheStoredValuesWriteEachChangeAndAreSavedOnClose()
+        public void SettingsChangedByTheirControlsAreKeptForTheNextStart()
         {
             Start();
-            VALVAREXAppConfig config = (VALVAREXAppConfig)GameApp.Instance.AppData;
-            config.FxVolume = 0.3f;
-
-            WindowMgr.NavigateTo(WindowId.B07_Configuration);
-            B07_ConfigurationWindowViewController settings = Find<B07_ConfigurationWindowViewController>();
-            Assert.Equal(0.3f, settings.FxVolumeSlider.value);
+            B07_ConfigurationWindowViewController settings = OpenSettings();
             Assert.Null(Find<Cheats>());
 
-            settings.ToggleFxVolumeHandler(0.6f);
-            Assert.Equal(0.6f, config.FxVolume);
-            Assert.Equal(0.6f, ManagerAudio.Instance.FxVolume);
-
-            settings.ChangeSpeedDisplayHandler();
-            Assert.Equal(VALVAREXAppConfig.DisplayUnits.MpH, config.Units);
+            Player.Execute("slide MusicVolumeSlider 0.3", TextWriter.Null);
+            Assert.Equal(0.3f, ManagerAudio.Instance.MusicVolume);
+            Click("UnitsButton");
             Assert.Equal("mph", settings.UnitsValueLabel.text);
-
             // The window under the popup is translated again at once.
-            settings.ChangeLocaleHandler();
-            Assert.Equal("Toca para continuar", Find<C01_WelcomeScreenWindowViewController>().TapToStartLabel.text);
+            Click("LanguageButton");
             Assert.Equal("Ajustes", settings.PopupTitleLabel.text);
+            Assert.Equal("Siguiente", Find<C02_GarageWindowViewController>().NextButtonLabel.text);
+            Click("InputBack");
+            Assert.Null(WindowMgr.CurrentPopup);
 
-            WindowMgr.Back();
             Start();
-            WindowMgr.NavigateTo(WindowId.B07_Configuration);
-            settings = Find<B07_ConfigurationWindowViewController>();
-            Assert.Equal(0.6f, settings.FxVolumeSlider.value);
-            Assert.Equal(0.6f, ManagerAudio.Instance.FxVolume);
-            Assert.Equal("Toca para continuar", Find<C01_WelcomeScreenWindowViewController>().TapToStartLabel.text);
+            settings = OpenSettings();
+            Assert.Equal(0.3f, settings.MusicVolumeSlider.value);
+            Assert.Equal(0.3f, ManagerAudio.Instance.MusicVolume);
+            Assert.Equal("mph", settings.UnitsValueLabel.text);
+            Assert.Equal("Ajustes", settings.PopupTitleLabel.text);
         }
     }
 }

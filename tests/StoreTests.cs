@@ -40,31 +40,42 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopsOpenOnTheAskedTabSwitchAndShowEachItem()
+        public void ShopsOpenOnTheAskedTabSwitchShowEachItemAndGiveCurrencyForAVideo()
         {
             B09_CurrencyShopWindowViewController shop = OpenShop(false);
             Assert.True(shop.SoftParentGO.activeSelf);
-            Player.Execute("click GoldCurrencyButton", TextWriter.Null);
+            Click("BuyButton 4");
+            Assert.Equal(3500u, Wallet.GetQuantityOfCurrency("Soft"));
+            Click("InputBack");
+            Click("GoldCurrencyButton");
             Assert.False(shop.SoftParentGO.activeSelf);
             PurchasePackItem pack = shop.GoldParentGO.GetComponentsInChildren<PurchasePackItem>()[0];
             Assert.Equal("20", pack.QuantityLabel.text);
             Assert.Equal("1.00", ((VALVAREXBuyProductButton)pack.BuyButton).AmountLabel.text);
+            Assert.Equal("Watch", shop.GoldVideoButtonLabel.text);
+            Click("BuyButton 4");
+            Assert.Equal(22u, Wallet.GetQuantityOfCurrency("Hard"));
+            WindowMgr.Back();
 
-            P900_StoreWindowConfiguration gold = ScriptableObject.CreateInstance<P900_StoreWindowConfiguration>();
-            gold.ShowGoldOnOpen = true;
-            WindowMgr.NavigateTo(WindowId.P900_Store, gold);
+            WindowMgr.NavigateTo(WindowId.P900_Store, ScriptableObject.CreateInstance<P900_StoreWindowConfiguration>());
             P900_StoreWindowViewController store = Find<P900_StoreWindowViewController>();
+            Assert.Equal("2,000", store.CashStoreParent.GetComponentInChildren<PurchaseItemDetail>().AmountLabel.text);
+            Click("GoldToggle");
             Assert.False(store.CashStoreParent.gameObject.activeSelf);
+            Assert.False(store.CashToggle.isOn);
             PurchaseInAppWithButton[] items = store.GoldStoreParent.GetComponentsInChildren<PurchaseInAppWithButton>();
             PurchaseItemDetail detail = items[0].GetComponentInChildren<PurchaseItemDetail>();
             Assert.Equal("20", detail.AmountLabel.text);
             Assert.Equal(Assets.Load<TweakableHardCurrencyInAppPurchaseItem>("HardPackSmall").Icon, detail.IconSprite.sprite);
             Assert.Equal("1.00", items[0].ButtonSingleLabel.text);
             Assert.Equal("Watch video", items[3].ButtonIconLabel.text);
-
-            WindowMgr.NavigateTo(WindowId.P900_Store, ScriptableObject.CreateInstance<P900_StoreWindowConfiguration>());
+            Click("CashToggle");
             Assert.True(store.CashStoreParent.gameObject.activeSelf);
-            Assert.Equal("2,000", store.CashStoreParent.GetComponentInChildren<PurchaseItemDetail>().AmountLabel.text);
+
+            P900_StoreWindowConfiguration gold = ScriptableObject.CreateInstance<P900_StoreWindowConfiguration>();
+            gold.ShowGoldOnOpen = true;
+            WindowMgr.NavigateTo(WindowId.P900_Store, gold);
+            Assert.False(store.CashStoreParent.gameObject.activeSelf);
         }
 
         [Fact]
@@ -141,6 +152,7 @@ namespace Game.Tests
             B11_BundleWindowViewController bundle = Find<B11_BundleWindowViewController>();
             Assert.Equal("-50%", bundle.DiscountLabel.text);
             Assert.Equal("Real value: 10.00", bundle.RealValueLabel.text);
+            Assert.Equal("5.00", ((VALVAREXBuyProductButton)bundle.BuyButton).AmountLabel.text);
             Assert.StartsWith("47:59:", bundle.TimerLabel.text);
 
             StoreController.Pay("starter_pack");
