@@ -69,6 +69,10 @@ namespace Game.Tests
             Assert.All(store.GoldStoreParent.GetComponentsInChildren<Button>(), b => Assert.False(b.interactable));
             WindowMgr.NavigateTo(WindowId.P900_Store);
             Assert.Equal(new[] { true, true, true, false }, store.CashStoreParent.GetComponentsInChildren<PurchaseInAppWithButton>().Select(i => i.GetComponent<Button>().interactable));
+            WindowMgr.NavigateTo(WindowId.B09_CurrencyShop);
+            Assert.All(Find<B09_CurrencyShopWindowViewController>().GoldParentGO.GetComponentsInChildren<Button>(), b => Assert.False(b.interactable));
+            WindowMgr.NavigateTo(WindowId.B11_Bundle, Assets.Load<B11_BundleWindowViewConfiguration>("StarterPackBundleConfiguration"));
+            Assert.False(Find<B11_BundleWindowViewController>().BuyButton.GetComponent<Button>().interactable);
 
             Reachable(true);
             Assert.True(store.CashStoreParent.GetComponentsInChildren<Button>().All(b => b.interactable));
