@@ -132,6 +132,12 @@ namespace Game.Tests
             Assert.Equal("Garage", SceneManager.GetActiveScene().name);
             Assert.Equal(WindowId.C01_WelcomeScreen, WindowMgr.CurrentWindow.WindowId);
             Assert.Same(audio, UnityEngine.Object.FindObjectsOfType<ManagerAudio>().Single());
+
+            // The pause left with the drive: the wallet no longer calls it, and a car is bought.
+            Player.Wait(1f);
+            Click("TapToStartButton");
+            Click("PurchaseButtons[0]");
+            Assert.Equal(WindowId.C04_CarPurchaseConfirmation, WindowMgr.CurrentWindow.WindowId);
         }
 
         [Fact]

@@ -9,7 +9,8 @@ namespace GameLibrary.Core.UI.Windows.Controller
     /// <summary>
     /// Component on the UI root: builds each window once from the window database, keeps the
     /// navigation stack and the popup stack over it, shows the loading window, and runs each
-    /// window's hooks.
+    /// window's hooks. A window that leaves both stacks is terminated and destroyed at the end of
+    /// the frame, and built again when next opened.
     /// </summary>
     public class WindowManager : MonoBehaviour
     {
@@ -18,6 +19,7 @@ namespace GameLibrary.Core.UI.Windows.Controller
         private readonly Dictionary<WindowId, WindowInstance> m_windows = new Dictionary<WindowId, WindowInstance>();
         private readonly List<WindowInstance> m_navigation = new List<WindowInstance>();
         private readonly List<WindowInstance> m_popups = new List<WindowInstance>();
+        private readonly List<WindowInstance> m_leaving = new List<WindowInstance>();
         private TranslationManager m_translationMgr;
         private WindowInstance m_loading;
         private bool m_loadingShown;
@@ -84,7 +86,11 @@ namespace GameLibrary.Core.UI.Windows.Controller
                 }
                 else
                 {
-                    m_navigation.RemoveRange(index + 1, m_navigation.Count - index - 1);
+                    for (int i = m_navigation.Count - 1; i > index; i--)
+                    {
+                        Leave(m_navigation[i]);
+                        m_navigation.RemoveAt(i);
+                    }
                 }
                 Show(target, _cfg, forward);
             }
@@ -111,6 +117,7 @@ namespace GameLibrary.Core.UI.Windows.Controller
             else if (m_navigation.Count > 1)
             {
                 Hide(CurrentWindow);
+                Leave(CurrentWindow);
                 m_navigation.RemoveAt(m_navigation.Count - 1);
                 WindowInstance previous = CurrentWindow;
                 Show(previous, previous.Controller.Configuration, false);
@@ -175,8 +182,19 @@ namespace GameLibrary.Core.UI.Windows.Controller
 
         //-----------------------------------------------------------------------------
 
+        private void LateUpdate()
+        {
+            for (int i = 0; i < m_leaving.Count; i++)
+            {
+                m_leaving[i].Controller.OnTerminate();
+                Destroy(m_leaving[i].Controller.gameObject);
+            }
+            m_leaving.Clear();
+        }
+
         private void OnDestroy()
         {
+            LateUpdate();
             foreach (WindowInstance window in m_windows.Values)
             {
                 window.Controller.OnTerminate();
@@ -262,6 +280,7 @@ namespace GameLibrary.Core.UI.Windows.Controller
         {
             bool wasTop = _popup == CurrentPopup;
             Hide(_popup);
+            Leave(_popup);
             m_popups.Remove(_popup);
             if (wasTop && Top() != null)
             {
@@ -274,8 +293,15 @@ namespace GameLibrary.Core.UI.Windows.Controller
             for (int i = m_popups.Count - 1; i >= 0; i--)
             {
                 Hide(m_popups[i]);
+                Leave(m_popups[i]);
             }
             m_popups.Clear();
+        }
+
+        private void Leave( WindowInstance _window )
+        {
+            m_windows.Remove(_window.WindowId);
+            m_leaving.Add(_window);
         }
     }
 }
