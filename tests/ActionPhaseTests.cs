@@ -127,7 +127,8 @@ namespace Game.Tests
             Assert.True(((B01_RewardsWindowViewConfiguration)WindowMgr.CurrentPopup.Controller.Configuration).RewardShowFreeRoam);
 
             // Back to the garage, whose level makes its sound manager again: the first one stays alone.
-            WindowMgr.Back();
+            Click("InputBack");
+            Assert.Equal(WindowId.B04_ActionPhasePause, WindowMgr.CurrentPopup.WindowId);
             Click("GarageButton");
             Assert.Equal("Garage", SceneManager.GetActiveScene().name);
             Assert.Equal(WindowId.C01_WelcomeScreen, WindowMgr.CurrentWindow.WindowId);

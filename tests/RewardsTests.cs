@@ -111,9 +111,12 @@ namespace Game.Tests
             Assert.Equal(new[] { "Buggy", "Coupe" }, icons.Where(i => i.BlueprintGO.activeSelf).Select(i => i.CarNameLabel.text));
             Assert.Equal(new[] { "Power", "Brakes", "Control" }, icons.Where(i => i.UpgradeGO.activeSelf).Select(i => i.UpgradeTypeLabel.text));
 
-            // Shown again, the icons past the predefined four are reused, not added.
-            WindowMgr.Back();
+            // Back leads to the garage; shown again, the icons past the predefined four are reused, not added.
+            Click("InputBack");
+            Assert.Null(WindowMgr.CurrentPopup);
+            Assert.Equal(WindowId.C02_Garage, WindowMgr.CurrentWindow.WindowId);
             WindowMgr.NavigateTo(WindowId.B01_Rewards);
+            m_rewards = Find<B01_RewardsWindowViewController>();
             Assert.Equal(7, ActiveIcons().Length);
             Assert.Equal(3, m_rewards.GachaRewardListParent.GetComponentsInChildren<RewardCarItemProxy>(true).Length);
         }
