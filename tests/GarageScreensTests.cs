@@ -77,6 +77,25 @@ namespace Game.Tests
             Assert.Equal(1, Slot.CurrentCarData.SpeedUpdadeLevel.StoredValue);
             Assert.Equal(2500u, Wallet.GetQuantityOfCurrency("Soft"));
             Assert.Equal("2", power.HeaderCurrentLevelLabel.text);
+
+            // At the last level, the third, the row shows only its max label, after a restart too.
+            Wallet.EarnOfCurrency("Upgrade Point Power", 20);
+            Wallet.EarnOfCurrency(VALVAREXWallet.GetBlueprintCurrencyName(CarType.VINTAGE), 2);
+            for (int i = 0; i < 2; i++)
+            {
+                Click("CanUpgradeButton");
+                Click("RequisitesPurchaseButton");
+            }
+            Assert.Equal(3, Slot.CurrentCarData.SpeedUpdadeLevel.StoredValue);
+            Assert.Equal(0u, Wallet.GetQuantityOfCurrency("Soft"));
+            Assert.True(power.GroupMaxGo.activeSelf);
+            Assert.False(power.CanUpgradeButton.activeInHierarchy || power.UpgradeButton.activeInHierarchy);
+
+            Start();
+            WindowMgr.NavigateTo(WindowId.M201_Garage);
+            power = Find<M201_GarageWindowViewController>().GetComponentInChildren<UpgradeableStat>();
+            Assert.True(power.GroupMaxGo.activeSelf);
+            Assert.False(power.CanUpgradeButton.activeInHierarchy);
         }
 
         [Fact]
