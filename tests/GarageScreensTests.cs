@@ -134,6 +134,26 @@ namespace Game.Tests
             Click("WindowNav");
             Assert.Equal(WindowId.M200_Garage, WindowMgr.CurrentWindow.WindowId);
             Assert.Equal("Truck", Find<M200_GarageWindowViewController>().CarNameLabel.text);
+
+            // From the workshop, the free view returns to it, and its Back then reaches M200.
+            Click("CarInfoProxy 1");
+            Click("CustomizeButton");
+            Click("FreeViewButton");
+            Click("WindowNav");
+            Assert.Equal(WindowId.M202_Garage, WindowMgr.CurrentWindow.WindowId);
+            Click("BackButton");
+            Assert.Equal(WindowId.M200_Garage, WindowMgr.CurrentWindow.WindowId);
+
+            // After a purchase shown in M250, the car the player then picks stays chosen.
+            Click("CarInfoProxy 2");
+            Click("PurchaseButtons[0]");
+            Player.Wait(5f);
+            Click("WindowNav");
+            Click("CarInfoProxy 1");
+            Click("UpgradeButton");
+            Click("BackButton");
+            Assert.Equal("Vintage", Find<M200_GarageWindowViewController>().CarNameLabel.text);
+            Assert.Equal(CarType.VINTAGE, Slot.SelectedCarType);
         }
     }
 }

@@ -204,7 +204,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
         /// <summary>
         /// Every list change flows through here. It pushes the car into the free-view
-        /// configuration, refreshes the texts and class icon, and toggles the owned and not-owned
+        /// configuration and its own, refreshes the texts and class icon, and toggles the owned and not-owned
         /// panels.
         /// </summary>
         private void OnCarChangeEventHandle(CarType _carId)
@@ -212,6 +212,13 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             m_selectedCarType = _carId;
 
             (FreeViewWindowConfiguration as M250_GarageWindowConfiguration).SelectedCar = _carId;
+            // The car M250 wrote into this window's configuration gives way to the one chosen, as
+            // each show reads it again.
+            M200_GarageWindowConfiguration config = Configuration as M200_GarageWindowConfiguration;
+            if (config != null)
+            {
+                config.SelectedCar = _carId;
+            }
 
             CarClassType selectedCarClass = m_tweakData.GetCarClassFromCarId(m_selectedCarType);
             // The labels are skipped when there is no translation manager, but the icon and panels
