@@ -199,8 +199,13 @@ namespace Game.Tests
         {
             PutBox(0, 1900);
             PutBox(1, 3600);
-            WindowMgr.NavigateTo(WindowId.C02_Garage);
-            WindowMgr.NavigateTo(WindowId.B01_Rewards);
+            // Opened from the pause of a drive, where time stands still.
+            WindowMgr.NavigateTo(WindowId.C03_CarConfig);
+            Click("NextButton");
+            Click("SpawnHarbour");
+            Click("PauseButton");
+            Click("RewardButton");
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
             B01_RewardsWindowViewController rewards = Find<B01_RewardsWindowViewController>();
 
             Click("ShowFreeRoamButton");

@@ -1,5 +1,6 @@
 using System.Collections;
 using GameLibrary.Core.App;
+using GameLibrary.Core.Utils.CustomYields;
 using GameLibrary.Core.UI.Windows.Utils;
 using GameLibrary.Gameplay.Rewards.Addons;
 using GameLibrary.Gameplay.Rewards.Addons.Data;
@@ -59,7 +60,7 @@ namespace GameLibrary.Gameplay.Rewards.UI.Windows.Components
         {
             while (true)
             {
-                yield return new WaitForSeconds(1f);
+                yield return new Wait4SecondsRealtime(1f);
                 if (Item != null)
                 {
                     UpdateUIState();
