@@ -204,8 +204,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
         /// <summary>
         /// Every list change flows through here. It pushes the car into the free-view
-        /// configuration and its own, refreshes the texts and class icon, and toggles the owned and not-owned
-        /// panels.
+        /// configuration and its own, refreshes the texts and class icon, and toggles the owned
+        /// and not-owned panels.
         /// </summary>
         private void OnCarChangeEventHandle(CarType _carId)
         {

@@ -7,10 +7,10 @@ using UnityEngine;
 namespace GameLibrary.Core.UI.Windows.Controller
 {
     /// <summary>
-    /// Component on the UI root: builds each window once from the window database, keeps the
-    /// navigation stack and the popup stack over it, shows the loading window, and runs each
-    /// window's hooks. A window that leaves both stacks is terminated and destroyed at the end of
-    /// the frame, and built again when next opened.
+    /// Component on the UI root: builds each window from the window database when it is opened,
+    /// keeps the navigation stack and the popup stack over it, shows the loading window, and runs
+    /// each window's hooks. A window that leaves both stacks is terminated and destroyed at the
+    /// end of the frame, and built again when next opened.
     /// </summary>
     public class WindowManager : MonoBehaviour
     {
