@@ -87,6 +87,8 @@ namespace Game.Tests
             Wallet.EarnOfCurrency("Soft", 500);
             Wallet.EarnOfCurrency(VALVAREXWallet.GetBlueprintCurrencyName(CarType.VINTAGE), 2);
             Click("SoftCurrencyPurchaseButton");
+            // The third level asks for points and blueprints, each on a card of its own.
+            Assert.False(Stat(UpgradeType.POWER).RequisitesChildsSingle.activeSelf);
             Click("SoftCurrencyPurchaseButton");
             Assert.Equal(3, Car.SpeedUpdadeLevel.StoredValue);
             Assert.Equal(0u, Wallet.GetQuantityOfCurrency("Soft"));

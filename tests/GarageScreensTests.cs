@@ -31,6 +31,8 @@ namespace Game.Tests
             Assert.True(garage.NotOwnedParent.activeSelf);
             Assert.Equal("10/10", garage.PurchaseButtons[0].PriceLabel.text);
             Assert.Equal(10f, garage.PurchaseButtons[0].Slider.value);
+            Wallet.EarnOfCurrency(VALVAREXWallet.GetBlueprintCurrencyName(CarType.BUGGY), 1);
+            Assert.Equal(garage.PurchaseButtons[0].FullFilledColor, garage.PurchaseButtons[0].SliderColor.color);
 
             Click("CarInfoProxy 1");
             Assert.Equal("Vintage", garage.CarNameLabel.text);
@@ -58,6 +60,14 @@ namespace Game.Tests
         [Fact]
         public void M201ListsAStatARowAndM210BuysTheUpgrade()
         {
+            // The second brake level needs the first power level, which M210 names; the row's
+            // listener goes with the closed screen.
+            Slot.CurrentCarData.BrakeUpgradeLevel.StoredValue = 1;
+            WindowMgr.NavigateTo(WindowId.M201_Garage);
+            Click("UpgradeButton");
+            Assert.Equal("Power", Find<UpgradePreRequisiteItem>().StatNameLabel.text);
+            Click("InputBack");
+            Click("BackButton");
             WindowMgr.NavigateTo(WindowId.M201_Garage);
             UpgradeableStat[] rows = Find<M201_GarageWindowViewController>().GetComponentsInChildren<UpgradeableStat>();
             Assert.Equal(new[] { UpgradeType.POWER, UpgradeType.BRAKE, UpgradeType.HANDLING }, rows.Select(r => r.UpgradeType));

@@ -1,8 +1,11 @@
+using System.Linq;
 using DRATAVIO.VALVAREX.GarageCameraSystem;
+using DRATAVIO.VALVAREX.Gameplay.Common;
 using DRATAVIO.VALVAREX.Gameplay.Common.Enums;
 using DRATAVIO.VALVAREX.SaveGame.Data;
 using DRATAVIO.VALVAREX.UI.Windows;
 using GameLibrary.Core.UI.Windows.Database;
+using StandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -59,6 +62,24 @@ namespace Game.Tests
 
             Start();
             Assert.Equal(CarType.VINTAGE, Slot.SelectedCarType);
+        }
+
+        [Fact]
+        public void ACarTheGarageLacksIsLeftOutAndBrowsingFromItWrapsToTheLast()
+        {
+            // The tweaks order lists the vintage, the saved car, which the garage's cars lack here.
+            Start();
+            AvailableCars cars = Assets.Load<AvailableCars>("AvailableCars");
+            cars.Cars = cars.Cars.Where(c => c.CarType != CarType.VINTAGE).ToArray();
+            Slot.GetCarData(CarType.BUGGY).Owned.StoredValue = true;
+            Click("TapToStartButton");
+            m_garage = Find<C02_GarageWindowViewController>();
+            Assert.Equal(3, m_garage.CarList.GetAllItems.Length);
+
+            Click("CarLeftButton");
+            Assert.Equal("Truck", m_garage.carNameLabel.text);
+            Click("CarRightButton");
+            Assert.Equal("Buggy", m_garage.carNameLabel.text);
         }
 
         [Fact]

@@ -80,6 +80,8 @@ namespace DRATAVIO.VALVAREX.UI.Components
 
 		ChallengeUIUtils.SetRewardQuantitySummary(summary.RewardsQuantity, ItemType.SOFT_CURRENCY, SCQuantityLabel, SCQuantityObject);
 		ChallengeUIUtils.SetRewardQuantitySummary(summary.RewardsQuantity, ItemType.HARD_CURRENCY, HCQuantityLabel, HCQuantityObject);
+		// Translation on enable may have run before the challenge was set.
+		if (TranslationMgr != null) DoTranslateImpl();
 	}
 
 	public void OnStartClickEventHandler()
@@ -94,8 +96,7 @@ namespace DRATAVIO.VALVAREX.UI.Components
 
 		protected override void DoTranslateImpl()
 		{
-			// Translation on enable can run before SetChallenge; the labels are filled on the next
-			// translation.
+			// Translation on enable can run before SetChallenge; SetChallenge then fills the labels.
 			if (m_challenge == null)
 			{
 				return;

@@ -175,9 +175,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
             Slider.maxValue = (float)_price;
             // The fill is capped at the price, so owning 15 of 10 draws a full bar.
             Slider.value = (float)Math.Min(_ownedQuantity, _price);
-            // The full color is used only on an exact match; owning more than the price keeps the
-            // unfilled color.
-            SliderColor.color = _ownedQuantity == _price ? FullFilledColor : NoFullFilledColor;
+            // The full color is used once the price is reached, owning more than it too.
+            SliderColor.color = _ownedQuantity >= _price ? FullFilledColor : NoFullFilledColor;
         }
 
         private uint GetOwnedQuantity()

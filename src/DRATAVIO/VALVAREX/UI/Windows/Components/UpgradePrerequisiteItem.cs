@@ -71,6 +71,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 			if(StatIcon != null)
 				StatIcon.sprite = GetStatIcon();
 
+			StatNameLabel.text = GetStatName();
 			CurrentLevelLabel.text = GetValue();
 
 			bool isFullFilled = m_requirement.IsFullFilled(m_theWallet, m_carData);

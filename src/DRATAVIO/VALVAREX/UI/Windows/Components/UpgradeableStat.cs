@@ -118,8 +118,10 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 			m_upgradeData = null;
 			m_currentCarData = null;
 
-			// Removing the wallet listener stops a disabled widget from refreshing on currency
-			// changes.
+			// Removing the wallet and upgrade listeners stops a disabled widget from refreshing on
+			// currency changes or on a purchase of another row.
+			M210_GarageWindowConfiguration wincfg = ShowUpgradeWindowConfiguration as M210_GarageWindowConfiguration;
+			if(wincfg != null) wincfg.OnUpgradePurchasedEvent.RemoveListener(OnUpgradeCompletedEventHandler);
 			if(m_theWallet != null)
 			{
 				m_theWallet.OnCurrencyChangeEvent.RemoveListener(OnCurrencyChangeEventHandler);
@@ -161,7 +163,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 				wincfg.UpgradeType = UpgradeType;
 				wincfg.UpgradeData = m_upgradeData;
 
-				// The listener is added on every click and removed only when a purchase completes.
+				// The listener is added once per click, and removed when a purchase completes or
+				// the widget is disabled.
+				wincfg.OnUpgradePurchasedEvent.RemoveListener(OnUpgradeCompletedEventHandler);
 				wincfg.OnUpgradePurchasedEvent.AddListener(OnUpgradeCompletedEventHandler);
 			}
 

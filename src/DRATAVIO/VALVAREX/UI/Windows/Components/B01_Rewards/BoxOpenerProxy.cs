@@ -259,13 +259,12 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             }
             else
             {
-                // The analytics event is sent before the claim runs, so it is sent even when
-                // ClaimRewardFromUnlocker returns false.
-                new ItemClaimedAnalyticsAction(((RewardItemMisteryBox)m_unlocker.Reward), m_unlocker.ShouldGiveDoubleQuantity).Send();
+                // The analytics event is sent only once the claim has succeeded.
                 if (!reward.ClaimRewardFromUnlocker(m_unlocker))
                 {
                     return;
                 }
+                new ItemClaimedAnalyticsAction(((RewardItemMisteryBox)m_unlocker.Reward), m_unlocker.ShouldGiveDoubleQuantity).Send();
             }
             
             // AD BANNER HANDLING //
@@ -344,7 +343,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             else
             {
                 // String-named coroutines, so they can only be stopped by name. Calling this again
-                // starts another pair that runs alongside the first.
+                // stops the running pair before starting another.
+                StopCoroutine("RevealAllCardsCoroutine");
+                StopCoroutine("MoveScrollAnimation");
                 StartCoroutine("RevealAllCardsCoroutine");
                 StartCoroutine("MoveScrollAnimation");
             }

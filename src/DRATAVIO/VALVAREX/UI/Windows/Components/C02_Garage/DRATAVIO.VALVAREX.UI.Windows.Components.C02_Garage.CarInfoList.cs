@@ -61,10 +61,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage
             CarType[] allCars = m_cache.GetItems.Select(_item => _item.CarType).ToArray();
 
             // Stepping back from the first car gives -1 and wraps to the last. If the selected
-            // type is missing, IndexOf gives -1, so the index becomes -2 and the array access
-            // throws.
+            // type is missing, IndexOf gives -1, so the index becomes -2 and the last is chosen too.
             int selectedCarIndex = Array.IndexOf(allCars, m_selectedCarType) - 1;
-            SelectCar(selectedCarIndex == -1 ? allCars[allCars.Length - 1] : allCars[selectedCarIndex]);
+            SelectCar(selectedCarIndex < 0 ? allCars[allCars.Length - 1] : allCars[selectedCarIndex]);
         }
 
         /// <summary>
@@ -227,8 +226,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage
 
             /// <summary>
             /// The list follows the tweaks CarOrder, not the order in AvailableCars. Cars missing
-            /// from the order are left out. Order entries with no matching car add a null entry,
-            /// and the list length equals the order length.
+            /// from the order are left out, and so are order entries with no matching car.
             /// </summary>
             protected override void PopulateListImpl(Action<CarInfo[]> callback)
             {
@@ -239,7 +237,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage
 
                 for (int i = 0; i < numOfCarsInOrder; ++i)
                 {
-                    carInfoForCachedList.Add(m_cars.Cars.FirstOrDefault(_c => _c.CarType == order[i]));
+                    CarInfo car = m_cars.Cars.FirstOrDefault(_c => _c.CarType == order[i]);
+                    if (car != null) carInfoForCachedList.Add(car);
                 }
 
                 callback.Invoke(carInfoForCachedList.ToArray());

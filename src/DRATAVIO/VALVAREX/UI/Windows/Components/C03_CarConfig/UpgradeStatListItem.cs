@@ -170,20 +170,6 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 		{
 			base.OnEnable();
 
-            // Editor placed children start hidden; GrabUpgradeData shows only those a requirement
-            // uses.
-            RequisitesChildsSingle.SetActive(false);
-
-			foreach(var go in RequisitesChildsMultiple)
-			{
-				go.SetActive(false);
-			}
-
-			foreach(var go in ChildLocks)
-			{
-				go.SetActive(false);
-			}
-
             var app					= GameApp.Instance;
             var tweaks = (TweaksBackendAddon)app.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(TweaksBackendAddon.ADDON_TOKEN);
 			m_tweaksData			= (VALVAREXTweaksData)tweaks.Data;
@@ -327,9 +313,21 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 
 		private void GrabUpgradeData()
 		{
-			// Destroys last build's instances; reused editor children stay but are only hidden in
-			// OnEnable, not here.
+			// Destroys last build's instances and hides the reused editor children; only those a
+			// requirement uses are shown again below.
 			Clear();
+
+            RequisitesChildsSingle.SetActive(false);
+
+			foreach(var go in RequisitesChildsMultiple)
+			{
+				go.SetActive(false);
+			}
+
+			foreach(var go in ChildLocks)
+			{
+				go.SetActive(false);
+			}
 
 			var level		= 0;
 
