@@ -74,7 +74,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
             var configuration = (B38_InGameZoneLockedWindowConfiguration) Configuration;
             // This listener is paired with the RemoveListener in OnHide; both must stay in step or
-            // the configuration asset keeps calling a hidden window.
+            // the configuration asset keeps calling a hidden window. A zone with no requirement
+            // rows is configured again, so the listener is removed before it is added.
+            configuration.OnClosePoupEvent.RemoveListener(ClosePopup);
             configuration.OnClosePoupEvent.AddListener(ClosePopup);
 
             SpawnLocation spawnLocation = configuration.Location;

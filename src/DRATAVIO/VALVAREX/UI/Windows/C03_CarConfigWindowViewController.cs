@@ -170,18 +170,6 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 
             // Find the camera manager.
             m_cameraManager = GameObject.FindObjectOfType<GarageCameraManager>();
-            // The camera switch runs before m_carData is set, so it must not need the car.
-            // Change2UpgradeCamera compares the two colour fields, which still hold their values
-            // from the last time the window was shown.
-            if (startOnCustomizationCamera)
-            {
-                Change2CustomizationCamera();
-            }
-            else
-            {
-                Change2UpgradeCamera();
-            }
-
             // Get the car.
             m_carData = m_theSlot.CurrentCarData;
 
@@ -209,6 +197,17 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             // Refreshes the paint price and buttons for the starting selection, and mirrors both
             // colours into FreeViewReturnConfiguration.
             OnCarColorChangeEventHandle(m_selectedCarColor);
+
+            // The camera switch runs once the colours are set, as Change2UpgradeCamera compares
+            // them.
+            if (startOnCustomizationCamera)
+            {
+                Change2CustomizationCamera();
+            }
+            else
+            {
+                Change2UpgradeCamera();
+            }
         }
 
 

@@ -260,12 +260,13 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         public void RepairCar()
         {
             // The controller is cached after the first lookup. Without a camera and with no cached
-            // controller, the next line throws.
+            // controller, there is no car to repair.
             if(m_RCCCamera != null && m_carController == null)
             {
                 m_carController = m_RCCCamera._playerCar.GetComponent<RCC_CarControllerV3>();
             }
-            m_carController.repairNow = true;
+            if(m_carController != null)
+                m_carController.repairNow = true;
         }
 
         #region Private Methods

@@ -185,7 +185,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
 		{
 			// Stops once the scrollbar is within 0.99 of the end, since SmoothDamp only approaches
 			// the target.
-			while ( Scrollbar.value < 0.99f )
+			while ( Scrollbar != null && Scrollbar.value < 0.99f )
 			{
 				if ( Scrollbar == null )
 				{

@@ -78,7 +78,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                 m_theTimeAddon = null;
             }
 
-            Destroy(NavigationBar);
+            Destroy(NavigationBar.gameObject);
             NavigationBar = null;
 
             // Base terminate runs last so cleanup happens while the window is still set up.

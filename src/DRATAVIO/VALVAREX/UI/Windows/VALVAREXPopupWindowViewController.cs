@@ -84,7 +84,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             // Guarded because popups may have been created without a bar.
             if (NavigationBar != null)
             {
-                Destroy(NavigationBar);
+                Destroy(NavigationBar.gameObject);
                 NavigationBar = null;
             }
 
