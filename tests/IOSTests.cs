@@ -5,6 +5,7 @@ using NativePlugins.iOS;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -43,9 +44,9 @@ namespace Game.Tests
             Animator peek = demo.PeekWindow.GetComponent<Animator>();
 
             Run("touch 0.5");
-            Assert.Equal(" 50% moving [4] (0)\nBegan Touch", demo.InfoText.text);
+            Assert.Equal(" 50% moving [4] (0)\nBegan Direct", demo.InfoText.text);
             Player.Wait(1f);
-            Assert.Equal(" 50% stable [4] (1)\nStationary Touch", demo.InfoText.text);
+            Assert.Equal(" 50% stable [4] (1)\nStationary Direct", demo.InfoText.text);
             ForceTouchPlugin.IsSupported = false;
             Player.Settle();
             Assert.Equal("Not supported", demo.InfoText.text);
@@ -88,8 +89,14 @@ namespace Game.Tests
 
             ReplayKitPlugin.IsAvailable = false;
             Player.Settle();
-            Assert.Null(Find<FullController>());
+            Assert.Null(record.GetComponentInChildren<Button>());
             Assert.False(shareOnly.activeSelf);
+
+            // Available again, the controls come back.
+            ReplayKitPlugin.IsAvailable = true;
+            Player.Settle();
+            Run("click ShareButton");
+            Assert.Equal(3, ReplayKitPlugin.Previews);
             Assert.Empty(Player.Errors);
         }
 

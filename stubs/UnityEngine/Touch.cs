@@ -9,8 +9,18 @@ namespace UnityEngine
     {
         public TouchPhase phase { get; set; }
 
+        // A finger, unless set otherwise.
+        public TouchType type { get; set; }
+
         public float pressure { get; set; }
 
         public float maximumPossiblePressure { get; set; }
+    }
+
+    public enum TouchType
+    {
+        Direct,
+        Indirect,
+        Stylus
     }
 }

@@ -57,7 +57,7 @@ namespace GameLibrary.Platform.iOS.ForceTouch
 						m_pressureRatio * 100,
 						m_isStable ? "stable" : "moving",
 						System.Enum.GetName(typeof(TouchPhase), touch.phase),
-						touch.GetType().Name,
+						System.Enum.GetName(typeof(TouchType), touch.type),
 						touch.maximumPossiblePressure,
 						m_pressureDuration
 					);

@@ -29,7 +29,9 @@ namespace GameLibrary.Platform.iOS.ReplayKit
 				return;
 			}
 
-			gameObject.SetActive (Binding.IsAvailable);
+			foreach (Transform child in transform) {
+				child.gameObject.SetActive (Binding.IsAvailable);
+			}
 
 			//---Recording State logic---
 
