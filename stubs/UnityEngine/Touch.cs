@@ -16,11 +16,4 @@ namespace UnityEngine
 
         public float maximumPossiblePressure { get; set; }
     }
-
-    public enum TouchType
-    {
-        Direct,
-        Indirect,
-        Stylus
-    }
 }
