@@ -51,8 +51,7 @@ namespace DRATAVIO.VALVAREX.Analytics
         private void OnClickEventHandler()
         {
             // The product comes from the buy button in Awake, so it must be assigned by then.
-            var action = new ConvertHard2SoftAnalyticsAction(m_product.ProductName, m_hardCurrencyAmount);
-            action.Send();
+            new ConvertHard2SoftAnalyticsAction(m_product.ProductName, m_hardCurrencyAmount).Send();
         }
 
     }
