@@ -40,7 +40,7 @@ namespace DRATAVIO.VALVAREX.Analytics.Data
             _params.Add("car_id", ((int)m_carId).ToString());
             _params.Add("car_name", Enum.GetName(typeof(CarType), m_carId));
             // The class is looked up from tweaks data at send time, not at construction.
-            _params.Add("class", ((int)GetVALVAREXTweaksData().GetCarClassFromCarId((m_carId))).ToString());
+            _params.Add("class", ((int)GetVALVAREXTweaksData().GetCarClassFromCarId(m_carId)).ToString());
             
             _params.Add("currency", m_currency);
             _params.Add("quantity", m_amount);
