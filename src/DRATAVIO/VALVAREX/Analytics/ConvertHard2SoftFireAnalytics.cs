@@ -32,8 +32,7 @@ namespace DRATAVIO.VALVAREX.Analytics
         
         private void OnEnable()
         {
-            // Guarded because OnEnable can run before Awake sets the button only if the component
-            // is missing.
+            // Awake has run by now; it leaves the button null only when the object has none.
             if (m_button != null)
             {
                 m_button.onClick.AddListener(OnClickEventHandler);
