@@ -219,12 +219,12 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                         PurchaseWithBlueprintButtonCarNameLabel.text = CarInfo.GetDisplayName(t);
                         PurchaseWithBlueprintButtonIcon.sprite = selectedProxy.Item.CarSprite;
 
-                        bool flag = m_theSlot.CurrentCarData.Owned.StoredValue;
-                        NextButton.interactable = flag;
-                        carLockedObject.SetActive(!flag);
+                        bool carIsOwned = m_theSlot.CurrentCarData.Owned.StoredValue;
+                        NextButton.interactable = carIsOwned;
+                        carLockedObject.SetActive(!carIsOwned);
                         // An owned car, or a locked car with no unlock requirement, falls through
                         // to hiding the purchase buttons.
-                        if (!flag)
+                        if (!carIsOwned)
                         {
                             CarUnlockRequirement req = tweakData.GetCarUnlockRequirement(t);
                             if (req != null)

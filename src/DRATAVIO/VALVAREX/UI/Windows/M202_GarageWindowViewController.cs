@@ -96,8 +96,8 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             }
 
             var gameApp = Singleton<GameApp>.Instance;
-            var tweakData = (TweaksBackendAddon)gameApp.GetAddon<IBackendAddon>(TweaksBackendAddon.ADDON_TOKEN);
-            m_tweakData = (Gameplay.Tweaks.VALVAREXTweaksData)tweakData.Data;
+            var tweaksAddon = (TweaksBackendAddon)gameApp.GetAddon<IBackendAddon>(TweaksBackendAddon.ADDON_TOKEN);
+            m_tweakData = (Gameplay.Tweaks.VALVAREXTweaksData)tweaksAddon.Data;
 
             UserData user = gameApp.UserMgr.GetCurrentUser;
             m_theWallet = (SaveGame.Data.VALVAREXWallet)user.Wallet;
