@@ -82,7 +82,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             // Undoes the discount to show the pre-discount value. Example: price 4.99 at 50
             // percent discount gives 4.99 * 100 / 50 = 9.98. A discount of 100 divides by zero and
             // yields infinity.
-            RealValueLabel.text = TranslationMgr.GetString("STR_BUNDLE_REAL_VALUE", string.Format("{0:f2}", (float)_theProd.Price * 100f / (100f - _theProd.Discount)));
+            RealValueLabel.text = TranslationMgr.GetString("STR_BUNDLE_REAL_VALUE", string.Format("{0:f2}", _theProd.Price * 100f / (100f - _theProd.Discount)));
 
             TweaksBackendAddon _tweaks = GameApp.Instance.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(TweaksBackendAddon.ADDON_TOKEN) as TweaksBackendAddon;
             if (_tweaks != null)

@@ -217,9 +217,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             base.OnPreShow(_forward);
             // Listeners are added on every show and removed on hide, so the confirm popup only
             // calls into this window while it is shown.
-            CustomizationConfirmConfiguration.OnDiscardClickEvent.AddListener(new UnityEngine.Events.UnityAction(OnDiscardClickEventHandler));
-            CustomizationConfirmConfiguration.OnApplyClickEvent.AddListener( new UnityEngine.Events.UnityAction(OnApplyColorChangeClick));
-            CustomizationConfirmConfiguration.OnPurchaseClickEvent.AddListener( new UnityEngine.Events.UnityAction(OnPurchaseColorClick));
+            CustomizationConfirmConfiguration.OnDiscardClickEvent.AddListener(OnDiscardClickEventHandler);
+            CustomizationConfirmConfiguration.OnApplyClickEvent.AddListener(OnApplyColorChangeClick);
+            CustomizationConfirmConfiguration.OnPurchaseClickEvent.AddListener(OnPurchaseColorClick);
 
             FTUE_Need2PickBox4Upgrade();
         }
@@ -230,9 +230,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         {
             // RemoveListener is given a new delegate on the same instance method. UnityEvent
             // matches it by target and method, so it removes the listener added in OnPreShow.
-            CustomizationConfirmConfiguration.OnApplyClickEvent.RemoveListener(new UnityEngine.Events.UnityAction(OnApplyColorChangeClick));
-            CustomizationConfirmConfiguration.OnPurchaseClickEvent.RemoveListener(new UnityEngine.Events.UnityAction(OnPurchaseColorClick));
-            CustomizationConfirmConfiguration.OnDiscardClickEvent.RemoveListener(new UnityEngine.Events.UnityAction(OnDiscardClickEventHandler));
+            CustomizationConfirmConfiguration.OnApplyClickEvent.RemoveListener(OnApplyColorChangeClick);
+            CustomizationConfirmConfiguration.OnPurchaseClickEvent.RemoveListener(OnPurchaseColorClick);
+            CustomizationConfirmConfiguration.OnDiscardClickEvent.RemoveListener(OnDiscardClickEventHandler);
             m_cameraManager = null;
             base.OnHide();
         }
