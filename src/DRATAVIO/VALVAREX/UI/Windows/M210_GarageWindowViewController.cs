@@ -55,7 +55,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         public TMPro.TMP_Text RequisitesPurchaseButtonLabel;
 
         // Runtime data
-        new System.Collections.Generic.List<GameObject> m_runtimeObjs;
+        System.Collections.Generic.List<GameObject> m_runtimeObjs;
 
         /// <summary>
         /// The upgrade event fires and the popup closes even when Consume fails; only rank, level,
