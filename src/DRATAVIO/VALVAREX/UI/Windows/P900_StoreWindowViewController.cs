@@ -106,7 +106,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
                 
                 GameObject inst = Instantiate(StoreItemPrefab);
                 // worldPositionStays false keeps the prefab's local layout under the list parent.
-                inst.transform.SetParent(_parent, false);;
+                inst.transform.SetParent(_parent, false);
                 
                 PurchaseInAppWithButton component = inst.GetComponent<PurchaseInAppWithButton>();
                 // The placement string tags the entry's incentivized video as coins ("sc_shop") or
