@@ -105,7 +105,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 		{
 			// Requirement types are mapped to sprites by subtracting 7, so StatSprites must follow
 			// the enum order starting at value 7.
-			return StatSprites[(int)m_requirement.RequirementType-7];
+			return StatSprites[m_requirement.RequirementType-CarUpgradeParameterType.NEEDED_POWER_LEVEL_AT];
 		}
 
 
