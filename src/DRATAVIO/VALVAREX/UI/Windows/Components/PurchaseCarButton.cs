@@ -172,9 +172,9 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components
 
         private void SetSlider(uint _ownedQuantity, uint _price)
         {
-            Slider.maxValue = (float)_price;
+            Slider.maxValue = _price;
             // The fill is capped at the price, so owning 15 of 10 draws a full bar.
-            Slider.value = (float)Math.Min(_ownedQuantity, _price);
+            Slider.value = Math.Min(_ownedQuantity, _price);
             // The full color is used once the price is reached, owning more than it too.
             SliderColor.color = _ownedQuantity >= _price ? FullFilledColor : NoFullFilledColor;
         }

@@ -116,7 +116,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
             // selection.
             if ( _count > 0 && m_garageStand != null )
             {
-                CarColor color = (m_selecteds[0] as CarColorProxy).Item;
+                CarColor color = m_selecteds[0].Item;
                 m_garageStand.ChangePaint( color );
                 OnCarColorChangeEvent.Invoke( color.Id );
             }
