@@ -55,8 +55,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
         public bool CheckInternetConnection()
         {
             // Only says whether a network route exists, not that a server can be reached.
-            bool isActive = (Application.internetReachability != NetworkReachability.NotReachable);
-            return isActive;
+            return Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public void EnableButtons(bool enable) {

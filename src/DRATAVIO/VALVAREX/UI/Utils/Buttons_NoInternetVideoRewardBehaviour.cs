@@ -58,8 +58,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
 
         public bool CheckInternetConnection()
         {
-            bool isActive = (Application.internetReachability != NetworkReachability.NotReachable);
-            return isActive;
+            return Application.internetReachability != NetworkReachability.NotReachable;
         }
 
         public bool CheckVideoRewardAvailable()

@@ -53,8 +53,7 @@ namespace DRATAVIO.VALVAREX.UI.Utils
 
         public bool CheckInternetConnection()
         {
-            bool isActive = (Application.internetReachability != NetworkReachability.NotReachable);
-            return isActive;
+            return Application.internetReachability != NetworkReachability.NotReachable;
         }
         public void EnableObjects(bool enable)
         {
