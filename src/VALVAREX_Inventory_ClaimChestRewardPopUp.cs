@@ -95,7 +95,7 @@ public class VALVAREX_Inventory_ClaimChestRewardPopUp : LocalizableMonoBehaviour
             {
                 // The daily video allowance is used and the claim made only inside the completion
                 // callback, so a video that doesn't finish grants nothing.
-                bool _showedVideo = m_reward2Unlock.WatchVideo(true, Claimx2_VideoRewardToken, () =>
+                m_reward2Unlock.WatchVideo(true, Claimx2_VideoRewardToken, () =>
                 {
                     m_rewardData.ConsumeDailyVideo();
                     ClaimRewardClick();

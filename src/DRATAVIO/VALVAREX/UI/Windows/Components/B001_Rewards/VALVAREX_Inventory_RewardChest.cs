@@ -199,8 +199,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B001_Rewards
 
             //update timers
             TimeSpan reward2UnlockTime = new TimeSpan(0, 0, rewardItem.RequiredTime2UnlockInSeconds);
-            string _stringTime = TimeUtils.GetDisplayTime(reward2UnlockTime);
-            lb_TimerStoredView.text = _stringTime.ToString();
+            lb_TimerStoredView.text = TimeUtils.GetDisplayTime(reward2UnlockTime);
 
             EmptyView.gameObject.SetActive(false);
             StoredView.gameObject.SetActive(true);
@@ -213,8 +212,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B001_Rewards
             chestState = ChestState.unlocking;
             ConfigureChestVisualRepresentation(chestState, rewardItem);
             //update timers
-            string _stringTime = TimeUtils.GetDisplayTime(m_reward2Unlock.Time2Display);
-            lb_TimerUnlockingView.text = _stringTime;
+            lb_TimerUnlockingView.text = TimeUtils.GetDisplayTime(m_reward2Unlock.Time2Display);
 
             EmptyView.gameObject.SetActive(false);
             StoredView.gameObject.SetActive(false);
@@ -391,8 +389,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B001_Rewards
             if (chestState == ChestState.unlocking && isActiveAndEnabled)
             {
                 //update timers
-                string _stringTime = TimeUtils.GetDisplayTime(m_reward2Unlock.Time2Display);
-                lb_TimerUnlockingView.text = _stringTime;
+                lb_TimerUnlockingView.text = TimeUtils.GetDisplayTime(m_reward2Unlock.Time2Display);
             }
         }
 
