@@ -412,9 +412,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 
 						if (go != null)
 						{
-							var litb = go.GetComponent<LockByStatListItem>();
-
-							litb.SetRequirement(requirement, m_theWallet, m_currentCarData);
+							go.GetComponent<LockByStatListItem>().SetRequirement(requirement, m_theWallet, m_currentCarData);
                             
 							go.SetActive(true);
 						}
@@ -474,8 +472,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 							}
 						}
 
-						var urslib			= go.GetComponent<UpgradeRequirementStatListItem>();
-						urslib.SetRequirement(requirement, m_theWallet, m_currentCarData.CarType);
+						go.GetComponent<UpgradeRequirementStatListItem>().SetRequirement(requirement, m_theWallet, m_currentCarData.CarType);
 							
 						go.SetActive(true);
 					}
@@ -492,8 +489,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 						
 						m_runtimeObjs.Add(levelGo);
 						
-						var levelRi			= levelGo.GetComponent<RewardStatListItem>();
-						levelRi.SetStat(UpgradeType);
+						levelGo.GetComponent<RewardStatListItem>().SetStat(UpgradeType);
 				    }
                     
                     if(RankPlaceHolder != null)
@@ -502,8 +498,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 						
 						m_runtimeObjs.Add(rankGo);
 						
-						var rankRi			= rankGo.GetComponent<RewardStatListItem>();
-						rankRi.SetRank(m_upgradeData.RankIncrement);
+						rankGo.GetComponent<RewardStatListItem>().SetRank(m_upgradeData.RankIncrement);
                     }
 
 				}
