@@ -126,8 +126,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             var ui = GameApp.Instance.GetAddon<IBackendAddon>(UIBackendAddon.ADDON_TOKEN) as UIBackendAddon;
             if (ui != null)
             {
-                WindowManager wManager = ui.WindowManager;
-                wManager.HideAllWindows();
+                ui.WindowManager.HideAllWindows();
             }
             windowController.GoToRewardClaim();
         }
@@ -137,8 +136,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             var ui = GameApp.Instance.GetAddon<IBackendAddon>(UIBackendAddon.ADDON_TOKEN) as UIBackendAddon;
             if (ui != null)
             {
-                WindowManager wManager = ui.WindowManager;
-                wManager.ShowAllWindows();
+                ui.WindowManager.ShowAllWindows();
             }
             windowController.BackFromRewardClaim();
         }

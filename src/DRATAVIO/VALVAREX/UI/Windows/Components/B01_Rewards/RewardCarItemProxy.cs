@@ -102,18 +102,16 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
 			}
 			// A blueprint item type set through SetItemType names the car; a blueprint reward set
 			// through SetReward overrides it below.
-			var cartype = m_itemType;
-			if (cartype != ItemType.INVALID)
+			if (m_itemType != ItemType.INVALID)
 			{
-				CarNameLabel.text = CarInfo.GetDisplayName(m_tweaksData.GetCarIdFromBlueprint(cartype));
+				CarNameLabel.text = CarInfo.GetDisplayName(m_tweaksData.GetCarIdFromBlueprint(m_itemType));
 			}
 			var rbp = m_rewardItem as RewardItemCarBlueprint;
 			if (rbp != null) {
 				CarNameLabel.text = CarInfo.GetDisplayName(rbp.Type);
 			}
-			var upgpoint = m_upgradeType;
-			if (upgpoint != UpgradeType.INVALID) {
-				UpgradeTypeLabel.text = TranslationMgr.GetString(CarUpgradeRequirement.GetStatName(upgpoint));
+			if (m_upgradeType != UpgradeType.INVALID) {
+				UpgradeTypeLabel.text = TranslationMgr.GetString(CarUpgradeRequirement.GetStatName(m_upgradeType));
 			}
 		}
 		
