@@ -26,11 +26,11 @@ namespace DRATAVIO.VALVAREX.UI.Utils
 
         public void Initialize(GameApp _theApp)
         {
-            TimeManagerBackendAddon m_theTimeAddon = _theApp.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(TimeManagerBackendAddon.ADDON_TOKEN) as TimeManagerBackendAddon;
+            TimeManagerBackendAddon theTimeAddon = _theApp.GetAddon<GameLibrary.Core.Addons.Interfaces.IBackendAddon>(TimeManagerBackendAddon.ADDON_TOKEN) as TimeManagerBackendAddon;
 
-            if (m_theTimeAddon != null)
+            if (theTimeAddon != null)
             {
-                m_theTimeAddonCfg = (TimeManagerBackendAddonConfig)m_theTimeAddon.AddonConfig;
+                m_theTimeAddonCfg = (TimeManagerBackendAddonConfig)theTimeAddon.AddonConfig;
                 m_theTimeAddonCfg.OnNoReachableOnlineTimeEvent.AddListener(OnNoReachableOnlineTimeEventHandler);
                 m_theTimeAddonCfg.OnReachableOnlineTimeEvent.AddListener(OnReachableOnlineTimeEventHandler);
             }

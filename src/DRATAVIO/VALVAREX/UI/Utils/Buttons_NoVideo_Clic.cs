@@ -22,13 +22,13 @@ namespace DRATAVIO.VALVAREX.UI.Utils {
         }
         public void OnClickHandler() {
             // Direct cast throws if the addon registered under that token is of another type.
-            IronSourceRevenueAdsAddon m_theAdsAddon = (IronSourceRevenueAdsAddon)Singleton<GameApp>.Instance.GetAddon<GameLibrary.Revenue.Ads.Addons.Interfaces.IRevenueAdsAddon>(IronSourceBackendAddon.ADDON_TOKEN);
-            if (m_theAdsAddon != null)
+            IronSourceRevenueAdsAddon theAdsAddon = (IronSourceRevenueAdsAddon)Singleton<GameApp>.Instance.GetAddon<GameLibrary.Revenue.Ads.Addons.Interfaces.IRevenueAdsAddon>(IronSourceBackendAddon.ADDON_TOKEN);
+            if (theAdsAddon != null)
             {
-                RevenueAdsAddonConfig m_adsBackendAddonConfig = (RevenueAdsAddonConfig)m_theAdsAddon.AddonConfig;
+                RevenueAdsAddonConfig theAdsAddonConfig = (RevenueAdsAddonConfig)theAdsAddon.AddonConfig;
                 // Raises the same event the ads addon uses when nothing can be shown, so existing
                 // listeners show the message.
-                m_adsBackendAddonConfig.OnIncentivizedAdNothing2ShowEvent.Invoke("Incentivized Ad not ready");
+                theAdsAddonConfig.OnIncentivizedAdNothing2ShowEvent.Invoke("Incentivized Ad not ready");
             }
         }
     }
