@@ -244,13 +244,13 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
         /// </summary>
         public void OnTapContinueClick()
         {
-            var reward = (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN);
+            var rewardData = (RewardAddonUserData)GameApp.Instance.UserMgr.GetCurrentUser.GetAddonData(RewardBackendAddon.ADDON_TOKEN);
 
             if (m_unlocker is GachaUnlocker)
             {
                 var gacha = ((GachaUnlocker)m_unlocker);
 
-                if (!reward.ClaimGachaFromUnlocker(gacha))
+                if (!rewardData.ClaimGachaFromUnlocker(gacha))
                 {
                     return;
                 }
@@ -258,7 +258,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             else
             {
                 // The analytics event is sent only once the claim has succeeded.
-                if (!reward.ClaimRewardFromUnlocker(m_unlocker))
+                if (!rewardData.ClaimRewardFromUnlocker(m_unlocker))
                 {
                     return;
                 }
@@ -269,7 +269,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.B01_Rewards
             ShowBannerAd(false, true);
             // AD BANNER HANDLING END //
 
-            reward.RemovePending2ClaimReward(m_unlocker.Reward);
+            rewardData.RemovePending2ClaimReward(m_unlocker.Reward);
             // Clear runs before m_unlocker is nulled. LoadItemProxy reads m_unlocker, so no cards
             // may be built after this point.
             Clear();

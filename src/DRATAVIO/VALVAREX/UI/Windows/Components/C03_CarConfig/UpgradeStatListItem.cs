@@ -527,14 +527,14 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C03_CarConfig
 				LockByEmptyStatsLabel.gameObject.SetActive(lockReqs == 0);
 				
 				// Icon
-				var fInd								= m_upgradeData.IsFullFilled(m_theWallet, m_currentCarData);
+				var isFullFilled								= m_upgradeData.IsFullFilled(m_theWallet, m_currentCarData);
 
 				if (UpgradeIcon != null)
 				{
-					UpgradeIcon.SetActive(fInd);
+					UpgradeIcon.SetActive(isFullFilled);
 				}
 
-				FTUE_CanUpgrade(fInd);
+				FTUE_CanUpgrade(isFullFilled);
 				
 				if (HardCurrencyPurchaseButton != null)
 				{
