@@ -142,7 +142,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows.Components.C02_Garage
 
             for (int i = 0; i < allProxies.Length; ++i)
             {
-                CarInfoProxy proxy = allProxies[i] as CarInfoProxy;
+                ProxyListItem<CarInfo> proxy = allProxies[i];
 
                 // Only the first proxy with a matching type is selected. If none matches, the
                 // selection is left unchanged.
