@@ -245,8 +245,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
         //--------------------------------------------------------------------------
         protected void RequestFetchBanner()
         {
-            IEnumerable<IRevenueAdsAddon> _addons = GameApp.Instance.GetAddons<IRevenueAdsAddon>();
-            foreach(IRevenueAdsAddon _addon in _addons)
+            foreach(IRevenueAdsAddon _addon in GameApp.Instance.GetAddons<IRevenueAdsAddon>())
             {
                 _addon.RequestFetchBannerAd(this.BannerPosition, this.BannerToken);
             }

@@ -81,8 +81,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             GameApp app = Singleton<GameApp>.Instance;
             m_theTweaksAddon = app.GetAddon<IBackendAddon>(TweaksBackendAddon.ADDON_TOKEN) as TweaksBackendAddon;
 
-            GameLibrary.Core.SaveGame.Data.UserData ud = app.UserMgr.GetCurrentUser;
-            m_theSlot = ud.GetCurrentSlot<VALVAREXSlot>();
+            m_theSlot = app.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>();
         }
 
         protected internal override void OnTerminate()

@@ -84,8 +84,7 @@ namespace DRATAVIO.VALVAREX.UI.Windows
             }
             #endregion
             #region Slot
-            var mUser = GameApp.Instance.UserMgr.GetCurrentUser;
-            m_theSlot = mUser.GetCurrentSlot<VALVAREXSlot>();
+            m_theSlot = GameApp.Instance.UserMgr.GetCurrentUser.GetCurrentSlot<VALVAREXSlot>();
             #endregion
         }
 
